@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace _BaseData
+{
+    [System.Serializable]
+    public class EffectList
+    {
+        public List<int> _list = new List<int>();
+    }
+}
