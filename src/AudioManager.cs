@@ -14,6 +14,7 @@ public class AudioManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        Globe.BackGroundAudio = GetComponent<AudioSource>();
     }
 
     void StartLoadAudio()

@@ -14,7 +14,7 @@ public class InitializeGame : MonoBehaviour {
     private List<string> clientVersion = new List<string>();
     private string streamingVersion;
     private string persistentVersion;
-    private string filePath;
+    private string filePath { get { return Globe.filePath; } set { Globe.filePath = value; } }
     public UIRoot _uiroot;
     public UILabel tipsLabel;
     public UIButton okButton;
@@ -25,6 +25,7 @@ public class InitializeGame : MonoBehaviour {
     void Awake()
     {
         // AnySDK 通过 UserExternalCall 方法接受登陆，支付的回调
+        Globe.tipsPanel = tipsPanel;
         anysdk.AnySDKUser.getInstance().setListener(this, "UserExternalCall");
 
     }
