@@ -19,6 +19,10 @@ public class HttpRequrstController : MonoBehaviour
         }
         return instance;
     }
+    void Awake()
+    {
+        Globe.gameCore = gameObject;
+    }
     // Use this for initialization
     void Start()
     {
