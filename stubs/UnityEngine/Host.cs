@@ -54,7 +54,8 @@ namespace UnityEngine
             {
                 if (i.due > time + 1e-6 || !invokes.Contains(i)) continue;
                 if (i.rate < 0) invokes.Remove(i); else i.due += Math.Max(i.rate, 1e-4);
-                if (!i.owner.destroyed) CallMethod(i.owner, i.name);
+                if (!i.owner.destroyed && !CallMethod(i.owner, i.name))
+                    Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
             }
             foreach (var b in mbs) if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate");
             foreach (var c in coroutines.ToArray()) if (c.wait is WaitForEndOfFrame) Step(c);

@@ -20,7 +20,10 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original)
+        public static Object Instantiate(Object original) { return Clone(original, null, default(Quaternion)); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
+
+        static Object Clone(Object original, Vector3? position, Quaternion rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -36,16 +39,9 @@ namespace UnityEngine
                 if (o is Component c) Host.RemapFields(c, map);
             root.transform._parent = null;
             root.name = src.name + "(Clone)";
+            if (position != null) { root.transform.position = position.Value; root.transform.rotation = rotation; }
             Host.RefreshTree(root);
             return map[original];
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var o = Instantiate(original);
-            var t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)

@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public sealed class WWW
     {
-        static readonly HttpClient http = new HttpClient();
+        static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
         internal Task task;
         internal bool done;
         byte[] _bytes;
