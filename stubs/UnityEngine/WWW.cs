@@ -80,8 +80,13 @@ namespace UnityEngine
         {
             foreach (var f in Directory.GetFiles(folder))
                 if (Path.GetFileNameWithoutExtension(f) == name)
-                    return new TextAsset { name = name, text = File.ReadAllText(f) };
-            return new Object { name = name };
+                    switch (Path.GetExtension(f))
+                    {
+                        case ".ogg": case ".wav": case ".mp3": return new AudioClip { name = name, length = 60 }; // a blank minute
+                        case ".png": case ".jpg": return new Texture2D { name = name };
+                        default: return new TextAsset { name = name, text = File.ReadAllText(f) };
+                    }
+            return new GameObject(name); // art that the bundle lacks: a blank prefab
         }
 
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
