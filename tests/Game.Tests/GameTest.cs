@@ -59,7 +59,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Serves text at a port and path of the GameServer stand-in.</summary>
-    protected void Serve(int port, string path, string text)
+    protected static void Serve(int port, string path, string text)
     {
         string file = Path.Combine(server.DataRoot, port.ToString(), path);
         Directory.CreateDirectory(Path.GetDirectoryName(file));
@@ -67,7 +67,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Serves the reply of a game API (Globe.serverIP + "index.php/home/index/" + api).</summary>
-    protected void Reply(string api, string json)
+    protected static void Reply(string api, string json)
     {
         Serve(8011, "PHp/index.php/home/index/" + api, json);
     }
