@@ -141,7 +141,7 @@ public class EmBattleView : MonoBehaviour {
     /// </summary>
     /// <param name="sender"></param>
     void HaveSoulIconClick(GameObject sender) {
-        if (MainPlayer.mainPlayer.currentBattleType == battleType.Campaign || MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+        if (MainPlayer.mainPlayer.currentBattleType == battleType.Arena || MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
             List<string> _tip = new List<string>();
             _tip.Add("当前战斗模式不能使用星魂");
             _tip.Add("0");
@@ -163,7 +163,7 @@ public class EmBattleView : MonoBehaviour {
 
         //有选择的星魂
         if (MainPlayer.mainPlayer.soulCheckTemp != null) {
-            if (MainPlayer.mainPlayer.currentBattleType == battleType.Campaign || MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+            if (MainPlayer.mainPlayer.currentBattleType == battleType.Arena || MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
                 List<string> _tip = new List<string>();
                 _tip.Add("当前战斗模式不能使用星魂");
                 _tip.Add("0");

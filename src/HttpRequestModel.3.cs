@@ -17,7 +17,7 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 MainPlayer.mainPlayer.currentHaveStudySoul.Add(int.Parse(jsonObj["star_soul_cz_char"]["star" + (i + 1).ToString()].ToString()));
             }
-            if (MainPlayer.mainPlayer.currentBattleType == battleType.BuildJordan)
+            if (MainPlayer.mainPlayer.currentBattleType == battleType.Arena)
             {
 
                 MainPlayer.mainPlayer.accountInfo.couponAdd = int.Parse(jsonObj["char"]["cha_coupon"].ToString()) - MainPlayer.mainPlayer.charCouponCount;

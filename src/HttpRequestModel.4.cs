@@ -626,7 +626,7 @@ public partial class HttpRequestModel : MonoBehaviour {
         {
             //创建成功
             MainPlayer.mainPlayer.charGoldCoinCount -= 100000;
-            Globe.MainPanel.GetComponent<MainView>().UnionOpen();
+            Globe.MainPanel.GetComponent<MainView>().UnionOpen(null);
         }
 
         gameObject.SendMessage("SubmitCreatUnionCompleteController", jsonRead["result"].ToString());
@@ -726,7 +726,7 @@ public partial class HttpRequestModel : MonoBehaviour {
         else if (jsonRead[0].ToString() == "c9e1074f5b3f9fc8ea15d152add07294")
         {
             //无人管理员——解散
-            Globe.MainPanel.GetComponent<MainView>().UnionOpen();
+            Globe.MainPanel.GetComponent<MainView>().UnionOpen(null);
         }
 
         gameObject.SendMessage("CancelJoinUnionCompleteController", jsonRead[0].ToString());

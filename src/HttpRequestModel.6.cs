@@ -622,6 +622,17 @@ public partial class HttpRequestModel : MonoBehaviour {
         form.AddField("sku_number", MainPlayer.mainPlayer.loginMark);
         Connect(serverUrl, form, StartMineDiggingsComplete, null);
     }
+    void StartMineDiggingsComplete(WWW www, object customParam)
+    {
+        var json = JsonMapper.ToObject(www.text);
+        if (json["result"].ToString() == "f899139df5e1059396431415e770c6dd")
+        {
+            MainPlayer.mainPlayer.myMineDiggingsId = int.Parse(json["diggings"]["diggings_id"].ToString());
+            MainPlayer.mainPlayer.diggingsCanGetGold = int.Parse(json["diggings"]["my_resource"].ToString());
+            MainPlayer.mainPlayer.diggingsLoseGold = int.Parse(json["diggings"]["lost_resource"].ToString());
+        }
+        gameObject.SendMessage("StartMineDiggingsCompleteController", json["result"].ToString());
+    }
     #endregion
     #endregion
 }

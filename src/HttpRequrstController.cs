@@ -156,7 +156,7 @@ public class HttpRequrstController : MonoBehaviour
         }
         else if (result.ToString() == "38b3eff8baf56627478ec76a704e9b52")
         {
-            if (MainPlayer.mainPlayer._saleType == SaleType.saleItem)
+            if (MainPlayer.mainPlayer._saleType == SaleType.GoldType)
             {
                 List<string> list = new List<string>();
                 list.Add("出售商品失败");
@@ -595,7 +595,7 @@ public class HttpRequrstController : MonoBehaviour
     }
     void CallOrAddGradeController()
     {
-        if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.CallPet)
+        if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.Call)
         {
             gameObject.SendMessage("CallPetModel");
         }
@@ -608,7 +608,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result == "f899139df5e1059396431415e770c6dd")
         {
-            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.CallPet)
+            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.Call)
             {
                 Globe.PetBagPanel.SendMessage("CallPetSucceed");
             }
@@ -619,7 +619,7 @@ public class HttpRequrstController : MonoBehaviour
         }
         else if (result == "38b3eff8baf56627478ec76a704e9b52")
         {
-            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.CallPet)
+            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.Call)
             {
                 List<string> list = new List<string>();
                 list.Add("魂石不足");
@@ -636,7 +636,7 @@ public class HttpRequrstController : MonoBehaviour
         }
         else if (result == "ec8956637a99787bd197eacd77acce5e")
         {
-            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.CallPet)
+            if (MainPlayer.mainPlayer.callOrGradeState == CallOrAddGradeState.Call)
             {
                 List<string> list = new List<string>();
                 list.Add("宠物已存在");
@@ -1140,7 +1140,7 @@ public class HttpRequrstController : MonoBehaviour
     }
     void DoOpenBoxController()
     {
-        if (MainPlayer.mainPlayer.boxOpenOnceOrNo == BoxOpenOnceOrNo.once)
+        if (MainPlayer.mainPlayer.boxOpenOnceOrNo == BoxIsOnce.Once)
         {
             
         }
@@ -1159,7 +1159,7 @@ public class HttpRequrstController : MonoBehaviour
         if (result == "f899139df5e1059396431415e770c6dd")
         {
             Globe.MainPanel.SendMessage("MoneyIsChange", moneyType.Coupon);
-            if (MainPlayer.mainPlayer.boxOpenOnceOrNo == BoxOpenOnceOrNo.once)
+            if (MainPlayer.mainPlayer.boxOpenOnceOrNo == BoxIsOnce.Once)
             {
                 Globe.BoxPanel.SendMessage("BoxOpenInit");
             }

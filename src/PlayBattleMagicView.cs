@@ -1001,7 +1001,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 				}else{
 					attackCount += 1;
 				}
-    		}else if(MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Npc ||
+    		}else if(MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Arena ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Arena ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Reward ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.BlunderAttack ||

@@ -64,6 +64,11 @@ namespace _BaseData
         acitve
     }
 
+    public enum TaskType
+    {
+        TaskChain = 1000 // assumed; task_type 3000 marks activities (TaskView.cs)
+    }
+
     public enum battleType
     {
         Arena,

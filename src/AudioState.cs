@@ -1,0 +1,13 @@
+namespace AssemblyCSharp
+{
+    public enum AudioState
+    {
+        succeed,
+        fail
+    }
+}
+
+// Imported by some scripts, which use nothing from them.
+namespace CSBase { }
+namespace CSBaseConstData { }
+namespace _Message { }
