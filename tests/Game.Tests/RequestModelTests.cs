@@ -1,0 +1,252 @@
+// The game core's request models of HttpRequestModel.11.cs (JOBS.md 7, 47-49, 64-68, 93) from their views' entries.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using _BaseData;
+using UnityEngine;
+using Xunit;
+
+public class RequestModelTests : GameTest
+{
+    const string Ok = "f899139df5e1059396431415e770c6dd";
+    readonly MainView main;
+
+    public RequestModelTests()
+    {
+        MainPlayer.mainPlayer.charID = 42;
+        MainPlayer.mainPlayer.loginMark = "mark";
+        Globe.UICamera = new GameObject("UICamera");
+        Globe.LoadingPanel = new GameObject("LoadingPanel");
+        Globe.LoadingPanel.SetActive(false);
+        CreateGameCore();
+        // The main screen answers its messages; its Start, which needs the whole screen, is left out.
+        main = new GameObject("MainPanel").AddComponent<MainView>();
+        main.enabled = false;
+        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
+        BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { insurance = 100 };
+    }
+
+    static string Json(string text) { return text.Replace('\'', '"').Replace("OK", Ok); }
+
+    static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+    static void Label(Component parent)
+    {
+        Make<UILabel>("Label").transform.parent = parent.transform;
+    }
+
+    DiggingsView Diggings()
+    {
+        BaseData.dict_diggingsScerchGoldConfig[5] = new DiggingsScerchGoldConf { scerch_cost = 100 };
+        MainPlayer.mainPlayer.attackOtherDiggingsCount = 5;
+        DiggingsView view = Make<DiggingsView>("DiggingsPanel");
+        for (int i = 0; i < 3; i++)
+        {
+            view.haveDefenderSprite.Add(Make<UISprite>("have"));
+            view.noDefenderSprite.Add(Make<UISprite>("no"));
+        }
+        view.plunderGoldPanel.SetActive(false);
+        Globe.DiggingsPanel = view.gameObject;
+        return view;
+    }
+
+    const string Found = "'search_char':{'defend_char1':'77','defend_char2':'0','defend_char3':'0','get_resource':'300','foe':'0','foeunion':'0','spar':'0','union_donate':'0'}";
+
+    [Fact]
+    public void BuyGoldSendsTheCountAndShowsTheGoldBought()
+    {
+        Reply("addGoldOrPower", Json("{'result':'OK','buy_num':'1','get_num':'5000','char':{'cha_gold':'6000','cha_coupon':'80','physical':'11'}}"));
+        MainPlayer.mainPlayer.addType = AddGoldOrPowerType.gold;
+        main.SendMessage("AddOneButtonClick", main.addOneButton.gameObject);
+        RunUntil(() => !main.addPanel.activeSelf);
+        Assert.Equal(new[] { "42", "1", "0", "mark" }, new[] { "char_id", "num", "mark", "sku_number" }.Select(f => Sent("addGoldOrPower")[f]));
+        Assert.Equal(1, MainPlayer.mainPlayer.addGoldCount);
+        Assert.Equal(5000, MainPlayer.mainPlayer.getGoldCount);
+        Assert.Equal(10, MainPlayer.mainPlayer.charPowerCount);
+        Assert.Equal("[ffffff]6000[-]", main.goldCoinCountLabel.text);
+    }
+
+    [Fact]
+    public void BuyGoldWithTooFewDiamondsChangesNothing()
+    {
+        Reply("addGoldOrPower", Json("{'result':'38b3eff8baf56627478ec76a704e9b52'}"));
+        main.SendMessage("AddOneButtonClick", main.addOneButton.gameObject);
+        RunUntil(() => !Globe.LoadingPanel.activeSelf);
+        Assert.True(main.addPanel.activeSelf);
+        Assert.Equal(0, MainPlayer.mainPlayer.addGoldCount);
+        Assert.Equal(0, MainPlayer.mainPlayer.getGoldCount);
+    }
+
+    [Fact]
+    public void SearchSendsTheFilterAndShowsTheMineFound()
+    {
+        DiggingsView view = Diggings();
+        Reply("searchDiggings", Json("{'result':'OK'," + Found + ",'char':{'cha_gold':'900'}}"));
+        view.SendMessage("AgainstScerchClick", view.againstScerch.gameObject);
+        view.SendMessage("PlunderScerchButtonClick", view.mineOrPlunderPanelScerchButton.gameObject);
+        RunUntil(() => view.plunderGoldPanel.activeSelf);
+        Assert.Equal("against", Sent("searchDiggings")["search"]);
+        Assert.Equal(77, MainPlayer.mainPlayer.plunderData.char_id);
+        Assert.Equal(900, MainPlayer.mainPlayer.charGoldCoinCount);
+        Assert.Equal("300", view.plunderGoldCountLabel.text);
+        Assert.False(view.haveDefenderSprite[1].gameObject.activeSelf);
+        Assert.False(Globe.LoadingPanel.activeSelf);
+    }
+
+    [Fact]
+    public void ViewTargetShowsTheDefendersCharacterAndPets()
+    {
+        DiggingsView view = Diggings();
+        Reply("getPlunderChar", Json("{'result':'OK','char':{'cha_name':'Foe','cha_job':'1','cha_sex':'0','cha_lv':'30','is_vip':'2',"
+            + "'cha_battlecount':'1234','justice_value':'5','union_name':'U'},'pet':[{'pet_type':'1001','pet_quality':'3','pet_grade':'1','pet_lv':'20'}]}"));
+        BaseData.dict_PetConfig[1001] = new PetCard { name = "Wolf", petIcon = "wolf" };
+        MainPlayer.mainPlayer.plunderData.char_id = 77;
+        view.myMineInfoPanel.SetActive(false);
+        view.plunderFightPanel.SetActive(false);
+        InitPetItemView pet = Make<InitPetItemView>("pet");
+        pet.haveDieMark = null;
+        pet.gradeSpriteList.Add(Make<UISprite>("grade"));
+        view.plunderPetItemList = new List<InitPetItemView> { pet };
+        view.SendMessage("GetCharBattleInfo", view.attackButton.gameObject);
+        RunUntil(() => view.plunderFightPanel.activeSelf);
+        Assert.Equal("77", Sent("getPlunderChar")["defend_char"]);
+        Assert.Equal("战斗力 : 1234", view.plunderTacticalLabel.text);
+        Assert.Equal("2 Foe", view.plunderHeadImage.charName.text);
+        Assert.Equal("wolf", pet.iconSprite.spriteName);
+        Assert.Equal("U", MainPlayer.mainPlayer.plunderCharBase.unionname);
+    }
+
+    [Fact]
+    public void CollectOreShowsTheInfoThenTakesTheGold()
+    {
+        DiggingsView view = Diggings();
+        Reply("getGoldInfo", Json("{'result':'OK','diggings':{'my_resource':'500','lost_resource':'40','box_num':'2'}}"));
+        Reply("getGold", Json("{'result':'OK','char':{'cha_gold':'1500','cha_coupon':'10'}}"));
+        view.getPanel.SetActive(false);
+        Host.Frame();
+        view.getGoldButton.gameObject.SendMessage("OnClick");
+        RunUntil(() => view.getPanel.activeSelf);
+        Assert.Equal(new[] { "+540", "+500", "-40", "+40", "x2" }, new[] { view.getLabel1, view.getLabel2, view.getLabel3, view.getLabel4, view.getLabel5 }.Select(l => l.text));
+        view.getButton.gameObject.SendMessage("OnClick");
+        RunUntil(() => !view.getGoldButton.gameObject.activeSelf);
+        Assert.Equal("0", Sent("getGold")["mark"]);
+        Assert.Equal(1500, MainPlayer.mainPlayer.charGoldCoinCount);
+        Assert.Equal(0, MainPlayer.mainPlayer.diggingsCanGetGold);
+        Assert.True(view.mineOrPlunderPanel.activeSelf);
+    }
+
+    [Fact]
+    public void DefenceLogListsTheRecordsAndItsButtonCounterAttacks()
+    {
+        DiggingsView view = Diggings();
+        Reply("openDefendRecord", Json("{'result':'OK','today':{'plunder_win':'1','plunder_fail':'2','plunder_gold':'300','defend_win':'3','defend_fail':'4','defend_gold':'50'},"
+            + "'record':[{'record_id':'9','attack_char':'77','attack_cha_name':'Foe','defend_char':'42','defend_cha_name':'Me','attack_result':'1',"
+            + "'attack_getresource':'50','attack_getspar':'0','attack_getdonate':'0'}]}"));
+        Reply("attackBack", Json("{'result':'OK'," + Found + ",'char':{'cha_gold':'900'}}"));
+        Label(view.instanceObj.AddComponent<InitBlunderDefendItemView>().attackBack);
+        view.recordLogPanel.SetActive(false);
+        view.SendMessage("DefenderRecordLogButtonClick", view.defenderRecordLogButton.gameObject);
+        RunUntil(() => view.recordLogPanel.activeSelf);
+        Assert.Equal("[ff0000]败[-]4", view.todayDefenderFailCountLabel.text);
+        InitBlunderDefendItemView row = view.content.Find((90000000 - 9).ToString()).GetComponent<InitBlunderDefendItemView>();
+        Assert.Equal("[691001]防守  Foe   [-][ff0000]失败[-]", row.attackName.text);
+        Assert.Equal("50", row.getGold.text);
+        row.attackBack.gameObject.SendMessage("OnClick");
+        RunUntil(() => view.plunderGoldPanel.activeSelf);
+        Assert.Equal("77", Sent("attackBack")["defend_char"]);
+        Assert.Equal("300", view.plunderGoldCountLabel.text);
+    }
+
+    [Fact]
+    public void SignInOpensWithTheCountAndClaimsTheNextDay()
+    {
+        BaseData.dict_ItemData[201001] = new ItemDataConfig { itemID = 201001, itemType = 2001, itemIcon = "stone", itemQuality = 2, itemName = "Stone" };
+        for (int day = 1; day <= 4; day++)
+        {
+            BaseData.dict_SignConfig[day] = new SignInfo { mon_id = day, item_id = 201001, item_num = 2 };
+        }
+        SignPetView sign = Make<SignPetView>("SignPanel");
+        sign.instanceObj.AddComponent<InitSignItemView>();
+        Globe.SignPanel = sign.gameObject;
+        MainPlayer.mainPlayer.lastSignDateTime = new DateTime(2014, 10, 1);
+        PlayerPrefs.SetString("isfirst", "nofirst");
+        Reply("openSign", Json("{'result':'OK','sign_count':'3'}"));
+        Reply("getSignItem", Json("{'result':'OK','sign_count':'4','bag':[201001,2]}"));
+        main.SendMessage("Sign_Open", main.gameObject);
+        RunUntil(() => sign.While_Open_Need_Show_count.text == "本月已累计签到3次");
+        GameObject day4 = sign.allSignItemPanel.transform.Find("4").gameObject;
+        Assert.False(day4.GetComponent<InitSignItemView>().Sprite_Mark.activeSelf);
+        day4.SendMessage("OnClick");
+        Assert.True(sign.SignItemGetPanel.activeSelf);
+        sign.Sign_Add_Ok_Button.gameObject.SendMessage("OnClick");
+        RunUntil(() => !sign.SignItemGetPanel.activeSelf);
+        Assert.Equal("4", Sent("getSignItem")["mon_id"]);
+        Assert.Equal("本月已累计签到4次", sign.While_Open_Need_Show_count.text);
+        Assert.True(day4.GetComponent<InitSignItemView>().Sprite_Mark.activeSelf);
+        Assert.True(MainPlayer.mainPlayer.HaveSigned);
+        Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[201001]);
+    }
+
+    [Fact]
+    public void FestivalOpensWithTheServersConfigAndAClaimRemovesTheActivity()
+    {
+        FestivalActivityView festival = Make<FestivalActivityView>("FestivalActivityPanel");
+        Label(festival.instanceButton.transform);
+        new GameObject("stateSprite").transform.parent = festival.instanceButton.transform;
+        festival.instanceButton.AddComponent<UIToggle>();
+        festival.allButtonPlane.gameObject.AddComponent<UIPanel>();
+        festival.contentGrid.gameObject.AddComponent<UIPanel>();
+        Label(festival.instanceObj.AddComponent<InitFestivalActivityItemView>().getButton);
+        Globe.FestivalActivityPanel = festival.gameObject;
+        Reply("getFestivalActivityConf", Json("{'result':'OK','activity':[{'activity_id':'501','activity_name':'New Year','activity_title':'Level 1','activity_type':'5',"
+            + "'introduce':'Reach level 1','condition_type':'1000','condition_count':'1','start_time':'2015-01-01','end_time':'2015-01-07','time_type':'1001',"
+            + "'buytime':'1','vip_lv':'0','type':'1000','item':[]}]}"));
+        Reply("openFestivalActivity", Json("{'result':'OK','activity':['501'],'day_rmb':'6'}"));
+        Reply("getFestivalActivity", Json("{'result':'OK'}"));
+        main.SendMessage("FestivalActivityButtonClick", main.gameObject);
+        RunUntil(() => festival.allButtonPlane.childCount == 1);
+        Assert.Equal("New Year", festival.allButtonPlane.Find("5").Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("2015.01.01~2015.01.07", festival.activityTimeLabel.text);
+        Assert.Equal(6, MainPlayer.mainPlayer.everyDayCostRmb);
+        Transform item = festival.activityItemPanel.Find("0501");
+        item.GetComponent<InitFestivalActivityItemView>().getButton.gameObject.SendMessage("OnClick");
+        RunUntil(() => festival.allButtonPlane.childCount == 0);
+        Assert.Equal("501", Sent("getFestivalActivity")["activity_id"]);
+        Assert.Empty(MainPlayer.mainPlayer.festivalActivitys);
+    }
+
+    [Fact]
+    public void ActivityGuideFetchesTheRemainingCounts()
+    {
+        Reply("getActivityGuideNum", Json("{'result':'OK','reward_num':'7','arena_num':'12'}"));
+        main.SendMessage("ActivityGuideButtonClick", main.gameObject);
+        RunUntil(() => MainPlayer.mainPlayer.arenaCurrentCount == 12);
+        Assert.Equal(7, MainPlayer.mainPlayer.rewardCurrentCount);
+        Assert.Equal("42", Sent("getActivityGuideNum")["char_id"]);
+        // MainView.GetActivityGuideNumSucceed was reached: it loads the panel's prefab, which the stand-in lacks.
+        Assert.Contains(Host.log, line => line.Contains("instantiate is null"));
+    }
+
+    [Fact]
+    public void HeartbeatAfterTheDailyResetTimeRefreshesTheCounters()
+    {
+        string chars = "";
+        for (int i = 1; i < 6; i++)
+        {
+            chars += ",'" + i + "':{'name':'C" + i + "','job':'1','lv':'1','sex':'0'}";
+        }
+        Reply("refreshFunction", Json("{'result':'OK','sectiontest':{'sectiontestmark':'1','boxsectiontest':'0'" + chars + "},'tasknode':['0','0','3001'],"
+            + "'mark':{'venturecount':'0','arenacount':'0','rewardcount':'0','openboxcount':'0'},'updatetime':'2015-01-01 08:00:00'}"));
+        MainPlayer.mainPlayer.functionLastRefreshTime = new DateTime(2014, 10, 1);
+        MainPlayer.mainPlayer.addGoldCount = 3;
+        MainPlayer.mainPlayer.boxFreeCount = 0;
+        Make<HeartBeatTick>("HeartBeat");
+        RunUntil(() => MainPlayer.mainPlayer.functionLastRefreshTime.Year == 2015);
+        Assert.Equal("42", Sent("refreshFunction")["char_id"]);
+        Assert.Equal(0, MainPlayer.mainPlayer.addGoldCount);
+        Assert.Equal(5, MainPlayer.mainPlayer.boxFreeCount);
+        Assert.Equal(20, MainPlayer.mainPlayer.arenaCurrentCount);
+        Assert.Equal(new[] { 3001 }, MainPlayer.mainPlayer.allTaskNode);
+        Assert.Equal("C5", MainPlayer.mainPlayer.sectionTestCharDate[5].charName);
+    }
+}
