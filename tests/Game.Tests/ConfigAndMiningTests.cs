@@ -1,0 +1,81 @@
+// The config bundle of a login (JOBS.md A) and start mining (JOBS.md 46).
+using System.IO;
+using System.Linq;
+using _BaseConfig;
+using _BaseData;
+using UnityEngine;
+using Xunit;
+
+public class ConfigAndMiningTests : GameTest
+{
+    class LoginPanelProbe : MonoBehaviour
+    {
+        public bool loginSucceed;
+        void LoginSucceed() { loginSucceed = true; }
+    }
+
+    // A bundle file read with XmlSerializer: ArrayOfX holding XArray with one record.
+    static void WriteArray(string bundle, string name, string record)
+    {
+        string array = name.Substring("ArrayOf".Length) + "Array";
+        File.WriteAllText(Path.Combine(bundle, name + ".xml"), ("<" + name + " xmlns:xsi='http://www.w3.org/2001/XMLSchema-instance'><"
+            + array + ">" + record + "</" + array + "></" + name + ">").Replace('\'', '"'));
+    }
+
+    [Fact]
+    public void ConfigBundleFillsTheTablesAndLoginCompleteFollows()
+    {
+        // The Player's config bundle (one record a file), with this test's skill, magic and effect records.
+        string name = Globe.StringEncryption("Config") + ".unity3d", bundle = Path.Combine(Host.streamingAssetsPath, name);
+        Directory.CreateDirectory(bundle);
+        foreach (string file in Directory.GetFiles(Path.Combine(Player.StreamingAssets, name)))
+            File.Copy(file, Path.Combine(bundle, Path.GetFileName(file)));
+        WriteArray(bundle, "ArrayOfMwSkillTemplate", "<MwSkillTemplate><SkillId>27010101</SkillId><Icon1>T1</Icon1><MagicID>5</MagicID>"
+            + "<UsageType>SingleBeneficial</UsageType><TargetParam xsi:type='MwEffectTargetCircle'/></MwSkillTemplate>");
+        WriteArray(bundle, "ArrayOfMagicData", "<MagicData><MagicID>5</MagicID><DoomAnimator><Effects><MagicEffect xsi:type='MagicEffect_Target'>"
+            + "<DelayTime>0.5</DelayTime><FileName>T2</FileName><LifeTime>2</LifeTime></MagicEffect></Effects></DoomAnimator></MagicData>");
+        WriteArray(bundle, "ArrayOfMwEffectTemplate", "<MwEffectTemplate><EffectId>3</EffectId><EffectIcon>buff</EffectIcon></MwEffectTemplate>");
+        Globe.filePath = "file://" + Host.streamingAssetsPath + "/";
+        GameObject core = CreateGameCore();
+        LoginPanelProbe login = core.GetComponent<HttpRequrstController>().loginPanel.AddComponent<LoginPanelProbe>();
+        Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
+
+        core.SendMessage("LoadConfigAndUI");
+        RunUntil(() => login.loginSucceed);
+
+        Assert.Single(BaseData.dict_ItemData);
+        Assert.Equal(99, BaseData.dict_charUpLevelExp.Count);
+        MwSkillTemplate skill = GameData.DictSkillTemplate[27010101];
+        Assert.Equal(new object[] { "T1", eUsageType.SingleBeneficial, typeof(MwEffectTargetCircle) }, new object[] { skill.Icon1, skill.UsageType, skill.TargetParam.GetType() });
+        MagicEffect effect = GameData.Dict_MagicID[skill.MagicID].DoomAnimator.Effects[0];
+        Assert.Equal(new object[] { typeof(MagicEffect_Target), 0.5f, "T2", 2f }, new object[] { effect.GetType(), effect.DelayTime, effect.FileName, effect.LifeTime });
+        Assert.Equal("buff", GameData.DictEffectTemplate[3].EffectIcon);
+    }
+
+    [Fact]
+    public void StartMiningSendsTheMineAndShowsIt()
+    {
+        Reply("scoopDiggings", "{'result':'f899139df5e1059396431415e770c6dd','diggings':{'diggings_id':'12002','my_resource':'30','lost_resource':'5'}}".Replace('\'', '"'));
+        MainPlayer.mainPlayer.charID = 42;
+        BaseData.dict_DiggingsConfig[12002] = new DiggingsConf { max_resource = 7200, resource_output = 10 };
+        BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { add_diggingsCount = 2 };
+        BaseData.dict_diggingsScerchGoldConfig[0] = new DiggingsScerchGoldConf { scerch_cost = 100 };
+        Globe.UICamera = new GameObject("UICamera");
+        Globe.LoadingPanel = new GameObject("LoadingPanel");
+        CreateGameCore();
+        DiggingsView view = new GameObject("DiggingsPanel").AddComponent<DiggingsView>();
+        Globe.DiggingsPanel = view.gameObject;
+        Host.Frame();
+
+        Player.Click(view.goldMineButton.gameObject);
+        Player.Click(view.mediumMineButton.gameObject);
+        RunUntil(() => !view.selectDiggingsSizePanel.activeSelf);
+
+        Assert.Equal("12002", Sent("scoopDiggings")["diggings_id"]);
+        Assert.Equal("42", Sent("scoopDiggings")["char_id"]);
+        Assert.Equal(12002, MainPlayer.mainPlayer.myMineDiggingsId);
+        Assert.False(Globe.LoadingPanel.activeSelf);
+        Assert.Equal(new[] { "+30", "-5", "(12:00)", "0/22", "中型金矿" },
+            new[] { view.myAllGoldLabel, view.myLoseLabel, view.surplusTimeLabel, view.plunderCountLabel, view.diggingsSizeLabel }.Select(l => l.text));
+    }
+}
