@@ -1002,7 +1002,6 @@ public class PlayBattleMagicView : MonoBehaviour {
 					attackCount += 1;
 				}
     		}else if(MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Arena ||
-			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Arena ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Reward ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.BlunderAttack ||
 			         MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.SectionTest ||
