@@ -149,7 +149,7 @@ public class PublicStaticFunction : MonoBehaviour {
                     MainPlayer.mainPlayer.allEquipID[int.Parse(json[i].ToString())] = int.Parse(json[i + 1].ToString());
                 }
             }
-            else
+            else if (int.Parse(json[i + 1].ToString()) != 0)
             {
                 MainPlayer.mainPlayer.allEquipID.Add(int.Parse(json[i].ToString()), int.Parse(json[i + 1].ToString()));
             }

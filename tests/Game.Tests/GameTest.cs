@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -88,6 +89,34 @@ public abstract class GameTest : IDisposable
         core.AddComponent<HttpRequestModel>();
         core.AddComponent<MyResourceManager>();
         return core;
+    }
+
+    /// <summary>The main screen answering its messages, its Start (which needs the whole screen) left out. Returns the
+    /// OpereteTips that reach it: they show on a prefab that is not written.</summary>
+    protected static List<List<string>> MainScreen()
+    {
+        MainView main = new GameObject("MainPanel").AddComponent<MainView>();
+        main.enabled = false;
+        main.uiPlay.gameObject.AddComponent<UIToggle>();
+        return main.gameObject.AddComponent<TipsTaken>().tips;
+    }
+
+    class TipsTaken : MonoBehaviour
+    {
+        public List<List<string>> tips = new List<List<string>>();
+        void OpereteTips(List<string> tip) { tips.Add(tip); }
+    }
+
+    /// <summary>A pet as the game API sends it: the fields SyncPet reads, at 1 (grade, items and extras at 0) unless given as "name=value".</summary>
+    protected static string Pet(int id, int type, params string[] fields)
+    {
+        Dictionary<string, string> pet = new Dictionary<string, string> { ["pet_id"] = id.ToString(), ["pet_type"] = type.ToString() };
+        foreach (string f in "quality lv exp hpmax physicalattack physicaldef magicattack magicdef hit dodge crit toughness attackspeed tactical".Split(' '))
+            pet["pet_" + f] = "1";
+        pet["pet_grade"] = "0";
+        for (int i = 1; i <= 4; i++) pet["item_id" + i] = pet["grade" + i] = pet["add_attribute" + i] = "0";
+        foreach (string f in fields) pet[f.Split('=')[0]] = f.Split('=')[1];
+        return "{\"" + string.Join("\",\"", pet.Select(p => p.Key + "\":\"" + p.Value)) + "\"}";
     }
 
     /// <summary>Runs frames until done holds; fails the test if it never does.</summary>
