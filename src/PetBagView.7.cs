@@ -375,7 +375,7 @@ public partial class PetBagView : MonoBehaviour {
 		for(int i = 1; allExp >= _BaseData.BaseData.dict_petUpLevelExp[i]; i++)
 		{
 			allExp -= _BaseData.BaseData.dict_petUpLevelExp[i];
-			result = i;
+			result = i + 1;
 		}
 		return result < secondLvel ? secondLvel : result;
 	}
