@@ -218,7 +218,7 @@ public class BagView : UnityEngine.MonoBehaviour {
 		Globe.SetLoadingPanelAtive();
 		
 		//拼接文本格式
-		MainPlayer.mainPlayer.hornContext = "[74ecdd][喇叭 " + MainPlayer.mainPlayer.charName + "] [-]" + this.hornPaneltextFieldInput.value;
+		MainPlayer.mainPlayer.hornContext = this.hornPaneltextFieldInput.value == string.Empty ? string.Empty : "[74ecdd][喇叭 " + MainPlayer.mainPlayer.charName + "] [-]" + this.hornPaneltextFieldInput.value;
 		
 		Globe.gameCore.SendMessage("HornUseContrller");
 	}

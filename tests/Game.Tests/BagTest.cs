@@ -148,7 +148,7 @@ public class BagTest : GameTest
     }
 
     [Fact]
-    public void HornSendsTheMessageToWorldChat()
+    public void HornSendsTheMessageToWorldChatAndRefusesAnEmptyOne()
     {
         Reply("useConsumables", OK + ",\"bag\":[237001,1]}");
         Item(237001, 3104);
@@ -156,13 +156,15 @@ public class BagTest : GameTest
         BagView bag = OpenBagAt(237001, 237001, 2);
 
         Click(bag.useButton);
+        Click(bag.hornPanelConfromButton);
+        Assert.Equal(new[] { "公告不能为空，请重新输入", "0" }, tips[0].ToArray());
         bag.hornPaneltextFieldInput.value = "hello";
         Click(bag.hornPanelConfromButton);
         RunUntil(() => !bag.hornPanel.activeSelf);
 
         Assert.Equal("[74ecdd][喇叭 Hero] [-]hello", Sent("useConsumables")["content"]);
         Assert.Equal("237001", Sent("useConsumables")["item_id"]);
-        Assert.Equal(new[] { "公告发送成功", "1" }, tips[0].ToArray());
+        Assert.Equal(new[] { "公告发送成功", "1" }, tips[1].ToArray());
         Assert.Equal(1, MainPlayer.mainPlayer.allEquipID[237001]);
     }
 
