@@ -202,6 +202,20 @@ public class AdventureArenaRewardTests : ScreenTest
         Assert.False(Globe.tipsPanel.activeSelf);
     }
 
+    [Theory]
+    [InlineData("SelectArenaEnemy")]
+    [InlineData("ResquestEmBattleData")]
+    public void ChallengingWithNoAttemptsLeftOnlyTips(string handler)
+    {
+        MainPlayer.mainPlayer.arenaCurrentCount = 0;
+        MonoBehaviour view = handler == "SelectArenaEnemy" ? Arena() : Reward();
+
+        view.SendMessage(handler, new GameObject("1501"));
+
+        Assert.Equal("挑战次数不足", tips.Single());
+        NotRequested("lineup");
+    }
+
     static RewardView Reward()
     {
         BaseData.dict_vipPrivilegeConfig[1] = new VipPrivilegeConf { add_rewardCount = 3 };
