@@ -119,6 +119,25 @@ public abstract class GameTest : IDisposable
         return "{\"" + string.Join("\",\"", pet.Select(p => p.Key + "\":\"" + p.Value)) + "\"}";
     }
 
+    /// <summary>Player 42 signed in, the game core and the main screen answering its messages
+    /// (its Start, which needs the whole screen, left out), with the loading and tips panels.</summary>
+    protected static MainView CreateMainScreen()
+    {
+        MainPlayer.mainPlayer.charID = 42;
+        MainPlayer.mainPlayer.loginMark = "mark";
+        Globe.UICamera = new GameObject("UICamera");
+        Globe.LoadingPanel = new GameObject("LoadingPanel");
+        Globe.LoadingPanel.SetActive(false);
+        Globe.tipsPanel = new GameObject("TipsPanel");
+        new GameObject("Label").AddComponent<UILabel>().transform.parent = Globe.tipsPanel.transform;
+        Globe.tipsPanel.SetActive(false);
+        CreateGameCore();
+        MainView main = new GameObject("MainPanel").AddComponent<MainView>();
+        main.enabled = false;
+        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
+        return main;
+    }
+
     /// <summary>Runs frames until done holds; fails the test if it never does.</summary>
     protected static void RunUntil(Func<bool> done, int maxFrames = 2000)
     {
