@@ -2239,7 +2239,7 @@ public class MainView : MonoBehaviour {
         }
 
         // 5份商店刷新
-        if (MainPlayer.mainPlayer.lastRefreshTime.Year == 1)
+        if (MainPlayer.mainPlayer.lastRefreshTime.Year == 1 || System.DateTime.Now.Date > MainPlayer.mainPlayer.lastRefreshTime.Date)
         {
             Globe.gameCore.SendMessage("ShopOpenController");
             Globe.LoadingPanel.SetActive(true);

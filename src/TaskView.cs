@@ -217,7 +217,7 @@ public class TaskView : MonoBehaviour {
                 }
                 break;
             case 1007:
-                if (MainPlayer.mainPlayer.battleWinCount >= BaseData.dict_FestivalActivityConfig[_taskId].condition_count)
+                if (MainPlayer.mainPlayer.battleWinCount >= BaseData.dict_TaskConfig[_taskId].condition_count)
                 {
                     return true;
                 }
