@@ -7,17 +7,11 @@ using Xunit;
 public class BagTest : GameTest
 {
     const string OK = "{\"result\":\"f899139df5e1059396431415e770c6dd\"";
-    readonly GameObject core;
     readonly List<List<string>> tips;
 
     public BagTest()
     {
-        MainPlayer.mainPlayer.charID = 42;
-        MainPlayer.mainPlayer.loginMark = "mark";
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        core = CreateGameCore();
-        tips = MainScreen();
+        tips = TipsOf(CreateMainScreen());
     }
 
     static void Item(int id, int type, int price = 0, int refining = 0)
@@ -73,7 +67,7 @@ public class BagTest : GameTest
         Item(201001, 2001);
         BagView bag = Bag();
 
-        core.SendMessage("BagOpenController");
+        Globe.gameCore.SendMessage("BagOpenController");
         RunUntil(() => bag.gameObject.activeSelf);
 
         Assert.Equal("42", Sent("openbag")["char_id"]);

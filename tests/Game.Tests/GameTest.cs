@@ -91,13 +91,9 @@ public abstract class GameTest : IDisposable
         return core;
     }
 
-    /// <summary>The main screen answering its messages, its Start (which needs the whole screen) left out. Returns the
-    /// OpereteTips that reach it: they show on a prefab that is not written.</summary>
-    protected static List<List<string>> MainScreen()
+    /// <summary>The OpereteTips that reach the main screen from now on: they show on a prefab that is not written.</summary>
+    protected static List<List<string>> TipsOf(MainView main)
     {
-        MainView main = new GameObject("MainPanel").AddComponent<MainView>();
-        main.enabled = false;
-        main.uiPlay.gameObject.AddComponent<UIToggle>();
         return main.gameObject.AddComponent<TipsTaken>().tips;
     }
 

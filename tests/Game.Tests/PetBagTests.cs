@@ -15,12 +15,7 @@ public class PetBagTests : GameTest
 
     public PetBagTests()
     {
-        MainPlayer.mainPlayer.charID = 42;
-        MainPlayer.mainPlayer.loginMark = "mark";
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        CreateGameCore();
-        tips = MainScreen();
+        tips = TipsOf(CreateMainScreen());
         // Two pet types whose four slots take items 101-104 at every quality; tables that differ by level and grade.
         foreach (int type in new[] { 1001, 1002 })
         {
