@@ -1,0 +1,443 @@
+// The union screen (JOBS.md S, jobs 73-85): MyUnionView and the union panels against the GameServer stand-in.
+using System.Collections.Generic;
+using _BaseData;
+using UnityEngine;
+using Xunit;
+
+public class UnionTests : GameTest
+{
+    const string OK = "{'result':'f899139df5e1059396431415e770c6dd'";
+    const string Refused = "{'result':'38b3eff8baf56627478ec76a704e9b52'}";
+    const string Member = "{'cha_id':'7','cha_name':'Hero','cha_job':'1','cha_sex':'0','cha_lv':'20','union_limit':'1','login_time':'2015-01-01 10:00:00',"
+        + "'battle':'900','cha_battlecount':'900','current_uniondonate':'12','is_vip':'1'}";
+    const string Union = "{'union':{'union_id':'3','union_name':'Bears','union_cdr':'Hero','union_notice':'Hi','union_icon':'i1','union_current':'1',"
+        + "'max_member':'20','union_lv':'2','union_build':'10','expedition':'0','point':'101','union':'0'},'member':[" + Member + "]}";
+    readonly GameObject core;
+    readonly MainView main;
+    readonly MyUnionView view;
+    readonly List<string> tips = new List<string>();
+
+    public UnionTests()
+    {
+        MainPlayer.mainPlayer.charID = 7;
+        MainPlayer.mainPlayer.loginMark = "mark";
+        MainPlayer.mainPlayer.unionId = 3;
+        MainPlayer.mainPlayer.unionJob = 1;
+        AddMember(7, "Hero", 1);
+        AddMember(8, "Ann", 4);
+        Reply("refreshFunction", "{\"result\":\"0\"}");
+        Globe.UICamera = new GameObject("UICamera");
+        Globe.LoadingPanel = new GameObject("LoadingPanel");
+        Globe.BackGroundAudio = new GameObject("Audio").AddComponent<AudioSource>();
+        GameObject tipsButtons = new GameObject("TipsPanel");
+        tipsButtons.transform.parent = Globe.UICamera.transform;
+        foreach (string b in new[] { "CancelButton", "OkButton", "CloseButton" }) new GameObject(b).transform.parent = tipsButtons.transform;
+        Globe.tipsPanel = new GameObject("tips");
+        Label(Globe.tipsPanel);
+        core = CreateGameCore();
+        main = new GameObject("MainPanel").AddComponent<MainView>();
+        main.payItemList = new List<InitEquipItemView>();
+        // OpereteTips shows its text on a prefab that is not written: the tips are taken where they reach the panel.
+        main.gameObject.AddComponent<Tips>().list = tips;
+
+        // The union panel as its prefab gives it: sub-panels hidden, a promote button named with its post, labelled items.
+        GameObject panel = new GameObject("MyUnionPanel");
+        panel.SetActive(false);
+        view = panel.AddComponent<MyUnionView>();
+        foreach (GameObject sub in new[] { view.managerPanel, view.checkPanel, view.donatePanel, view.researchPanel, view.skillUpPanel, view.salaryPanel, view.againstPanel, view.recordPanel })
+            sub.SetActive(false);
+        view.changeLimitButtons.Add(new GameObject("2").AddComponent<UIButton>());
+        Label(view.activityItem.logButton.gameObject);
+        Label(view.againstItem);
+        Globe.MyUnionPanel = panel;
+    }
+
+    class Tips : MonoBehaviour
+    {
+        public List<string> list;
+        void OpereteTips(List<string> tip) { list.Add(tip[0]); }
+    }
+
+    static string J(string json) { return json.Replace('\'', '"'); }
+
+    static void Label(GameObject parent)
+    {
+        new GameObject("Label").AddComponent<UILabel>().transform.parent = parent.transform;
+    }
+
+    static void AddMember(int id, string name, int post)
+    {
+        MainPlayer.mainPlayer.myUnionMemberList[id] = new CharBaseData { charId = id, charName = name, charJob = 1, charLevel = 20, union_limit = post, vip_level = 1, login_time = "2015-01-01 10:00:00" };
+    }
+
+    static void Click(Component c) { Click(c.gameObject); }
+
+    static void Click(GameObject go) { UIEventListener.Get(go).onClick(go); }
+
+    // The screen as MainView leaves it open: MyUnionOpen shown, the buttons wired.
+    void Open()
+    {
+        Globe.MyUnionPanel.SetActive(true);
+        Globe.MyUnionPanel.SendMessage("MyUnionOpen");
+        Host.Frame();
+    }
+
+    static T Item<T>(UIGrid grid, string name) where T : Component
+    {
+        return grid.transform.Find(name).GetComponent<T>();
+    }
+
+    [Fact]
+    public void UnionButtonOpensMyUnionWithItsMembers()
+    {
+        MainPlayer.mainPlayer.myUnionMemberList.Clear();
+        MainPlayer.mainPlayer.charLevle = 20;
+        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
+        Reply("getUnionPointOwner", "{\"result\":\"0\"}");
+        Reply("openUnion", J("{'result':'ec8956637a99787bd197eacd77acce5e','union':" + Union
+            + ",'union_activity':null,'pointbattle':null,'unionbattle':'0','union_diggings':null,'activity_id':'0'}"));
+
+        main.UnionOpen(null);
+        RunUntil(() => view.unionNameLabel.text == "Bears");
+
+        Assert.True(Globe.MyUnionPanel.activeSelf);
+        Assert.Equal("7", Sent("openUnion")["char_id"]);
+        Assert.Equal("Lv.2", view.unionLvLabel.text);
+        Assert.Equal("1/20", view.unionMemberLabel.text);
+        Assert.Equal(1, MainPlayer.mainPlayer.unionJob);
+        Assert.True(view.managerButtons.activeSelf);
+        Assert.Equal("Hero", Item<InitMyUnionItemView>(view.memberGrid, "7").name.text);
+    }
+
+    [Fact]
+    public void ApprovedApplicantJoinsTheMembers()
+    {
+        Reply("showApplyMember", J(OK + ",'union_post':[" + Member.Replace("'7'", "'9'").Replace("Hero", "Cid") + "]}"));
+        Reply("refuseAndApplyUnion", J(OK + "}"));
+        Open();
+
+        Click(view.checkButton);
+        RunUntil(() => view.checkPanel.activeSelf);
+        Click(Item<InitMyUnionItemView>(view.checkGrid, "9").allowButton);
+        RunUntil(() => view.memberGrid.transform.Find("9") != null && view.checkGrid.transform.childCount == 0);
+
+        Assert.Equal("100", Sent("refuseAndApplyUnion")["stats"]);
+        Assert.Equal("9", Sent("refuseAndApplyUnion")["checkchar_id"]);
+        Assert.Equal("Cid", MainPlayer.mainPlayer.myUnionMemberList[9].charName);
+    }
+
+    [Fact]
+    public void PresidentPromotesAndRemovesMembers()
+    {
+        AddMember(9, "Cid", 4);
+        Reply("promoteUnionChar", J(OK + "}"));
+        Reply("delUnionMember", J(OK + "}"));
+        Open();
+
+        Click(view.memberGrid.transform.Find("8").gameObject);
+        Assert.True(view.managerPanel.activeSelf);
+        Click(view.changeLimitButtons[0]);
+        RunUntil(() => !view.managerPanel.activeSelf);
+        Assert.Equal("2", Sent("promoteUnionChar")["mark"]);
+        Assert.Equal("8", Sent("promoteUnionChar")["char_ed"]);
+        RunUntil(() => Item<InitMyUnionItemView>(view.memberGrid, "8").unionJob.text.StartsWith("职位 : 元老"));
+
+        Click(view.memberGrid.transform.Find("9").gameObject);
+        Click(view.deleteMemberButton);
+        RunUntil(() => view.memberGrid.transform.Find("9") == null && !view.managerPanel.activeSelf);
+        Assert.Equal("9", Sent("delUnionMember")["delchar_id"]);
+        Assert.False(MainPlayer.mainPlayer.myUnionMemberList.ContainsKey(9));
+    }
+
+    [Fact]
+    public void NameAndNoticeChange()
+    {
+        Reply("updateUnionNameNoticeIcon", J(OK + "}"));
+        Open();
+
+        view.nameInput.value = "Tigers";
+        Click(view.nameOkButton);
+        RunUntil(() => view.unionNameLabel.text == "Tigers");
+        Assert.Equal("Tigers", Sent("updateUnionNameNoticeIcon")["union_name"]);
+
+        view.noticeInput.value = "Meet at noon";
+        Click(view.noticeOkButton);
+        RunUntil(() => view.unionNoticeLabel.text == "Meet at noon");
+        Assert.Equal("Meet at noon", Sent("updateUnionNameNoticeIcon")["union_notice"]);
+    }
+
+    [Fact]
+    public void MemberQuitsTheUnion()
+    {
+        MainPlayer.mainPlayer.unionJob = 4;
+        Reply("outUnion", J(OK + "}"));
+        Open();
+
+        Click(view.quitButton);
+        RunUntil(() => !Globe.MyUnionPanel.activeSelf);
+        Assert.Equal("7", Sent("outUnion")["delchar_id"]);
+        Assert.Equal(0, MainPlayer.mainPlayer.unionId);
+    }
+
+    [Fact]
+    public void PresidentDissolvesTheUnionAfterConfirming()
+    {
+        Reply("dissolveUnion", J(OK + "}"));
+        Open();
+
+        Click(view.dissolveButton);
+        Assert.Equal("是否确定解散公会！", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
+        Click(Globe.UICamera.transform.Find("TipsPanel/CancelButton").gameObject);
+        RunUntil(() => !Globe.MyUnionPanel.activeSelf);
+        Assert.Equal("3", Sent("dissolveUnion")["union_id"]);
+        Assert.Equal(0, MainPlayer.mainPlayer.unionId);
+        Assert.Equal(new[] { "解散公会成功" }, tips.ToArray());
+    }
+
+    [Fact]
+    public void UnionShopSellsForDonation()
+    {
+        BaseData.dict_ItemData[201001] = new ItemDataConfig { itemID = 201001, itemType = 2001, itemIcon = "stone", itemQuality = 2, itemName = "Stone" };
+        MainPlayer.mainPlayer.unionShopItemInfo[1] = new ShopConf { good_id = 1, item_id = 201001, number = 1, price = 10, price_type = 1003 };
+        MainPlayer.mainPlayer.unionShopIsBuy = "999999";
+        MainPlayer.mainPlayer.charUnionDonate = 30;
+        Reply("openAllShop", J(OK + ",'union_shop':{'upd_time':'2015-01-01 10:00:00'}}"));
+        Reply("buyGoods", J(OK + ",'isbuy':'199999','char':{'union_donate':'20'}}"));
+        GameObject shopPanel = new GameObject("UnionShopPanel");
+        shopPanel.SetActive(false);
+        shopPanel.AddComponent<UIPanel>();
+        ShopView shop = shopPanel.AddComponent<ShopView>();
+        shop.buyPanel.AddComponent<UIPanel>();
+        for (int i = 0; i < 6; i++)
+        {
+            shop.shopItemPrice.Add(new GameObject().AddComponent<UILabel>());
+            shop.shopItemCount.Add(new GameObject().AddComponent<UILabel>());
+            shop.shopItemName.Add(new GameObject().AddComponent<UILabel>());
+            shop.shopItemQuailty.Add(new GameObject().AddComponent<UISprite>());
+            shop.shopItemIcon.Add(new GameObject().AddComponent<UISprite>());
+            shop.shopItemPriceType.Add(new GameObject().AddComponent<UISprite>());
+            shop.shopItemInvaild.Add(new GameObject());
+            shop.shopItemType.Add(new GameObject());
+            shop.shopItemObject.Add(new GameObject());
+        }
+        Globe.UnionShopPanel = shopPanel;
+        Open();
+
+        Click(view.shopButton);
+        RunUntil(() => shop.shopNameLabel.text == "公会商店");
+        Assert.Equal("1001", Sent("openAllShop")["mark"]);
+        Assert.Equal("stone", shop.shopItemIcon[0].spriteName);
+        Host.Frame();
+        Click(shop.shopItemObject[0]);
+        Click(shop.buyPanelButButton);
+        RunUntil(() => !shop.buyPanel.activeSelf);
+        Assert.Equal("1", Sent("buyGoods")["item_id"]);
+        Assert.Equal("20", shop.ContributeLabel.text);
+        Assert.True(shop.shopItemInvaild[0].activeSelf);
+    }
+
+    [Fact]
+    public void GoldPoolShowsAndPaysMyShare()
+    {
+        Reply("openUnionBuild", J(OK + ",'resource':{'last_buildgold':'1','last_uniongold':'2','lose_gold':'0','gold':'300','last_pointgold':'4','current_gold':'1000'}}"));
+        Reply("getMyGoldCoupon", J(OK + ",'char':{'cha_gold':'5300'}}"));
+        Open();
+
+        Click(view.getGoldButton);
+        RunUntil(() => view.salaryPanel.activeSelf);
+        Assert.Equal("341007", Sent("openUnionBuild")["type_id"]);
+        Assert.Equal("1000", view.salaryUnionGoldLabel.text);
+        Assert.Equal("300", view.salaryMyGoldLabel.text);
+
+        Click(view.salaryGetButton);
+        RunUntil(() => view.salaryMyGoldLabel.text == "0");
+        Assert.Equal("700", view.salaryUnionGoldLabel.text);
+        Assert.False(view.salaryGetButton.isEnabled);
+        Assert.Equal(5300, MainPlayer.mainPlayer.charGoldCoinCount);
+    }
+
+    [Fact]
+    public void DonationRaisesTheUnionAndARefusedEncouragementIsReported()
+    {
+        MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id = 341001;
+        Reply("getUnionData", J(OK + ",'union':" + Union + "}"));
+        Reply("donateMaterial", J(OK + ",'union':{'union_lv':'3','max_member':'25','union_build':'40'},'char':{'union_donate':'15','cha_gold':'100'},'member':["
+            + Member.Replace("'12'", "'15'") + "]}"));
+        Reply("cdrEncourage", J(Refused));
+        Open();
+
+        Click(view.donateButton);
+        RunUntil(() => view.donatePanel.activeSelf);
+        Assert.Equal("12", Item<InitDonateRankView>(view.donateGrid, "1").rankDonate.text);
+
+        Click(view.donateGoldButton);
+        RunUntil(() => view.donateLvLabel.text == "Lv.3");
+        Assert.Equal("1", Sent("donateMaterial")["position"]);
+        Assert.Equal("341001", Sent("donateMaterial")["type_id"]);
+        Assert.False(view.donateGoldButton.isEnabled);
+        Assert.Equal(100, MainPlayer.mainPlayer.charGoldCoinCount);
+        RunUntil(() => Item<InitDonateRankView>(view.donateGrid, "1").rankDonate.text == "15");
+
+        Click(view.buildEncourageToggle);
+        RunUntil(() => tips.Count == 1);
+        Assert.Equal("不是会长，更改失败", tips[0]);
+    }
+
+    [Fact]
+    public void ResearchCenterUpgradesASkillByDonation()
+    {
+        BaseData.dict_UnionSkillConfig[110001] = new UnionBuildingConf { buildType_id = 110001, buildName = "Blade", buildIcon = "blade", buildDescribe = "" };
+        BaseData.dict_UnionBuildLvConfig[1100012] = new UnionBuildingLvConf { buildType_id = 110001, buildLv = 2, buildNeedExp = 100, physicalAttack = 5 };
+        foreach (string magic in new[] { "T220031", "T220032", "T220033", "T220034", "T220035" }) Globe.allSceneMagicObject[magic] = new GameObject(magic);
+        Globe.UnionBuildPanel = new GameObject("UnionBuildPanel").AddComponent<UnionBuildView>().gameObject;
+        Reply("oepnSkillArms", J(OK + ",'armsskill':[{'skill_id':'110001','skill_lv':'2'}]}"));
+        Reply("upSkillArms", J(OK + ",'skillarms':{'current_lv':'2','current_exp':'30','is_add':'1'},'donatemark':'0'}"));
+        Reply("updateSkill", J(OK + ",'char':{'union_donate':'8'},'union_skill':['3'],'pet':[]}"));
+        Open();
+
+        Click(view.researchButton);
+        RunUntil(() => view.researchPanel.activeSelf);
+        InitUnionSkillPetView skill = Item<InitUnionSkillPetView>(view.researchGrid, "110001");
+        Assert.Equal("100", skill.needExp.text);
+        Click(skill.levelUpButton);
+        RunUntil(() => view.skillUpPanel.activeSelf);
+        Assert.Equal("110001", Sent("upSkillArms")["upgrade"]);
+        Assert.Equal("30", view.skillExpLabel.text);
+        Assert.True(view.skillEncourageToggle.value);
+
+        Click(view.skillDonateCouponButton);
+        RunUntil(() => view.skillLvLabel.text == "Lv.3");
+        Assert.Equal("2", Sent("updateSkill")["position"]);
+        Assert.Equal(8, MainPlayer.mainPlayer.charUnionDonate);
+    }
+
+    [Fact]
+    public void BaseWarAndExpeditionOpenTheirPanels()
+    {
+        BaseData.dict_UnionBaseWarConfig[101] = new UnionBaseWarConf { uid = 101, baseWarName = "Fort", baseWarDescribe = "", monsterId = 301 };
+        BaseData.dict_MonsterInfoConfig[301] = new PetCard { name = "Ogre", quality = 1, property = 1, petModel = "ogre", grade = 1, levle = 10 };
+        BaseData.dict_UnionStrongPointMonsterConfig[301] = new UnionActivityMonsterConf { monsterId = 301, win_drop = 1 };
+        BaseData.dict_UnionDropConfig[1] = new UnionDropConf { gold = 100, donate = 5, dropList = new List<int> { 9 } };
+        BaseData.dict_DropConfig[9] = new DropConfig();
+        BaseData.dict_UnionActivityTimeConfig[20] = new UnionActivityStartTimeConf { activityId = 20, activityType = 2000, activityName = "Base war" };
+        BaseData.dict_UnionActivityTimeConfig[21] = new UnionActivityStartTimeConf { activityId = 21, activityType = 1000, activityName = "Expedition" };
+        MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId = 101;
+        MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId = 301;
+        MainPlayer.mainPlayer.isUnionActivityStart = true;
+        MainPlayer.mainPlayer.unionActivityCurrentId = 20;
+        Reply("getUnionPointApplyChar", J(OK + ",'char':'0','union_point':[]}"));
+        Reply("getUnionExpeditionApplyChar", J(OK + ",'char':'8'}"));
+        Globe.BaseWarBattlePanel = BattlePanel("BaseWarBattlePanel");
+        Globe.ExpeditionPanel = BattlePanel("ExpeditionPanel");
+        Open();
+
+        Assert.True(view.activityItem.gameObject.activeSelf);
+        Click(view.activityItem.logButton);
+        RunUntil(() => Globe.BaseWarBattlePanel.activeSelf);
+        BaseWarBattleView baseWar = Globe.BaseWarBattlePanel.GetComponent<BaseWarBattleView>();
+        Assert.Equal("Fort", baseWar.baseNameLabel.text);
+        Assert.Equal("noJoin", baseWar.joinButton.name);
+        Assert.Equal("3", Sent("getUnionPointApplyChar")["union_id"]);
+
+        MainPlayer.mainPlayer.unionActivityCurrentId = 21;
+        Click(view.activityItem.logButton);
+        RunUntil(() => Globe.ExpeditionPanel.activeSelf);
+        Assert.Equal(new List<int> { 8 }, MainPlayer.mainPlayer.joinActivityUnionCharId);
+        RunUntil(() => Globe.ExpeditionPanel.GetComponent<BaseWarBattleView>().joinButton.name == "noJoin");
+    }
+
+    static GameObject BattlePanel(string name)
+    {
+        GameObject panel = new GameObject(name);
+        panel.SetActive(false);
+        BaseWarBattleView view = panel.AddComponent<BaseWarBattleView>();
+        Label(view.joinButton.gameObject);
+        view.charItemInstance.AddComponent<InitHeadImageView>();
+        return panel;
+    }
+
+    [Fact]
+    public void UnionBattleOpensAndIsJoinedAndLeft()
+    {
+        BaseData.dict_UnionActivityTimeConfig[30] = new UnionActivityStartTimeConf { activityId = 30, activityType = 3000, activityName = "Union battle", activityDescribe = "Fight" };
+        BaseData.dict_UnionDropConfig[1001] = new UnionDropConf { gold = 100, donate = 5, dropList = new List<int> { 9 } };
+        BaseData.dict_DropConfig[9] = new DropConfig();
+        MainPlayer.mainPlayer.isUnionActivityStart = true;
+        MainPlayer.mainPlayer.unionActivityCurrentId = 30;
+        MainPlayer.mainPlayer.againstUnionName = "Owls";
+        foreach (string magic in new[] { "T220031", "T220032", "T220033", "T220034", "T220035" }) Globe.allSceneMagicObject[magic] = new GameObject(magic);
+        GameObject buildPanel = new GameObject("UnionBuildPanel");
+        buildPanel.SetActive(false);
+        UnionBuildView build = buildPanel.AddComponent<UnionBuildView>();
+        Label(build.joinButton.gameObject);
+        Globe.UnionBuildPanel = buildPanel;
+        Reply("getUnionExpeditionApplyChar", J(OK + ",'char':'8'}"));
+        Reply("applyEepeditionPoint", J(OK + "}"));
+        Reply("getExpedition", J(OK + "}"));
+        Reply("cancelAddUnionExpeditionPoint", J(OK + "}"));
+        Open();
+
+        Click(view.activityItem.logButton);
+        RunUntil(() => build.unionNameLabel.text == "Owls");
+        Assert.Equal("1", build.joinCountLabel.text);
+        Assert.Equal("Fight", build.activityDescribeLabel.text);
+        Host.Frame();
+
+        Click(build.joinButton);
+        RunUntil(() => build.joinCountLabel.text == "2");
+        Assert.Equal("haveJoin", build.joinButton.name);
+        Assert.Equal("7", Sent("applyEepeditionPoint")["char_id"]);
+        Click(build.joinButton);
+        RunUntil(() => build.joinCountLabel.text == "1");
+        Assert.Equal("noJoin", build.joinButton.name);
+        Assert.Equal("3", Sent("cancelAddUnionExpeditionPoint")["union_id"]);
+    }
+
+    [Fact]
+    public void PresidentSetsAHostileUnion()
+    {
+        Reply("showAllUnion", J(OK + ",'union':[{'union_id':'5','union_name':'Owls'}]}"));
+        Reply("setHostilityUnion", J(OK + "}"));
+        Open();
+
+        Click(view.againstButton);
+        RunUntil(() => view.againstPanel.activeSelf);
+        Transform owls = view.againstGrid.transform.Find("5");
+        Assert.Equal("Owls", owls.Find("Label").GetComponent<UILabel>().text);
+        Click(owls.gameObject);
+        RunUntil(() => view.againstUnionLabel.text == "Owls");
+        Assert.Equal("5", Sent("setHostilityUnion")["hostilityunion_id"]);
+        Assert.False(view.againstPanel.activeSelf);
+        Assert.Equal(new[] { "设置成功" }, tips.ToArray());
+    }
+
+    [Fact]
+    public void BattleRecordListsDefencesAndAttacks()
+    {
+        Reply("getUnionBattleRecord", J(OK + ",'union':{'unionbattle':'1200','attackwin':'1','attacklost':'0','wingold':'50','defendwin':'0','defendlost':'1','lostgold':'30',"
+            + "'defendrecord':[{'uid':'1','result':'0','defendunionname':'Bears','lostgold':'30'}],'attackrecord':[{'uid':'2','result':'1','defendunionname':'Owls','getgold':'50'}]}}"));
+        Open();
+
+        Click(view.recordButton);
+        RunUntil(() => view.recordPanel.activeSelf);
+        Assert.Equal("1200", view.recordTacticalLabel.text);
+        InitUnionRecordItemView defence = Item<InitUnionRecordItemView>(view.recordGrid, "1");
+        Assert.Equal("防守", defence.recoredType.text);
+        Assert.Equal("30", defence.getGoldCount.text);
+        InitUnionRecordItemView attack = Item<InitUnionRecordItemView>(view.recordGrid, "2");
+        Assert.Equal("Owls", attack.unionName.text);
+        Assert.Equal("[009400]胜利[-]", attack.result.text);
+    }
+
+    [Fact]
+    public void HeartbeatShowsPendingApplications()
+    {
+        Reply("checkPost", J(OK + ",'union_apply':'1','email':'0','coupon':'0','diggings':'0','notice':null}"));
+        Open();
+        view.checkRedPoint.SetActive(false);
+
+        core.SendMessage("HeartbeatController");
+        RunUntil(() => view.checkRedPoint.activeSelf);
+        Assert.Equal(1, MainPlayer.mainPlayer.isHaveUnionCheck);
+    }
+}
