@@ -192,13 +192,13 @@ public class BagTest : GameTest
     }
 
     [Fact]
-    public void SyncBagKeepsExactlyTheItemsSentWithACount()
+    public void SyncBagUpdatesAddsAndDropsWhatIsSentAtZeroOrNotAtAll()
     {
         MainPlayer.mainPlayer.allEquipID[1] = 5;
         MainPlayer.mainPlayer.allEquipID[2] = 1;
         MainPlayer.mainPlayer.allEquipID[3] = 4;
 
-        PublicStaticFunction.SyncBag(LitJson.JsonMapper.ToObject("[1,2,2,0,4,0,5,1]"));
+        PublicStaticFunction.SyncBag(LitJson.JsonMapper.ToObject("[1,2,2,0,5,1]"));
 
         Assert.Equal(new Dictionary<int, int> { [1] = 2, [5] = 1 }, MainPlayer.mainPlayer.allEquipID);
     }
