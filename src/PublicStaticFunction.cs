@@ -607,13 +607,13 @@ public class PublicStaticFunction : MonoBehaviour {
     /// <param name="_lastUpdateTime"></param>
     public static bool IfShopNeedUpdate(DateTime _lastUpdateTime)
     {
-        if (_lastUpdateTime.Year == 1)
+        if (_lastUpdateTime.Year == 1 || DateTime.Now.Date > _lastUpdateTime.Date)
         {
             return true;
         }
         else
         {
-            if (_lastUpdateTime.Hour > 6 && _lastUpdateTime.Hour < 12)
+            if (_lastUpdateTime.Hour >= 6 && _lastUpdateTime.Hour < 12)
             {
                 if (DateTime.Now.Hour >= 12)
                 {
@@ -624,7 +624,7 @@ public class PublicStaticFunction : MonoBehaviour {
                     return false;
                 }
             }
-            else if (_lastUpdateTime.Hour > 12 && _lastUpdateTime.Hour < 18)
+            else if (_lastUpdateTime.Hour >= 12 && _lastUpdateTime.Hour < 18)
             {
                 if (DateTime.Now.Hour >= 18)
                 {
@@ -635,7 +635,7 @@ public class PublicStaticFunction : MonoBehaviour {
                     return false;
                 }
             }
-            else if (_lastUpdateTime.Hour > 18 && _lastUpdateTime.Hour < 24)
+            else if (_lastUpdateTime.Hour >= 18 && _lastUpdateTime.Hour < 24)
             {
                 if (DateTime.Now.Day - _lastUpdateTime.Day > 0)
                 {
