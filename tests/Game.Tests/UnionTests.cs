@@ -8,37 +8,22 @@ public class UnionTests : GameTest
 {
     const string OK = "{'result':'f899139df5e1059396431415e770c6dd'";
     const string Refused = "{'result':'38b3eff8baf56627478ec76a704e9b52'}";
-    const string Member = "{'cha_id':'7','cha_name':'Hero','cha_job':'1','cha_sex':'0','cha_lv':'20','union_limit':'1','login_time':'2015-01-01 10:00:00',"
+    const string Member = "{'cha_id':'42','cha_name':'Hero','cha_job':'1','cha_sex':'0','cha_lv':'20','union_limit':'1','login_time':'2015-01-01 10:00:00',"
         + "'battle':'900','cha_battlecount':'900','current_uniondonate':'12','is_vip':'1'}";
     const string Union = "{'union':{'union_id':'3','union_name':'Bears','union_cdr':'Hero','union_notice':'Hi','union_icon':'i1','union_current':'1',"
         + "'max_member':'20','union_lv':'2','union_build':'10','expedition':'0','point':'101','union':'0'},'member':[" + Member + "]}";
-    readonly GameObject core;
     readonly MainView main;
+    readonly List<List<string>> tips;
     readonly MyUnionView view;
-    readonly List<string> tips = new List<string>();
 
     public UnionTests()
     {
-        MainPlayer.mainPlayer.charID = 7;
-        MainPlayer.mainPlayer.loginMark = "mark";
+        main = CreateMainScreen();
+        tips = TipsOf(main);
         MainPlayer.mainPlayer.unionId = 3;
         MainPlayer.mainPlayer.unionJob = 1;
-        AddMember(7, "Hero", 1);
+        AddMember(42, "Hero", 1);
         AddMember(8, "Ann", 4);
-        Reply("refreshFunction", "{\"result\":\"0\"}");
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        Globe.BackGroundAudio = new GameObject("Audio").AddComponent<AudioSource>();
-        GameObject tipsButtons = new GameObject("TipsPanel");
-        tipsButtons.transform.parent = Globe.UICamera.transform;
-        foreach (string b in new[] { "CancelButton", "OkButton", "CloseButton" }) new GameObject(b).transform.parent = tipsButtons.transform;
-        Globe.tipsPanel = new GameObject("tips");
-        Label(Globe.tipsPanel);
-        core = CreateGameCore();
-        main = new GameObject("MainPanel").AddComponent<MainView>();
-        main.payItemList = new List<InitEquipItemView>();
-        // OpereteTips shows its text on a prefab that is not written: the tips are taken where they reach the panel.
-        main.gameObject.AddComponent<Tips>().list = tips;
 
         // The union panel as its prefab gives it: sub-panels hidden, a promote button named with its post, labelled items.
         GameObject panel = new GameObject("MyUnionPanel");
@@ -50,12 +35,6 @@ public class UnionTests : GameTest
         Label(view.activityItem.logButton.gameObject);
         Label(view.againstItem);
         Globe.MyUnionPanel = panel;
-    }
-
-    class Tips : MonoBehaviour
-    {
-        public List<string> list;
-        void OpereteTips(List<string> tip) { list.Add(tip[0]); }
     }
 
     static string J(string json) { return json.Replace('\'', '"'); }
@@ -92,7 +71,6 @@ public class UnionTests : GameTest
     {
         MainPlayer.mainPlayer.myUnionMemberList.Clear();
         MainPlayer.mainPlayer.charLevle = 20;
-        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
         Reply("getUnionPointOwner", "{\"result\":\"0\"}");
         Reply("openUnion", J("{'result':'ec8956637a99787bd197eacd77acce5e','union':" + Union
             + ",'union_activity':null,'pointbattle':null,'unionbattle':'0','union_diggings':null,'activity_id':'0'}"));
@@ -101,18 +79,18 @@ public class UnionTests : GameTest
         RunUntil(() => view.unionNameLabel.text == "Bears");
 
         Assert.True(Globe.MyUnionPanel.activeSelf);
-        Assert.Equal("7", Sent("openUnion")["char_id"]);
+        Assert.Equal("42", Sent("openUnion")["char_id"]);
         Assert.Equal("Lv.2", view.unionLvLabel.text);
         Assert.Equal("1/20", view.unionMemberLabel.text);
         Assert.Equal(1, MainPlayer.mainPlayer.unionJob);
         Assert.True(view.managerButtons.activeSelf);
-        Assert.Equal("Hero", Item<InitMyUnionItemView>(view.memberGrid, "7").name.text);
+        Assert.Equal("Hero", Item<InitMyUnionItemView>(view.memberGrid, "42").name.text);
     }
 
     [Fact]
     public void ApprovedApplicantJoinsTheMembers()
     {
-        Reply("showApplyMember", J(OK + ",'union_post':[" + Member.Replace("'7'", "'9'").Replace("Hero", "Cid") + "]}"));
+        Reply("showApplyMember", J(OK + ",'union_post':[" + Member.Replace("'42'", "'9'").Replace("Hero", "Cid") + "]}"));
         Reply("refuseAndApplyUnion", J(OK + "}"));
         Open();
 
@@ -175,7 +153,7 @@ public class UnionTests : GameTest
 
         Click(view.quitButton);
         RunUntil(() => !Globe.MyUnionPanel.activeSelf);
-        Assert.Equal("7", Sent("outUnion")["delchar_id"]);
+        Assert.Equal("42", Sent("outUnion")["delchar_id"]);
         Assert.Equal(0, MainPlayer.mainPlayer.unionId);
     }
 
@@ -187,11 +165,11 @@ public class UnionTests : GameTest
 
         Click(view.dissolveButton);
         Assert.Equal("是否确定解散公会！", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
-        Click(Globe.UICamera.transform.Find("TipsPanel/CancelButton").gameObject);
+        main.SendMessage("TipsOKButtonClick", (object)null);
         RunUntil(() => !Globe.MyUnionPanel.activeSelf);
         Assert.Equal("3", Sent("dissolveUnion")["union_id"]);
         Assert.Equal(0, MainPlayer.mainPlayer.unionId);
-        Assert.Equal(new[] { "解散公会成功" }, tips.ToArray());
+        Assert.Equal("解散公会成功", tips[0][0]);
     }
 
     [Fact]
@@ -280,7 +258,7 @@ public class UnionTests : GameTest
 
         Click(view.buildEncourageToggle);
         RunUntil(() => tips.Count == 1);
-        Assert.Equal("不是会长，更改失败", tips[0]);
+        Assert.Equal("不是会长，更改失败", tips[0][0]);
     }
 
     [Fact]
@@ -386,7 +364,7 @@ public class UnionTests : GameTest
         Click(build.joinButton);
         RunUntil(() => build.joinCountLabel.text == "2");
         Assert.Equal("haveJoin", build.joinButton.name);
-        Assert.Equal("7", Sent("applyEepeditionPoint")["char_id"]);
+        Assert.Equal("42", Sent("applyEepeditionPoint")["char_id"]);
         Click(build.joinButton);
         RunUntil(() => build.joinCountLabel.text == "1");
         Assert.Equal("noJoin", build.joinButton.name);
@@ -408,7 +386,7 @@ public class UnionTests : GameTest
         RunUntil(() => view.againstUnionLabel.text == "Owls");
         Assert.Equal("5", Sent("setHostilityUnion")["hostilityunion_id"]);
         Assert.False(view.againstPanel.activeSelf);
-        Assert.Equal(new[] { "设置成功" }, tips.ToArray());
+        Assert.Equal("设置成功", tips[0][0]);
     }
 
     [Fact]
@@ -436,7 +414,7 @@ public class UnionTests : GameTest
         Open();
         view.checkRedPoint.SetActive(false);
 
-        core.SendMessage("HeartbeatController");
+        Globe.gameCore.SendMessage("HeartbeatController");
         RunUntil(() => view.checkRedPoint.activeSelf);
         Assert.Equal(1, MainPlayer.mainPlayer.isHaveUnionCheck);
     }
