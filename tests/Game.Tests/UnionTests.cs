@@ -10,8 +10,11 @@ public class UnionTests : GameTest
     const string Refused = "{'result':'38b3eff8baf56627478ec76a704e9b52'}";
     const string Member = "{'cha_id':'42','cha_name':'Hero','cha_job':'1','cha_sex':'0','cha_lv':'20','union_limit':'1','login_time':'2015-01-01 10:00:00',"
         + "'battle':'900','cha_battlecount':'900','current_uniondonate':'12','is_vip':'1'}";
-    const string Union = "{'union':{'union_id':'3','union_name':'Bears','union_cdr':'Hero','union_notice':'Hi','union_icon':'i1','union_current':'1',"
-        + "'max_member':'20','union_lv':'2','union_build':'10','expedition':'0','point':'101','union':'0'},'member':[" + Member + "]}";
+    const string Bears = "{'union_id':'3','union_name':'Bears','union_cdr':'Hero','union_notice':'Hi','union_icon':'i1','union_current':'1',"
+        + "'max_member':'20','union_lv':'2','union_build':'10','expedition':'0','point':'101','union':'0'}";
+    const string Union = "{'union':" + Bears + ",'member':[" + Member + "]}";
+    const string Mine = "{'result':'ec8956637a99787bd197eacd77acce5e','union':" + Union
+        + ",'union_activity':null,'pointbattle':null,'unionbattle':'0','union_diggings':null,'activity_id':'0'}";
     readonly MainView main;
     readonly List<List<string>> tips;
     readonly MyUnionView view;
@@ -72,8 +75,7 @@ public class UnionTests : GameTest
         MainPlayer.mainPlayer.myUnionMemberList.Clear();
         MainPlayer.mainPlayer.charLevle = 20;
         Reply("getUnionPointOwner", "{\"result\":\"0\"}");
-        Reply("openUnion", J("{'result':'ec8956637a99787bd197eacd77acce5e','union':" + Union
-            + ",'union_activity':null,'pointbattle':null,'unionbattle':'0','union_diggings':null,'activity_id':'0'}"));
+        Reply("openUnion", J(Mine));
 
         main.UnionOpen(null);
         RunUntil(() => view.unionNameLabel.text == "Bears");
@@ -292,11 +294,7 @@ public class UnionTests : GameTest
     [Fact]
     public void BaseWarAndExpeditionOpenTheirPanels()
     {
-        BaseData.dict_UnionBaseWarConfig[101] = new UnionBaseWarConf { uid = 101, baseWarName = "Fort", baseWarDescribe = "", monsterId = 301 };
-        BaseData.dict_MonsterInfoConfig[301] = new PetCard { name = "Ogre", quality = 1, property = 1, petModel = "ogre", grade = 1, levle = 10 };
-        BaseData.dict_UnionStrongPointMonsterConfig[301] = new UnionActivityMonsterConf { monsterId = 301, win_drop = 1 };
-        BaseData.dict_UnionDropConfig[1] = new UnionDropConf { gold = 100, donate = 5, dropList = new List<int> { 9 } };
-        BaseData.dict_DropConfig[9] = new DropConfig();
+        Fort();
         BaseData.dict_UnionActivityTimeConfig[20] = new UnionActivityStartTimeConf { activityId = 20, activityType = 2000, activityName = "Base war" };
         BaseData.dict_UnionActivityTimeConfig[21] = new UnionActivityStartTimeConf { activityId = 21, activityType = 1000, activityName = "Expedition" };
         MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId = 101;
@@ -324,6 +322,29 @@ public class UnionTests : GameTest
         RunUntil(() => Globe.ExpeditionPanel.GetComponent<BaseWarBattleView>().joinButton.name == "noJoin");
     }
 
+    // Base 101 held by boss 301, whose win drops 100 gold and 5 donation.
+    static void Fort()
+    {
+        BaseData.dict_UnionBaseWarConfig[101] = new UnionBaseWarConf { uid = 101, baseWarName = "Fort", baseWarDescribe = "", monsterId = 301 };
+        BaseData.dict_MonsterInfoConfig[301] = new PetCard { name = "Ogre", quality = 1, property = 1, petModel = "ogre", grade = 1, levle = 10 };
+        BaseData.dict_UnionStrongPointMonsterConfig[301] = new UnionActivityMonsterConf { monsterId = 301, win_drop = 1 };
+        BaseData.dict_UnionDropConfig[1] = new UnionDropConf { gold = 100, donate = 5, dropList = new List<int> { 9 } };
+        BaseData.dict_DropConfig[9] = new DropConfig();
+    }
+
+    // The building screen, hidden, with its building effects and labelled buttons.
+    static UnionBuildView BuildPanel()
+    {
+        foreach (string magic in new[] { "T220031", "T220032", "T220033", "T220034", "T220035" }) Globe.allSceneMagicObject[magic] = new GameObject(magic);
+        GameObject buildPanel = new GameObject("UnionBuildPanel");
+        buildPanel.SetActive(false);
+        UnionBuildView build = buildPanel.AddComponent<UnionBuildView>();
+        Label(build.joinButton.gameObject);
+        Label(build.enterButton.gameObject);
+        Globe.UnionBuildPanel = buildPanel;
+        return build;
+    }
+
     static GameObject BattlePanel(string name)
     {
         GameObject panel = new GameObject(name);
@@ -343,12 +364,7 @@ public class UnionTests : GameTest
         MainPlayer.mainPlayer.isUnionActivityStart = true;
         MainPlayer.mainPlayer.unionActivityCurrentId = 30;
         MainPlayer.mainPlayer.againstUnionName = "Owls";
-        foreach (string magic in new[] { "T220031", "T220032", "T220033", "T220034", "T220035" }) Globe.allSceneMagicObject[magic] = new GameObject(magic);
-        GameObject buildPanel = new GameObject("UnionBuildPanel");
-        buildPanel.SetActive(false);
-        UnionBuildView build = buildPanel.AddComponent<UnionBuildView>();
-        Label(build.joinButton.gameObject);
-        Globe.UnionBuildPanel = buildPanel;
+        UnionBuildView build = BuildPanel();
         Reply("getUnionExpeditionApplyChar", J(OK + ",'char':'8'}"));
         Reply("applyEepeditionPoint", J(OK + "}"));
         Reply("getExpedition", J(OK + "}"));
@@ -417,5 +433,253 @@ public class UnionTests : GameTest
         Globe.gameCore.SendMessage("HeartbeatController");
         RunUntil(() => view.checkRedPoint.activeSelf);
         Assert.Equal(1, MainPlayer.mainPlayer.isHaveUnionCheck);
+    }
+
+    // ---- without a union: the join screen ----
+
+    // A player without a union opens the union screen: the join panel as its prefab gives it lists Bears (Lv 2) and Owls (Lv 1).
+    JoinUnionView OpenJoin()
+    {
+        MainPlayer.mainPlayer.unionId = 0;
+        MainPlayer.mainPlayer.charLevle = 20;
+        Reply("getUnionPointOwner", "{\"result\":\"0\"}");
+        Reply("openUnion", J(OK + ",'char':{'apply_stats':'0'},'union':[" + Bears + "," + Bears.Replace("'3'", "'5'").Replace("'2'", "'1'").Replace("Bears", "Owls") + "]}"));
+        GameObject panel = new GameObject("JoinUnionPanel");
+        panel.SetActive(false);
+        JoinUnionView join = panel.AddComponent<JoinUnionView>();
+        foreach (GameObject item in new[] { join.instanceObj, join.findUnionItem })
+            Label(item.AddComponent<InitUnionItemView>().joinUnionButton.gameObject);
+        join.unionIconItemObj.AddComponent<InitUnionIconItemView>();
+        join.findUnionItem.SetActive(false);
+        Globe.JoinUnionPanel = panel;
+
+        main.UnionOpen(null);
+        RunUntil(() => join.unionItemPanel.childCount == 2);
+        Host.Frame();
+        return join;
+    }
+
+    static UIButton JoinButton(JoinUnionView join, string item)
+    {
+        return join.unionItemPanel.Find(item).GetComponent<InitUnionItemView>().joinUnionButton;
+    }
+
+    static string Text(Component c) { return c.transform.Find("Label").GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void UnionIsCreatedWithTheChosenIconAndOpens()
+    {
+        BaseData.dict_UnionIconConf.AddRange(new[] { "i1", "i2" });
+        MainPlayer.mainPlayer.charGoldCoinCount = 150000;
+        JoinUnionView join = OpenJoin();
+        Reply("createUnion", J(OK + "}"));
+        Reply("openUnion", J(Mine));
+
+        Click(join.creatUnionButton);
+        Assert.True(join.creatUnionOkButton.isEnabled);
+        Click(join.changeUnionIconButton);
+        Click(join.unionIconGrid.transform.Find("i2").gameObject);
+        Assert.Equal("i2", join.creatUnionIcon.spriteName);
+        join.creatUnionName.value = "Foxes";
+        Click(join.creatUnionOkButton);
+        RunUntil(() => view.unionNameLabel.text == "Bears");
+        Assert.Equal("Foxes", Sent("createUnion")["union_name"]);
+        Assert.Equal("i2", Sent("createUnion")["union_icon"]);
+        Assert.Equal(50000, MainPlayer.mainPlayer.charGoldCoinCount);
+        Assert.Null(Globe.JoinUnionPanel);
+        Assert.Equal(3, MainPlayer.mainPlayer.unionId);
+    }
+
+    [Theory]
+    [InlineData("Ab", 0, "格式错误，昵称需由3-6个汉字、英文字母或者数字组成")]
+    [InlineData("Damn1", 0, "昵称非法，请重新输入")]
+    [InlineData("Foxes", 5, "您正在申请加入公会，请先撤销")]
+    [InlineData("Foxes", 0, "金币不足")]
+    public void CreateIsRefusedForTheNameAPendingApplicationOrTooLittleGold(string name, int appliedTo, string tip)
+    {
+        BaseData.dict_badword.Add("Damn");
+        MainPlayer.mainPlayer.charGoldCoinCount = 20000;
+        JoinUnionView join = OpenJoin();
+        MainPlayer.mainPlayer.applyUnionStat = appliedTo;
+        Reply("createUnion", J("{'result':'ec8956637a99787bd197eacd77acce5e'}"));
+
+        Click(join.creatUnionButton);
+        join.creatUnionName.value = name;
+        Click(join.creatUnionOkButton);
+        RunUntil(() => tips.Count == 1);
+        Assert.Equal(tip, tips[0][0]);
+        Assert.Equal(20000, MainPlayer.mainPlayer.charGoldCoinCount);
+    }
+
+    [Fact]
+    public void UnionIsFoundByItsId()
+    {
+        JoinUnionView join = OpenJoin();
+        Reply("searchUnion", J(OK + ",'union':" + Bears + "}"));
+
+        Click(join.findUnionButton);
+        Assert.True(join.findUnionPanel.activeSelf);
+        join.findUnionIdInput.value = "3";
+        Click(join.findPanelFindButton);
+        RunUntil(() => join.findUnionItem.activeSelf);
+        Assert.Equal("3", Sent("searchUnion")["params"]);
+        InitUnionItemView found = join.findUnionItem.GetComponent<InitUnionItemView>();
+        Assert.Equal("[ffba36]Bears[-]", found.unionNameLabel.text);
+        Assert.Equal("(Lv2  1/20)", found.unionLvLabel.text);
+        Assert.Equal("3", found.joinUnionButton.name);
+    }
+
+    [Fact]
+    public void ApplicationIsSentAndWithdrawn()
+    {
+        JoinUnionView join = OpenJoin();
+        Reply("applyUnion", J(OK + "}"));
+        Reply("revocationUnionApply", J(OK + "}"));
+        UIButton owls = JoinButton(join, "99"), bears = JoinButton(join, "98");
+
+        Click(owls);
+        RunUntil(() => MainPlayer.mainPlayer.applyUnionStat == 5);
+        Assert.Equal("5", Sent("applyUnion")["union_id"]);
+        Assert.Equal("撤销申请", Text(owls));
+        Assert.False(bears.isEnabled);
+
+        Click(owls);
+        RunUntil(() => bears.isEnabled);
+        Assert.Equal("5", Sent("revocationUnionApply")["union_id"]);
+        Assert.Equal(0, MainPlayer.mainPlayer.applyUnionStat);
+        Assert.Equal("申请加入", Text(owls));
+    }
+
+    // ---- buildings, activities, replay ----
+
+    [Fact]
+    public void BuildingShowsItsDefenceIsDefendedAndEntered()
+    {
+        BaseData.dict_UnionBuildConfig[341007] = new UnionBuildingConf { buildName = "Gold pool", buildIcon = "pool", buildDescribe = "" };
+        BaseData.dict_UnionBuildLvConfig[3410072] = new UnionBuildingLvConf { tactical = 500, outPutGold = 60 };
+        MainPlayer.mainPlayer.myUnionData.union_Lv = 2;
+        Reply("openUnionBuild", J(OK + ",'union_build':{'current_lv':'2','current_exp':'0','last_gold':'0','last_coupon':'0','is_add':'0','defendcharbattle':'120'},"
+            + "'donatemark':'0','is_defend':'0','resource':{'last_buildgold':'1','last_uniongold':'2','lose_gold':'0','gold':'300','last_pointgold':'4','current_gold':'1000'}}"));
+        Reply("defendBuild", J(OK + ",'defendcharbattle':'1020'}"));
+        Open();
+        UnionBuildView build = BuildPanel();
+        build.buildPanel.SetActive(false);
+        build.GoldPoolButton.name = "341007";
+        build.gameObject.SetActive(true);
+        Host.Frame();
+
+        Click(build.GoldPoolButton);
+        RunUntil(() => build.buildPanel.activeSelf);
+        Assert.Equal("341007", Sent("openUnionBuild")["type_id"]);
+        Assert.Equal("Gold pool", build.buildNameLabel.text);
+        Assert.Equal("60", build.getGoldLabel.text);
+        Assert.Equal("守卫战力 : +500(+120)", build.tacticalLabel.text);
+        Assert.Equal("每日工资", Text(build.enterButton));
+
+        Click(build.defendButton);
+        RunUntil(() => !build.defendButton.isEnabled);
+        Assert.Equal("3", Sent("defendBuild")["union_id"]);
+        Assert.Equal("守卫战力 : +500(+1020)", build.tacticalLabel.text);
+        Assert.Equal(1, MainPlayer.mainPlayer.isCurrentDefender);
+
+        Click(build.enterButton);
+        RunUntil(() => view.salaryPanel.activeSelf);
+        Assert.Equal("300", view.salaryMyGoldLabel.text);
+    }
+
+    // The boss panel's cards come from a prefab not written here: a card is picked by its handler, as its click calls it.
+    [Fact]
+    public void PresidentChoosesTheExpeditionBossAndTheBaseToAttack()
+    {
+        Fort();
+        BaseData.dict_UnionExpeditionMonsterConfig[301] = BaseData.dict_UnionStrongPointMonsterConfig[301];
+        Reply("updateExpeditionPointUnion", J(OK + "}"));
+        ExpeditionSelectBossView boss = new GameObject("ExpeditionSelectBossPanel").AddComponent<ExpeditionSelectBossView>();
+        GameObject basePanel = new GameObject("BaseWarSelectPanel");
+        basePanel.SetActive(false);
+        BaseWarSelectBaseView bases = basePanel.AddComponent<BaseWarSelectBaseView>();
+        bases.baseWarButton = new List<UIButton> { new GameObject("101").AddComponent<UIButton>() };
+        bases.baseWarNameLabel = new List<UILabel> { new GameObject("Label").AddComponent<UILabel>() };
+        bases.baseWarNameLabel[0].transform.parent = new GameObject("101").transform;
+        bases.selectBaseWarPanel.SetActive(false);
+        basePanel.SetActive(true);
+        Globe.BaseWarSelectPanel = basePanel;
+        Open();
+
+        boss.SendMessage("SelectMonster", new GameObject("301"));
+        Assert.Equal("Ogre", boss.monsterNameLabel.text);
+        Assert.Equal("100", boss.getGoldLabel.text);
+        Click(boss.challengeButton);
+        RunUntil(() => MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId == 301);
+        Assert.Equal("301", Sent("updateExpeditionPointUnion")["expedition"]);
+        Assert.Equal("设置成功", tips[0][0]);
+
+        Click(bases.baseWarButton[0]);
+        Assert.True(bases.selectBaseWarPanel.activeSelf);
+        Assert.Equal("Fort", bases.selectBaseWarNameLabel.text);
+        Assert.Equal("未被占领", bases.selectBaseWarUnionNameLabel.text);
+        Click(bases.selectBaseWarSelectButton);
+        RunUntil(() => !bases.selectBaseWarPanel.activeSelf);
+        Assert.Equal("101", Sent("updateExpeditionPointUnion")["point"]);
+        Assert.Equal(101, MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId);
+    }
+
+    // The check runs in the first 50 minutes of an hour that has an activity; the last 10 start nothing.
+    [Fact]
+    public void MinuteTickStartsTheActivityOfTheHour()
+    {
+        BaseData.dict_UnionActivityTimeConfig[System.DateTime.Now.Hour] = new UnionActivityStartTimeConf { activityType = 1000 };
+        MainPlayer.mainPlayer.sparCanAppear = "1";
+        MainPlayer.mainPlayer.functionLastRefreshTime = System.DateTime.Now;
+        bool started = false;
+        PublicStaticFunction._unionActivityStart += () => started = true;
+        Reply("validateActivityTime", J(OK + ",'uid':'21'}"));
+        Open();
+
+        bool open = System.DateTime.Now.Minute < 50;
+        main.SendMessage("OneMinuteTick");
+        Assert.Equal(open, Host.RunUntil(() => started, 200));
+        Assert.Equal(open, MainPlayer.mainPlayer.isUnionActivityStart);
+        if (open) Assert.Equal(21, MainPlayer.mainPlayer.unionActivityCurrentId);
+    }
+
+    [Fact]
+    public void UnionBattleReplaysToTheFirstLostStageAndItsRewardIsClaimedByMail()
+    {
+        BaseData.dict_UnionActivityTimeConfig[30] = new UnionActivityStartTimeConf { activityDescribe = "Fight" };
+        BaseData.dict_UnionDropConfig[1002] = new UnionDropConf { gold = 40, donate = 2, coupon = 3, dropList = new List<int> { 9 } };
+        BaseData.dict_DropConfig[9] = new DropConfig();
+        MainPlayer.mainPlayer.unionBattleResultList.AddRange(new[] { "1", "0" });
+        MainPlayer.mainPlayer.unionBattleResultId = 30;
+        MainPlayer.mainPlayer.unionBattleResultUnionName = "Owls";
+        foreach (string magic in new[] { "T230093", "T230094", "T230095", "T230096", "T230108" }) Globe.allMagicObject[magic] = new GameObject(magic);
+        UnionBuildView build = BuildPanel();
+        Transform path = new GameObject("Path").transform;
+        build.wayPoints = new Transform[9];
+        for (int i = 0; i < 9; i++) (build.wayPoints[i] = new GameObject("P" + i).transform).parent = path;
+        for (int i = 0; i < 8; i++) build.allButtonList.Add(new GameObject("B" + i).AddComponent<UIButton>());
+        GameObject account = new GameObject("UnionAccountPanel");
+        account.SetActive(false);
+        UnionAccountView result = account.AddComponent<UnionAccountView>();
+        Globe.UnionAccountPanel = account;
+        Globe.EmailPanel = new GameObject("EmailPanel");
+        Globe.EmailPanel.SetActive(false);
+        Reply("openEmail", J(OK + ",'email':[]}"));
+        build.gameObject.SetActive(true);
+        Host.Frame();
+
+        Click(build.battlePlayBackButton);
+        Assert.False(build.closeButton.isEnabled);
+        RunUntil(() => !build.allButtonList[0].isEnabled);
+        RunUntil(() => account.activeSelf);
+        Assert.Equal("40", result.goldLabel.text);
+        Assert.Equal("2", result.donateLabel.text);
+        Assert.Equal("Owls", build.unionNameLabel.text);
+        Assert.Equal("3", build.rewardCouponLabel.text);
+        Assert.True(build.allButtonList[0].isEnabled && build.closeButton.isEnabled);
+
+        Click(build.getRewardButton);
+        RunUntil(() => Globe.EmailPanel.activeSelf);
+        Assert.Equal("42", Sent("openEmail")["char_id"]);
     }
 }
