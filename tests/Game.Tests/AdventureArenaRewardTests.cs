@@ -1,4 +1,4 @@
-// Adventure, arena and bounty (JOBS.md 33, 35-36, 38-43) from their buttons.
+// Adventure, arena and bounty (JOBS.md 33, 35-36, 38-43; their fights in FormationAndPlaybackTests) from their buttons.
 using System.Collections.Generic;
 using System.Linq;
 using _BaseData;
@@ -86,6 +86,30 @@ public class AdventureArenaRewardTests : ScreenTest
         Assert.Equal("2", stage.sweepingCouponCountLabel.text);
         Assert.Equal("[ffffff]24/600[-]", main.powerCountLabel.text);
         Assert.Equal(10, MainPlayer.mainPlayer.ventureTaskCount);
+    }
+
+    [Fact]
+    public void SweepingOnceListsOneFightAndItsBonusItem()
+    {
+        Answer("mopVenture", "{'result':'OK','char':{'cha_gold':'900','physical':'54','cha_spar':'3','char_lv':'10','charexp':'40','char_add':'12'},"
+            + "'drop':[[]],'bonus':['201001']," + Souls + ",'bag':[231001,2]}");
+        BaseData.dict_ItemData[201001] = new ItemDataConfig { itemIcon = "stone", itemType = 2001 };
+        MainPlayer.mainPlayer.allEquipID[231001] = 3;
+        MainPlayer.mainPlayer.currentSelectSceneId = 110111;
+        AdventureDesView stage = Stage(60);
+        stage.sweepCompleteItem = Some<InitEquipItemView>(1).Select(i => i.gameObject).ToList();
+        stage.gameObject.SetActive(true);
+        Host.Frame();
+
+        Click(stage.sweepingBattleButton);
+        RunUntil(() => stage.SweepingbattleAccountPanel.activeSelf);
+
+        Assert.Equal("1", Sent("mopVenture")["time"]);
+        InitSweepingItemView first = stage.SweepingList[0].GetComponent<InitSweepingItemView>();
+        Assert.Equal(new[] { "第1战", "12", "70" }, new[] { first.battleCountLabel, first.getExpLabel, first.getGoldLabel }.Select(l => l.text));
+        Assert.False(stage.SweepingList[1].activeSelf);
+        Assert.Equal("stone", stage.sweepCompleteItem[0].GetComponent<InitEquipItemView>().icon.spriteName);
+        Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[231001]);
     }
 
     [Theory]

@@ -65,11 +65,13 @@ public class BagTest : GameTest
     {
         Reply("openbag", OK + ",\"bag\":[201001,3]}");
         Item(201001, 2001);
-        BagView bag = Bag();
+        MainPlayer.mainPlayer.functionState.bagState = 1;
 
-        Globe.gameCore.SendMessage("BagOpenController");
+        Globe.MainPanel.SendMessage("BagTriggerButtonClick", (object)null);
+        BagView bag = Bag(); // the prefab MainView instantiates when the reply comes
         RunUntil(() => bag.gameObject.activeSelf);
 
+        Assert.Equal("0", Sent("updatestats")["bag_stats"]);
         Assert.Equal("42", Sent("openbag")["char_id"]);
         Assert.Equal("mark", Sent("openbag")["sku_number"]);
         Assert.Equal(3, MainPlayer.mainPlayer.allEquipID[201001]);

@@ -1,4 +1,4 @@
-// Formation and results (JOBS.md 27-28, 30-32), with the setup the feature screens' tests share.
+// Formation and results (JOBS.md 27-32; the fights of 34, 37, 40 and 47 open it), with the setup the feature screens' tests share.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,6 +174,41 @@ public class FormationAndPlaybackTests : ScreenTest
         Assert.Equal(new Dictionary<int, int> { { 1, 300101 } }, MainPlayer.mainPlayer.inBattleSoul);
         Assert.Equal("300101", view.isSoulInBattleIcon[0].spriteName);
         Assert.True(view.haveSoulIconMark[0].activeSelf);
+
+        Answer("saveCzPet", "{'result':'OK'}");
+        Answer("getVenturnPetAll", "{'result':'ec8956637a99787bd197eacd77acce5e'}");
+        BaseData.dict_SceneInfo_AdventureConfig[0] = new SceneInfoConfig();
+        Click(view.SaveEmBattle);
+        RunUntil(() => tips.Count == 1);
+        Assert.Equal("[{'czpet1':'7'},{'czpet2':'8'},{'czpet3':'0'},{'czpet4':'0'},{'czpet5':'0'},{'czpet6':'0'}]".Replace('\'', '"'), Sent("saveCzPet")["pet"]);
+        Assert.StartsWith("[{\"czpet1\":\"300101\"}", Sent("getVenturnPetAll")["czpet"]);
+        Assert.False(MainPlayer.mainPlayer.emBattleNeedSave);
+        Assert.Equal("体力不足", tips[0]);
+    }
+
+    [Theory]
+    [InlineData("OPenEmBattlePanel", battleType.Adventure)]
+    [InlineData("SelectArenaEnemy", battleType.Arena)]
+    [InlineData("ResquestEmBattleData", battleType.Reward)]
+    [InlineData("AttackButtonClick", battleType.BlunderAttack)]
+    public void AStageArenaBountyOrPlunderFightOpensTheFormationWithTheServersLineup(string handler, battleType type)
+    {
+        Answer("lineup", "{'result':'OK','char':['0','7','0','0','0','0'],'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}}");
+        Pet(7, 120);
+        BaseData.dict_SceneInfo_AdventureConfig[0] = new SceneInfoConfig();
+        MainPlayer.mainPlayer.currentBattleType = battleType.Adventure;
+        MainPlayer.mainPlayer.arenaCurrentCount = MainPlayer.mainPlayer.rewardCurrentCount = MainPlayer.mainPlayer.plunderData.canGetGold = 1;
+        EmBattleView view = Formation();
+        MonoBehaviour entry = handler == "OPenEmBattlePanel" ? Panel<AdventureDesView>(v => { }) : handler == "SelectArenaEnemy" ? Panel<ArenaView>(v => { })
+            : handler == "ResquestEmBattleData" ? Panel<RewardView>(v => { }) : Panel<DiggingsView>(v => { });
+
+        entry.SendMessage(handler, new GameObject("1501"));
+        RunUntil(() => view.gameObject.activeSelf);
+
+        Assert.Equal(type, MainPlayer.mainPlayer.currentBattleType);
+        Assert.False(Sent("lineup").ContainsKey("sectiontest"));
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
+        Assert.Equal("7", view.inBattleContent[1].name);
     }
 
     [Theory]
@@ -259,6 +294,28 @@ public class FormationAndPlaybackTests : ScreenTest
 
         Assert.Equal("42", Sent(api)["char_id"]);
         Assert.False(results.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ClosingTheResultsOfAWonPlunderReopensTheDiggingsWithoutAsking()
+    {
+        MainPlayer.mainPlayer.currentBattleType = battleType.BlunderAttack;
+        MainPlayer.mainPlayer.attackOtherDiggingsCount = 4;
+        BaseData.dict_diggingsScerchGoldConfig[4] = new DiggingsScerchGoldConf { scerch_cost = 100 };
+        DiggingsView diggings = Panel<DiggingsView>(v => { v.haveDefenderSprite = Some<UISprite>(3); v.noDefenderSprite = Some<UISprite>(3); });
+        Globe.DiggingsPanel = diggings.gameObject;
+        AccountView results = Results();
+        results.gameObject.SetActive(true);
+        Host.Frame();
+
+        Click(results.returnButton);
+        Host.Frame();
+
+        Assert.True(diggings.gameObject.activeSelf);
+        Assert.True(diggings.mineOrPlunderPanel.activeSelf);
+        Assert.Equal("4/20", diggings.plunderCountLabel.text);
+        Assert.False(results.gameObject.activeSelf);
+        NotRequested("opendiggings");
     }
 
     [Theory]

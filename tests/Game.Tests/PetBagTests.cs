@@ -174,6 +174,30 @@ public class PetBagTests : GameTest
     }
 
     [Fact]
+    public void SummoningSpendsTheStonesAndCardsTheNewPet()
+    {
+        MainPlayer.mainPlayer.allEquipID[3001] = 12;
+        PetBagView bag = Opened(Pet(6, 1002));
+        Click(bag.grid.transform.Find("011001").gameObject);
+        GameObject card = new GameObject("GetNewPetPanel");
+        card.SetActive(false);
+        card.AddComponent<GetNewPetView>();
+        card.AddComponent<UIPanel>();
+        Globe.GetNewPetPanel = card;
+        Reply("callpet", OK + ",\"pet\":[" + Pet(5, 1001, "pet_tactical=80") + "],\"bag\":[3001,2]}");
+
+        Click(bag.leftCallPetOrAddGrade.gameObject);
+        RunUntil(() => card.activeSelf);
+
+        Assert.Equal("1001", Sent("callpet")["pet_type"]);
+        Assert.Equal(5, MainPlayer.mainPlayer.petBagCurrentSelectPet);
+        Assert.Equal(new[] { "005", "006" }, bag.petItemList.Select(item => item.name));
+        Assert.Equal(new[] { "[3d2502]升 阶[-]", "80", "2/20" },
+            new[] { bag.leftCallPetOrAddGrade.transform.Find("Label").GetComponent<UILabel>(), bag.leftPanelTacticalLabel, bag.leftPanelSoilStoneLabel }.Select(l => l.text));
+        Assert.False(bag.leftCallPetOrAddGrade.isEnabled);
+    }
+
+    [Fact]
     public void AnItemHeldIsPutOnTheSlot()
     {
         MainPlayer.mainPlayer.allEquipID[101] = 1;

@@ -121,4 +121,28 @@ public class RoleAndStarSoulTests : GameTest
         RunUntil(() => study.gameObject.activeSelf && study.expLabel.text == "120/800");
         Assert.Equal("42", Sent("openCzStarSoul")["char_id"]);
     }
+
+    [Fact]
+    public void StudyingOnceActivatesASoulAndARefreshDrawsAnother()
+    {
+        _BaseData.BaseData.dict_StarSoulStudyConfig[300101] = new _BaseData.StarSoulStudyConf { soul_icon = "aries" };
+        _BaseData.BaseData.dict_StarSoulStudyConfig[300102] = new _BaseData.StarSoulStudyConf { soul_icon = "leo" };
+        MainPlayer.mainPlayer.charGoldCoinCount = 10000;
+        StarSoulStudyView view = Panel<StarSoulStudyView>("StarSoulStudyPanel", true);
+        view.starSoulIcon = new List<UISprite> { new GameObject("1").AddComponent<UISprite>() };
+        Globe.StarSoulStudyPanel = view.gameObject;
+        Host.Frame();
+
+        Reply("upCzStarSoul", OK + ",\"char\":{\"cha_gold\":0},\"star_soul_cz_char\":{\"need_exp\":40,\"star1\":300101,\"star2\":0,\"star3\":0,\"star4\":0}}");
+        UIEventListener.Get(view.oneButton.gameObject).onClick(null);
+        RunUntil(() => view.starSoulIcon[0].spriteName == "aries");
+        Assert.Equal("1", Sent("upCzStarSoul")["num"]);
+        Assert.Equal(new[] { "40/1000", "0" }, new[] { view.expLabel.text, view.goldLabel.text });
+
+        Reply("updateStarSoul", OK + ",\"char\":{\"cha_coupon\":5},\"star_soul_cz_char\":{\"need_exp\":40,\"star1\":300102,\"star2\":0,\"star3\":0,\"star4\":0}}");
+        UIEventListener.Get(view.refreshButton.gameObject).onClick(null);
+        RunUntil(() => view.starSoulIcon[0].spriteName == "leo");
+        Assert.StartsWith("[{\"czpet1\":\"300101\"},{\"czpet2\":\"0\"}", Sent("updateStarSoul")["czpet"]);
+        Assert.Equal(5, MainPlayer.mainPlayer.charCouponCount);
+    }
 }

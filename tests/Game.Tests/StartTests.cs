@@ -64,6 +64,39 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void ANewMajorVersionOpensTheDownloadOnOkAndQuits()
+    {
+        PlayerPrefs.SetString("ClientVersion", "Version:1.0.0");
+        File.WriteAllText(Persistent("Version.txt"), "Version:1.0.0");
+        Serve(7000, "Version.txt", "Version:2.0.0");
+        RunUntil(() => Globe.tipsPanel.activeSelf);
+        Player.Click(Globe.gameCore.GetComponent<InitializeGame>().okButton.gameObject);
+        Assert.Equal(new[] { "http://127.0.0.1:7000/360.apk" }, Host.openedUrls);
+        Assert.True(Host.quitRequested);
+    }
+
+    // The SDK's answers as it sends them: init, then logout, switch account and exit.
+    [Fact]
+    public void SdkEventsInitLogOutSwitchTheAccountAndExit()
+    {
+        Assert.True(LoginView.initSDKOK);
+        MainPlayer.mainPlayer.charID = 7;
+        Globe.gameCore.SendMessage("UserExternalCall", "code=2&msg=");
+        Assert.Equal(0, MainPlayer.mainPlayer.charID);
+        Assert.Contains(Host.log, line => line.EndsWith("LoadLevel 0"));
+
+        Globe.UICamera = Globe.LoginPanel.transform.parent.gameObject;
+        new GameObject("MainPanel").AddComponent<MainView>().enabled = false;
+        Globe.gameCore.SendMessage("UserExternalCall", "code=4&msg=");
+        Assert.Equal("帐号切换成功，点击确定退出游戏，请自行重新登入。", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal(HttpConnectType.quitApp, MainPlayer.mainPlayer.httpConnectType);
+        Assert.False(Host.quitRequested);
+
+        Globe.gameCore.SendMessage("UserExternalCall", "code=3&msg=");
+        Assert.True(Host.quitRequested);
+    }
+
+    [Fact]
     public void ServerListKeepsTheChannelsAndVersionsServersAndAPickSetsTheGameServer()
     {
         PlayerPrefs.SetString("ClientVersion", "Version:1.0.0");
