@@ -14,18 +14,7 @@ public abstract class ScreenTest : GameTest
 
     protected ScreenTest()
     {
-        MainPlayer.mainPlayer.charID = 42;
-        MainPlayer.mainPlayer.loginMark = "mark";
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        Globe.LoadingPanel.SetActive(false);
-        Globe.tipsPanel = new GameObject("TipsPanel");
-        Globe.tipsPanel.SetActive(false);
-        new GameObject("Label").AddComponent<UILabel>().transform.parent = Globe.tipsPanel.transform;
-        CreateGameCore();
-        main = new GameObject("MainPanel").AddComponent<MainView>();
-        main.enabled = false;
-        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
+        main = CreateMainScreen();
         // OpereteTips shows its text on a prefab that is not written: the tips are taken where they reach the panel.
         main.gameObject.AddComponent<Tips>().list = tips;
         BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf();

@@ -6,24 +6,12 @@ public class RoleAndStarSoulTests : GameTest
 {
     const string OK = "{\"result\":\"f899139df5e1059396431415e770c6dd\"";
     readonly MainView main;
-    readonly List<List<string>> tips = new List<List<string>>();
+    readonly List<List<string>> tips;
 
     public RoleAndStarSoulTests()
     {
-        MainPlayer.mainPlayer.charID = 42;
-        MainPlayer.mainPlayer.loginMark = "mark";
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        CreateGameCore();
-        main = new GameObject("MainPanel").AddComponent<MainView>();
-        // OpereteTips shows its text on a prefab that is not written: the tips are taken where they reach the panel.
-        main.gameObject.AddComponent<Tips>().list = tips;
-    }
-
-    class Tips : MonoBehaviour
-    {
-        public List<List<string>> list;
-        void OpereteTips(List<string> tip) { list.Add(tip); }
+        main = CreateMainScreen();
+        tips = TipsOf(main);
     }
 
     static T Panel<T>(string name, bool active) where T : MonoBehaviour
