@@ -31,17 +31,20 @@ public static class Player
     /// <summary>The start scene: game core, UI camera with the login panel and its panels, background audio.</summary>
     public static void BuildScene()
     {
+        GameObject camera = new GameObject("UICamera");
+        camera.AddComponent<Camera>();
+
         GameObject core = Inactive("GameCore", null);
         core.AddComponent<HttpRequrstController>();
         core.AddComponent<HttpRequestModel>();
         core.AddComponent<MyResourceManager>();
         InitializeGame initialize = core.AddComponent<InitializeGame>();
+        initialize.tipsPanel.name = "TipsPanel";
+        initialize.tipsPanel.transform.parent = camera.transform;
         Label(initialize.tipsPanel);
+        foreach (string button in new[] { "OkButton", "CancelButton", "CloseButton" }) Child(initialize.tipsPanel, button);
         initialize.tipsPanel.SetActive(false);
         core.SetActive(true);
-
-        GameObject camera = new GameObject("UICamera");
-        camera.AddComponent<Camera>();
 
         GameObject audio = Inactive("BackGroundAudio", null);
         audio.AddComponent<AudioSource>();
@@ -78,7 +81,8 @@ public static class Player
         button.SendMessage("OnClick");
     }
 
-    // The user's part: wait for the server list, pick the first server shown, log in, create a character if asked.
+    // The user's part: wait for the server list, pick the first server shown, log in, create a character if asked,
+    // then wait for the main screen's notice and its first heartbeat.
     static bool Play(bool firstRun)
     {
         LoginView login = Globe.LoginPanel.GetComponent<LoginView>();
@@ -105,6 +109,10 @@ public static class Player
         }
         Say("LoginSucceed: " + MainPlayer.mainPlayer.charName + " level " + MainPlayer.mainPlayer.charLevle + ", config bundle read ("
             + _BaseData.BaseData.dict_charUpLevelExp.Count + " level steps), UI bundle's MainPanel shown");
+        MainView main = null;
+        if (!Wait(() => Globe.MainPanel != null && (main = Globe.MainPanel.GetComponent<MainView>()).activityNoticePanel.activeSelf && main.isHaveNewEmail.activeSelf)) return false;
+        Say("main screen started: gold " + main.goldCoinCountLabel.text + ", diamonds " + main.couponCountLabel.text + ", power " + main.powerCountLabel.text
+            + "; notice " + main.activityNoticeContentPanel.GetChild(0).Find("TitleLabel").GetComponent<UILabel>().text + "; first heartbeat answered: new mail");
         return true;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW, WWWForm, AssetBundle (a bundle is a folder of files), TextAsset and Resources.
+// Stand-in for Unity's WWW, WWWForm, AssetBundle (a bundle is a folder of files), TextAsset and Resources (a folder beside the game).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,6 +84,7 @@ namespace UnityEngine
                     {
                         case ".ogg": case ".wav": case ".mp3": return new AudioClip { name = name, length = 60 }; // a blank minute
                         case ".png": case ".jpg": return new Texture2D { name = name };
+                        case ".prefab": return Prefab.Build(f);
                         default: return new TextAsset { name = name, text = File.ReadAllText(f) };
                     }
             return new GameObject(name); // art that the bundle lacks: a blank prefab
@@ -98,9 +99,20 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
+    // Reads the Resources folder that the game's build copies beside it. A prefab is loaded once and kept;
+    // a missing prefab is null, other art with no file a blank texture.
     public static class Resources
     {
-        public static Object Load(string path) { return null; }
+        static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
+
+        public static Object Load(string path)
+        {
+            if (loaded.TryGetValue(path, out var kept) && kept != null) return kept;
+            var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+            if (File.Exists(file)) return loaded[path] = Prefab.Build(file);
+            return path.StartsWith("Prefab/") ? null : new Texture2D { name = Path.GetFileName(path) };
+        }
+
         public static void UnloadUnusedAssets() { }
     }
 }

@@ -21,7 +21,7 @@ public abstract class GameTest : IDisposable
         ResetStatics();
         Host.persistentDataPath = Directory.CreateDirectory(Path.Combine(root, "persistent")).FullName;
         Host.streamingAssetsPath = Directory.CreateDirectory(Path.Combine(root, "streaming")).FullName;
-        Globe.serverIP = "http://127.0.0.1:8011/PHp/";
+        Globe.serverIP = "http://127.0.0.1:8011/";
         Globe.clientIP = Globe.serverListIp = "http://127.0.0.1";
         server.DataRoot = Path.Combine(root, "server");
         server.ClearRequests();
@@ -70,13 +70,13 @@ public abstract class GameTest : IDisposable
     /// <summary>Serves the reply of a game API (Globe.serverIP + "index.php/home/index/" + api).</summary>
     protected static void Reply(string api, string json)
     {
-        Serve(8011, "PHp/index.php/home/index/" + api, json);
+        Serve(8011, "index.php/home/index/" + api, json);
     }
 
     /// <summary>The form fields of the last request to a game API.</summary>
     protected static Dictionary<string, string> Sent(string api)
     {
-        GameServer.Request request = server.Requests.FindLast(r => r.Path == "/PHp/index.php/home/index/" + api);
+        GameServer.Request request = server.Requests.FindLast(r => r.Path == "/index.php/home/index/" + api);
         Assert.True(request != null, api + " was not requested");
         return request.Form;
     }
@@ -115,22 +115,36 @@ public abstract class GameTest : IDisposable
         return "{\"" + string.Join("\",\"", pet.Select(p => p.Key + "\":\"" + p.Value)) + "\"}";
     }
 
-    /// <summary>Player 42 signed in, the game core and the main screen answering its messages
-    /// (its Start, which needs the whole screen, left out), with the loading and tips panels.</summary>
+    /// <summary>Player 42 signed in: the start scene's UI camera with its tips panel, the game core, the GameServer
+    /// answering as it does for the Player (where the test has not replied itself), and the UI bundle's MainPanel
+    /// instantiated as LoginView does, run until its Start has shown the activity notice and the first heartbeat came back.</summary>
     protected static MainView CreateMainScreen()
     {
         MainPlayer.mainPlayer.charID = 42;
         MainPlayer.mainPlayer.loginMark = "mark";
+        string data = Path.Combine(AppContext.BaseDirectory, "ServerData");
+        foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(server.DataRoot, Path.GetRelativePath(data, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            if (!File.Exists(target)) File.Copy(file, target);
+        }
         Globe.UICamera = new GameObject("UICamera");
         Globe.LoadingPanel = new GameObject("LoadingPanel");
         Globe.LoadingPanel.SetActive(false);
+        Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
         Globe.tipsPanel = new GameObject("TipsPanel");
-        new GameObject("Label").AddComponent<UILabel>().transform.parent = Globe.tipsPanel.transform;
+        Globe.tipsPanel.transform.parent = Globe.UICamera.transform;
+        foreach (string name in new[] { "Label", "OkButton", "CancelButton", "CloseButton" })
+            new GameObject(name).transform.parent = Globe.tipsPanel.transform;
+        Globe.tipsPanel.transform.Find("Label").gameObject.AddComponent<UILabel>();
         Globe.tipsPanel.SetActive(false);
         CreateGameCore();
-        MainView main = new GameObject("MainPanel").AddComponent<MainView>();
-        main.enabled = false;
-        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
+        Globe.filePath = "file://" + Player.StreamingAssets + "/";
+        WWW ui = new WWW(Globe.filePath + Globe.StringEncryption("UIResource") + ".unity3d");
+        RunUntil(() => ui.isDone);
+        MainView main = ((GameObject)UnityEngine.Object.Instantiate(ui.assetBundle.Load("MainPanel"))).GetComponent<MainView>();
+        RunUntil(() => main.activityNoticePanel.activeSelf && main.isHaveNewEmail.activeSelf);
         return main;
     }
 
