@@ -118,15 +118,17 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void LoginReachesLoginSucceedAfterTheConfigBundle()
+    public void LoginReachesLoginSucceedAfterTheConfigBundleAndTheMainScreenStarts()
     {
-        Reply("login", Char);
+        Reply("login", Char.Replace("\"cha_gold\":\"0\"", "\"cha_gold\":\"250\""));
         PressLogin();
         RunUntil(() => !Globe.LoginPanel.activeSelf);
         Assert.Equal("10001", Sent("login")["user_id"]);
         Assert.Equal("1", Sent("login")["server_id"]);
         Assert.Equal("Hero", MainPlayer.mainPlayer.charName);
         Assert.Equal(99, BaseData.dict_charUpLevelExp.Count);
+        Host.Frame();
+        Assert.Equal("250", Globe.MainPanel.GetComponent<MainView>().goldCoinCountLabel.text);
     }
 
     [Fact]
