@@ -1,6 +1,7 @@
 // Stand-in for Unity's prefab assets: a prefab is a plain text file. Its first line names the root's
 // scripts; each further line is a child's path, then its components, "hidden" for a child that starts
-// inactive and "+field" to add it to the list of that name on the nearest owner above it.
+// inactive, "+field" to add it to the list of that name on the nearest owner above it and "=name" to
+// rename it (a placeholder whose name the code reads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,7 @@ namespace UnityEngine
                 foreach (var w in words.Skip(1))
                     if (w == "hidden") g._active = false;
                     else if (w.StartsWith("+")) AddToList(g, w.Substring(1), file);
+                    else if (w.StartsWith("=")) g.name = w.Substring(1);
                     else Add(g, w, file);
             }
             EmptyLists(root);
