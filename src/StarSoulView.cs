@@ -7,7 +7,6 @@ public class StarSoulView : MonoBehaviour
     public UILabel getExpLabel;
     public UIButton oneButton;
     public UIButton tenButton;
-    public UIButton studyButton;
     public UIButton closeButton;
     void Awake()
     {
@@ -21,7 +20,6 @@ public class StarSoulView : MonoBehaviour
         UIEventListener.Get(closeButton.gameObject).onClick += CloseView;
         UIEventListener.Get(oneButton.gameObject).onClick += OneButtonClick;
         UIEventListener.Get(tenButton.gameObject).onClick += TenButtonClick;
-        UIEventListener.Get(studyButton.gameObject).onClick += StudyButtonClick;
     }
     private void OneButtonClick(GameObject go)
     {
@@ -34,11 +32,6 @@ public class StarSoulView : MonoBehaviour
         MainPlayer.mainPlayer.soulLevelUpCount = 10;
         Globe.SetLoadingPanelAtive();
         Globe.gameCore.SendMessage("SoulLevelUpController");
-    }
-    private void StudyButtonClick(GameObject go)
-    {
-        Globe.SetLoadingPanelAtive();
-        Globe.gameCore.SendMessage("OpenStarSoulStudyController");
     }
     private void CloseView(GameObject go)
     {

@@ -78,7 +78,7 @@ public class RoleAndStarSoulTests : GameTest
     }
 
     [Fact]
-    public void SoulLevelsUpAndStarSoulStudyOpensFromIt()
+    public void SoulLevelsUpAndStarSoulStudyOpensFromTheUnion()
     {
         _BaseData.BaseData.dict_StarSoulConfig[1] = new _BaseData.StarSoulConf { soul_id = 1, soul_name = "Aries", cost_type = 1, cost_num = 100, soul_lv = 40 };
         MainPlayer player = MainPlayer.mainPlayer;
@@ -88,7 +88,7 @@ public class RoleAndStarSoulTests : GameTest
         player.soulCurrentPot = player.soulSelectPot = 101;
         StarSoulView view = Panel<StarSoulView>("StarSoulPanel", true);
         Globe.StarSoulPanel = view.gameObject;
-        // The study panel opens through the union screen (OpenStarSoulStudyCompleteController sends to it).
+        // The study panel opens from the union screen's training button (OpenStarSoulStudyCompleteController sends to it).
         Globe.MyUnionPanel = Panel<MyUnionView>("MyUnionPanel", true).gameObject;
         StarSoulStudyView study = Panel<StarSoulStudyView>("StarSoulStudyPanel", false);
         study.starSoulIcon = new List<UISprite>();
@@ -105,7 +105,7 @@ public class RoleAndStarSoulTests : GameTest
         Assert.Equal("30", view.expLabel.text);
 
         Reply("openCzStarSoul", OK + "," + soul + "}");
-        UIEventListener.Get(view.studyButton.gameObject).onClick(null);
+        UIEventListener.Get(Globe.MyUnionPanel.GetComponent<MyUnionView>().starSoulStudyButton.gameObject).onClick(null);
         RunUntil(() => study.gameObject.activeSelf && study.expLabel.text == "120/800");
         Assert.Equal("42", Sent("openCzStarSoul")["char_id"]);
     }
