@@ -2497,7 +2497,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result == "f899139df5e1059396431415e770c6dd")
         {
-            Globe.UnionBuildPanel.SendMessage("OpenSkillPetUpLvSucceed","have");
+            Globe.MyUnionPanel.SendMessage("ShowSkillPetUpLv");
         }
         else if (result=="38b3eff8baf56627478ec76a704e9b52")
         {

@@ -389,8 +389,7 @@ public class MyUnionView : MonoBehaviour
         Globe.gameCore.SendMessage ( "OpenSkillPetUpLvController" );
     }
 
-    //UnionBuildView.OpenSkillPetUpLvSucceed 转来
-    public void ShowSkillPetUpLv () {
+    void ShowSkillPetUpLv () {
         Globe.SetLoadingPanelInAtive ();
         UnionBuildingLvConf skill = MainPlayer.mainPlayer.currentRequestUnionSkillPetData;
         skillLvLabel.text = "Lv." + skill.buildLv;

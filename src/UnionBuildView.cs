@@ -433,13 +433,6 @@ public class UnionBuildView :MonoBehaviour {
         defendButton.isEnabled = false;
     }
     /// <summary>
-    /// Reply to OpenSkillPetUpLvController ("have"); the skill's upgrade panel is MyUnionView's.
-    /// </summary>
-    void OpenSkillPetUpLvSucceed(string _mark)
-    {
-        Globe.MyUnionPanel.GetComponent<MyUnionView>().ShowSkillPetUpLv();
-    }
-    /// <summary>
     /// Sets the reward panel up before the battle: only the join button is visible, the opposing
     /// guild's name and the event text come from the current activity id, and the rewards shown are
     /// always those of drop config 1001.
