@@ -322,6 +322,7 @@ public class MyUnionView : MonoBehaviour
 
     //捐献
     void DonateButtonClick ( GameObject sender ) {
+        MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id = 341001;
         Globe.SetLoadingPanelAtive ();
         Globe.gameCore.SendMessage ( "OpenUnionDonateController" );
     }
