@@ -130,6 +130,8 @@ public class MyUnionView : MonoBehaviour
         UIEventListener.Get ( skillDonateCouponButton.gameObject ).onClick += SkillDonateCouponClick;
         UIEventListener.Get ( skillEncourageToggle.gameObject ).onClick += SkillEncourageClick;
         UIEventListener.Get ( salaryGetButton.gameObject ).onClick += SalaryGetClick;
+        PublicStaticFunction._unionActivityStart += UnionActivityChange;
+        MainView._closeUnionActivity += UnionActivityChange;
     }
 
     //有公会展示公会信息
@@ -144,15 +146,26 @@ public class MyUnionView : MonoBehaviour
         unionNoticeLabel.text = union.union_Notice;
         againstUnionLabel.text = MainPlayer.mainPlayer.againstUnionName;
         managerButtons.SetActive ( MainPlayer.mainPlayer.unionJob == 1 );
-        activityItem.gameObject.SetActive ( MainPlayer.mainPlayer.isUnionActivityStart );
-        if ( MainPlayer.mainPlayer.isUnionActivityStart ) {
-            activityItem.InitUnionActivityItem ( MainPlayer.mainPlayer.unionActivityCurrentId );
-        }
+        UnionActivityChange ();
         ClearGrid ( memberGrid );
         foreach ( CharBaseData member in MainPlayer.mainPlayer.myUnionMemberList.Values ) {
             GameObject obj = AddItem ( memberItem.gameObject , memberGrid , member.charId.ToString () );
             obj.GetComponent<InitMyUnionItemView> ().InitMyUnionItem ( member.charSex , member.charJob , member.charLevel , member.charName , member.union_limit , member.vip_level , member.union_donate , ( DateTime.Now - DateTime.Parse ( member.login_time ) ).Days );
             UIEventListener.Get ( obj ).onClick += SelectMember;
+        }
+    }
+
+    //公会活动进行中显示参加，无活动时显示已结束活动的结果
+    void UnionActivityChange () {
+        List<UnionActivityReport> reports = new List<UnionActivityReport> ( BaseData.dict_UnionActivityReport.Values );
+        activityItem.gameObject.SetActive ( MainPlayer.mainPlayer.isUnionActivityStart || reports.Count != 0 || MainPlayer.mainPlayer.unionBattleResultId != 0 );
+        if ( MainPlayer.mainPlayer.isUnionActivityStart ) {
+            activityItem.InitUnionActivityItem ( MainPlayer.mainPlayer.unionActivityCurrentId );
+        } else if ( reports.Count != 0 ) {
+            activityItem.InitUnionActivityResultItem ( reports[0].activityId , reports[0].isWin );
+        } else if ( MainPlayer.mainPlayer.unionBattleResultId != 0 ) {
+            List<string> result = MainPlayer.mainPlayer.unionBattleResultList;
+            activityItem.InitUnionActivityResultItem ( MainPlayer.mainPlayer.unionBattleResultId , result.Count == 8 && result[7] == "1" ? 1 : 0 );
         }
     }
 
@@ -454,6 +467,10 @@ public class MyUnionView : MonoBehaviour
 
     //公会活动
     void JoinActivityClick ( GameObject sender ) {
+        if ( !MainPlayer.mainPlayer.isUnionActivityStart ) {
+            ActivityResultOpen ( int.Parse ( sender.name ) );
+            return;
+        }
         Globe.SetLoadingPanelAtive ();
         switch ( BaseData.dict_UnionActivityTimeConfig[MainPlayer.mainPlayer.unionActivityCurrentId].activityType ) {
             case 1000:
@@ -464,6 +481,20 @@ public class MyUnionView : MonoBehaviour
                 break;
             case 3000:
                 Globe.gameCore.SendMessage ( "UnionBattleGetCharController" );
+                break;
+        }
+    }
+
+    //已结束活动：以结算模式打开该活动面板，可回放战报、领取奖励
+    void ActivityResultOpen ( int _activityId ) {
+        switch ( BaseData.dict_UnionActivityTimeConfig[_activityId].activityType ) {
+            case 2000:
+                Globe.BaseWarBattlePanel = OpenPanel ( Globe.BaseWarBattlePanel , "BaseWarBattlePanel" );
+                Globe.BaseWarBattlePanel.SendMessage ( "ShowResultOpenSucceed" );
+                break;
+            case 3000:
+                Globe.UnionBuildPanel = OpenPanel ( Globe.UnionBuildPanel , "UnionBuildPanel" );
+                Globe.UnionBuildPanel.SendMessage ( "ShowResultOpenSucceed" );
                 break;
         }
     }
