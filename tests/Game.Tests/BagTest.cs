@@ -7,11 +7,13 @@ using Xunit;
 public class BagTest : GameTest
 {
     const string OK = "{\"result\":\"f899139df5e1059396431415e770c6dd\"";
+    readonly MainView main;
     readonly List<List<string>> tips;
 
     public BagTest()
     {
-        tips = TipsOf(CreateMainScreen());
+        main = CreateMainScreen();
+        tips = TipsOf(main);
     }
 
     static void Item(int id, int type, int price = 0, int refining = 0)
@@ -21,55 +23,33 @@ public class BagTest : GameTest
 
     static void Click(Component button)
     {
-        UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+        Click(button.gameObject);
     }
 
-    // The bag panel as its prefab gives it: the item template and the four grids; the pets' list for items used on a pet.
-    static BagView Bag()
+    static void Click(GameObject go)
     {
-        GameObject bagPanel = new GameObject("BagPanel");
-        bagPanel.SetActive(false);
-        BagView bag = bagPanel.AddComponent<BagView>();
-        foreach (string name in new[] { "IconSprite", "QualitySprite", "typeSprite" })
-            Child(bag.itemInstance, name).AddComponent<UISprite>();
-        Child(bag.itemInstance, "ItemCountLabel").AddComponent<UILabel>();
-        foreach (Transform content in new[] { bag.content1, bag.content2, bag.content3, bag.content4, bag.usePanelAllPet })
-            content.gameObject.AddComponent<UIGrid>();
-        bag.petCardObj.AddComponent<InitPetItemView>();
-        foreach (GameObject panel in new[] { bag.leftPanel, bag.salePanel, bag.usePanel, bag.hornPanel })
-            panel.SetActive(false);
-        Globe.BagPanel = bagPanel;
-        return bag;
+        UIEventListener.Get(go).onClick(go);
     }
 
-    // The bag open with these items, one of them clicked.
-    static BagView OpenBagAt(int selected, params int[] items)
+    // The bag opened from the main screen's bag button, the server sending these items (id, count), one of them clicked.
+    BagView OpenBagAt(int selected, params int[] items)
     {
-        for (int i = 0; i < items.Length; i += 2) MainPlayer.mainPlayer.allEquipID[items[i]] = items[i + 1];
-        BagView bag = Bag();
-        bag.gameObject.SetActive(true);
+        Reply("openbag", OK + ",\"bag\":[" + string.Join(",", items) + "]}");
+        Click(main.bagTriggerButton);
+        RunUntil(() => Globe.BagPanel != null && Globe.BagPanel.activeSelf);
         Host.Frame();
-        UIEventListener.Get(bag.allItemDict[selected]).onClick(bag.allItemDict[selected]);
+        BagView bag = Globe.BagPanel.GetComponent<BagView>();
+        Click(bag.allItemDict[selected]);
         return bag;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     [Fact]
     public void OpenBagFillsThePlayersBagAndTheBagView()
     {
-        Reply("openbag", OK + ",\"bag\":[201001,3]}");
         Item(201001, 2001);
         MainPlayer.mainPlayer.functionState.bagState = 1;
 
-        Globe.MainPanel.SendMessage("BagTriggerButtonClick", (object)null);
-        BagView bag = Bag(); // the prefab MainView instantiates when the reply comes
-        RunUntil(() => bag.gameObject.activeSelf);
+        BagView bag = OpenBagAt(201001, 201001, 3);
 
         Assert.Equal("0", Sent("updatestats")["bag_stats"]);
         Assert.Equal("42", Sent("openbag")["char_id"]);
@@ -79,6 +59,7 @@ public class BagTest : GameTest
         Transform item = bag.content3.Find("201001");
         Assert.Equal("3", item.Find("ItemCountLabel").GetComponent<UILabel>().text);
         Assert.Equal("icon201001", item.Find("IconSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("[fbff96]拥有数量：[-][5cff46] 3 [-][fbff96]件[-]", bag.leftEquipCount.text);
     }
 
     [Fact]
@@ -119,6 +100,7 @@ public class BagTest : GameTest
         Assert.Empty(MainPlayer.mainPlayer.allEquipID);
         Assert.Equal(new[] { "使用成功，体力增加40点", "1" }, tips[0].ToArray());
         Assert.False(bag.leftPanel.activeSelf);
+        Assert.True(bag.gameObject.activeSelf);
     }
 
     [Fact]
@@ -132,8 +114,7 @@ public class BagTest : GameTest
         Click(bag.useButton);
         RunUntil(() => bag.usePanel.activeSelf);
         Reply("useConsumables", OK + ",\"pet\":[" + Pet(5, 1001, "pet_lv=4", "pet_addexp=50", "is_lv=1") + "],\"bag\":[310301,1]}");
-        GameObject card = bag.usePanelAllPet.Find("975").gameObject;
-        UIEventListener.Get(card).onClick(card);
+        Click(bag.usePanelAllPet.Find("975"));
         Click(bag.usePaneluseButton);
         RunUntil(() => tips.Count == 1);
 
@@ -171,17 +152,11 @@ public class BagTest : GameTest
         Item(101001, 1101, 0, 8);
         MainPlayer.mainPlayer.allEquipID[101001] = 3;
         MainPlayer.mainPlayer.charLevle = 35;
-        GameObject panel = new GameObject("SmeltingPanel");
-        panel.SetActive(false);
-        SmeltingView smelting = panel.AddComponent<SmeltingView>();
-        smelting.itemInstance.AddComponent<InitEquipItemView>();
-        foreach (Transform content in new[] { smelting.content1, smelting.content2, smelting.content3, smelting.content4 })
-            content.gameObject.AddComponent<UIGrid>();
-        Globe.SmeltingPanel = panel;
 
-        Globe.MainPanel.SendMessage("SsmeltingTriggerButtonClick", (object)null);
+        Click(main.smeltingTriggerButton);
         Host.Frame();
-        UIEventListener.Get(smelting.equipItemDict[101001]).onClick(smelting.equipItemDict[101001]);
+        SmeltingView smelting = Globe.SmeltingPanel.GetComponent<SmeltingView>();
+        Click(smelting.equipItemDict[101001]);
         Click(smelting.leftPanelAddButton);
         Assert.Equal("16", smelting.leftPanelAllPriceLabel.text);
         Click(smelting.leftPanelSmeltingButton);

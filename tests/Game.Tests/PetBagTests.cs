@@ -11,13 +11,15 @@ public class PetBagTests : GameTest
 {
     const string OK = "{\"result\":\"f899139df5e1059396431415e770c6dd\"";
     static readonly int[] Slots = { 101, 102, 103, 104 };
+    readonly MainView main;
     readonly List<List<string>> tips;
 
     public PetBagTests()
     {
-        tips = TipsOf(CreateMainScreen());
-        // Two pet types whose four slots take items 101-104 at every quality; tables that differ by level and grade.
-        foreach (int type in new[] { 1001, 1002 })
+        main = CreateMainScreen();
+        tips = TipsOf(main);
+        // The pet types of the pet bag's list, whose four slots take items 101-104 at every quality; tables that differ by level and grade.
+        foreach (int type in new[] { 1001, 1002, 2001, 2002 })
         {
             BaseData.dict_PetConfig[type] = new PetCard { type = type, name = "Pet" + type, petIcon = "icon", petStoneId = type + 2000, petStoneNeedCount = 10, grade = 1 };
             QualityDemand demand = new QualityDemand();
@@ -41,16 +43,9 @@ public class PetBagTests : GameTest
         BaseData.dict_ItemData[id] = new ItemDataConfig { itemID = id, itemType = type, itemIcon = "i" + id, itemQuality = 1, itemLv = 1, itemPrice = 100 };
     }
 
-    static GameObject Child(GameObject parent, string name)
+    static void Click(Component button)
     {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
-    static List<T> Many<T>(GameObject parent, int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => Child(parent, typeof(T).Name + i).AddComponent<T>()).ToList();
+        Click(button.gameObject);
     }
 
     static void Click(GameObject button)
@@ -58,62 +53,15 @@ public class PetBagTests : GameTest
         UIEventListener.Get(button).onClick(button);
     }
 
-    // The pet bag as its prefab gives it (inactive): an item per pet type under the grid, the slots, stars and lists it reads.
-    static PetBagView PetBag()
+    // The pet bag opened from the main screen's pet button, the server sending these pets, the first one picked.
+    PetBagView Opened(params string[] pets)
     {
-        GameObject panel = new GameObject("PetBagPanel");
-        panel.SetActive(false);
-        PetBagView bag = panel.AddComponent<PetBagView>();
-        foreach (int type in new[] { 1001, 1002 })
-        {
-            GameObject item = Child(bag.grid.gameObject, "00" + type);
-            item.AddComponent<InitPetItemView>().gradeSpriteList = Many<UISprite>(item, 3);
-            Child(item, "State");
-            bag.petItemList.Add(item);
-            bag.ccanCallAnimationObj.Add(Child(item, "CanCall"));
-        }
-        bag.leftPanelSkillList = Many<UISprite>(panel, 1);
-        bag.leftPanelSkillIconList = Many<UISprite>(panel, 1);
-        bag.leftPanelEquipList = Many<UISprite>(panel, 4);
-        bag.leftPanelEquipIconList = Many<UISprite>(panel, 4);
-        bag.leftPanelEquipIsInValid = Many<UISprite>(panel, 4);
-        bag.leftPanelEquipIsInValidLabel = Many<UILabel>(panel, 4);
-        bag.makeDataQualityList = Many<UISprite>(panel, 4);
-        bag.makeDataIconList = Many<UISprite>(panel, 4);
-        bag.makeDataItemCountList = Many<UILabel>(panel, 4);
-        bag.makeDataTypeList = Many<Transform>(panel, 4).Select(t => t.gameObject).ToList();
-        foreach (UISprite slot in bag.leftPanelEquipList.Concat(bag.makeDataQualityList)) slot.gameObject.AddComponent<BoxCollider>();
-        bag.underPanelUnderEquipIconList = Many<UISprite>(panel, 4);
-        bag.strongGradeStar1 = Many<UISprite>(panel, 3);
-        bag.strongGradeStar2 = Many<UISprite>(panel, 3);
-        bag.strongGradeStar3 = Many<UISprite>(panel, 3);
-        bag.strongGradeStar4 = Many<UISprite>(panel, 3);
-        bag.gradeUpBeforeLabel = Many<UILabel>(panel, 11);
-        bag.gradeUpLabel = Many<UILabel>(panel, 11);
-        bag.gradeUpSprite = Many<Transform>(panel, 11);
-        bag.getAdvNameList = Many<UILabel>(Child(panel, "Stage"), 1);
-        bag.leftPanelPetCard.AddComponent<InitPetCardView>();
-        PetpinzhiUpView gain = bag.petpinzhiUp_obj.AddComponent<PetpinzhiUpView>();
-        gain.PetIconOne.haveDieMark = gain.PetIconTwo.haveDieMark = null;
-        foreach (UIButton button in new[] { bag.leftCallPetOrAddGrade, bag.equipMakeItemButton })
-            Child(button.gameObject, "Label").AddComponent<UILabel>();
-        bag.firstPet.transform.parent = Child(panel, "FirstSlot").transform;
-        bag.secondPet.transform.parent = Child(panel, "SecondSlot").transform;
-        foreach (GameObject part in new[] { bag.leftPanel, bag.smritiPanel, bag.attributePanel, bag.strongPanel, bag.makePanel, bag.makeDataPanel,
-            bag.getPanel, bag.skillTips, bag.gradeUpSucceedObj, bag.smritiSucceedPanel, bag.petpinzhiUp_obj, bag.firstPet.gameObject, bag.secondPet.gameObject })
-            part.SetActive(false);
-        return bag;
-    }
-
-    // The pet bag open with these pets, the first one picked.
-    static PetBagView Opened(params string[] pets)
-    {
-        PublicStaticFunction.SyncPet(JsonMapper.ToObject("[" + string.Join(",", pets) + "]"));
-        PetBagView bag = PetBag();
-        Globe.PetBagPanel = bag.gameObject;
-        bag.gameObject.SetActive(true);
+        Reply("openpetbag", OK + ",\"pet\":[" + string.Join(",", pets) + "]}");
+        Click(main.petInfoTriggerButton);
+        RunUntil(() => Globe.PetBagPanel != null && Globe.PetBagPanel.activeSelf);
         Host.Frame();
-        Click(bag.grid.transform.Find("00" + MainPlayer.mainPlayer.allPetCard.Keys.First()).gameObject);
+        PetBagView bag = Globe.PetBagPanel.GetComponent<PetBagView>();
+        Click(bag.grid.transform.Find("00" + MainPlayer.mainPlayer.allPetCard.Keys.First()));
         return bag;
     }
 
@@ -126,19 +74,16 @@ public class PetBagTests : GameTest
     [Fact]
     public void OpenPetBagShowsThePetsAndThePetThatCanBeCalled()
     {
-        Reply("openpetbag", OK + ",\"pet\":[" + Pet(5, 1001, "pet_lv=3") + "]}");
         MainPlayer.mainPlayer.allEquipID[3002] = 12;
-        PetBagView bag = PetBag();
 
-        Globe.MainPanel.SendMessage("PetInfoTriggerButtonClick", (object)null);
-        Globe.PetBagPanel = bag.gameObject; // the prefab MainView instantiates when the reply comes
-        RunUntil(() => bag.gameObject.activeSelf);
+        PetBagView bag = Opened(Pet(5, 1001, "pet_lv=3"));
 
         Assert.Equal("42", Sent("openpetbag")["char_id"]);
         Assert.Equal(3, MainPlayer.mainPlayer.allPetCard[5].levle);
-        Assert.Equal(new[] { "005", "011002" }, bag.petItemList.Select(item => item.name));
+        Assert.Equal(new[] { "005", "011002", "002001", "002002" }, bag.petItemList.Select(item => item.name));
         Assert.Equal("[ffffff]3[-]", bag.petItemList[0].GetComponent<InitPetItemView>().level.text);
-        Assert.True(bag.ccanCallAnimationObj[1].activeSelf);
+        Assert.Equal(new[] { false, true, false, false }, bag.ccanCallAnimationObj.Select(o => o.activeSelf));
+        Assert.True(bag.leftPanel.activeSelf);
     }
 
     [Fact]
@@ -149,9 +94,9 @@ public class PetBagTests : GameTest
 
         Assert.Equal("120", bag.leftPanelTacticalLabel.text);
         Assert.Equal("12/20", bag.leftPanelSoilStoneLabel.text);
-        Click(bag.leftAttributeButton.gameObject);
+        Click(bag.leftAttributeButton);
         Assert.StartsWith("[fbff96]经验：[-]40/100[fbff96]\n血量上限：[-]900", bag.attributeLabel.text);
-        Click(bag.leftPanelSkillList[0].gameObject);
+        Click(bag.leftPanelSkillList[0]);
         Assert.Equal("Bite", bag.skillTipsName.text);
         Assert.True(bag.skillTips.activeSelf);
     }
@@ -163,7 +108,7 @@ public class PetBagTests : GameTest
         PetBagView bag = Opened(Pet(5, 1001, "pet_hpmax=900"));
         Reply("addgrade", OK + ",\"pet\":[" + Pet(5, 1001, "pet_grade=1", "pet_hpmax=950") + "],\"bag\":[3001,5]}");
 
-        Click(bag.leftCallPetOrAddGrade.gameObject);
+        Click(bag.leftCallPetOrAddGrade);
         RunUntil(() => bag.gradeUpSucceedObj.activeSelf);
 
         Assert.Equal("5", Sent("addgrade")["pet_id"]);
@@ -178,23 +123,19 @@ public class PetBagTests : GameTest
     {
         MainPlayer.mainPlayer.allEquipID[3001] = 12;
         PetBagView bag = Opened(Pet(6, 1002));
-        Click(bag.grid.transform.Find("011001").gameObject);
-        GameObject card = new GameObject("GetNewPetPanel");
-        card.SetActive(false);
-        card.AddComponent<GetNewPetView>();
-        card.AddComponent<UIPanel>();
-        Globe.GetNewPetPanel = card;
+        Click(bag.grid.transform.Find("011001"));
         Reply("callpet", OK + ",\"pet\":[" + Pet(5, 1001, "pet_tactical=80") + "],\"bag\":[3001,2]}");
 
-        Click(bag.leftCallPetOrAddGrade.gameObject);
-        RunUntil(() => card.activeSelf);
+        Click(bag.leftCallPetOrAddGrade);
+        RunUntil(() => Globe.GetNewPetPanel != null && Globe.GetNewPetPanel.activeSelf);
 
         Assert.Equal("1001", Sent("callpet")["pet_type"]);
         Assert.Equal(5, MainPlayer.mainPlayer.petBagCurrentSelectPet);
-        Assert.Equal(new[] { "005", "006" }, bag.petItemList.Select(item => item.name));
+        Assert.Equal(new[] { "005", "006", "002001", "002002" }, bag.petItemList.Select(item => item.name));
         Assert.Equal(new[] { "[3d2502]升 阶[-]", "80", "2/20" },
             new[] { bag.leftCallPetOrAddGrade.transform.Find("Label").GetComponent<UILabel>(), bag.leftPanelTacticalLabel, bag.leftPanelSoilStoneLabel }.Select(l => l.text));
         Assert.False(bag.leftCallPetOrAddGrade.isEnabled);
+        Assert.Equal("[ffffff]Pet1001[-]", Globe.GetNewPetPanel.GetComponent<GetNewPetView>().petCardView.petCardName.text);
     }
 
     [Fact]
@@ -205,8 +146,8 @@ public class PetBagTests : GameTest
         Assert.Equal("可装备", bag.leftPanelEquipIsInValidLabel[0].text);
         Reply("addpetitem", OK + ",\"bag\":[],\"pet\":[" + Pet(5, 1001, "item_id1=101", "pet_tactical=150") + "]}");
 
-        Click(bag.leftPanelEquipList[0].gameObject);
-        Click(bag.equipMakeItemButton.gameObject);
+        Click(bag.leftPanelEquipList[0]);
+        Click(bag.equipMakeItemButton);
         RunUntil(() => !bag.makePanel.activeSelf);
 
         Assert.Equal(new[] { "5", "101", "0" }, new[] { "pet_id", "equip_id", "equippos" }.Select(f => Sent("addpetitem")[f]));
@@ -226,11 +167,11 @@ public class PetBagTests : GameTest
         PetBagView bag = Opened(Pet(5, 1001));
         Reply("additem", OK + ",\"bag\":[201,1],\"pet\":[" + Pet(5, 1001, "item_id2=102") + "]}");
 
-        Click(bag.leftPanelEquipList[1].gameObject);
-        Click(bag.equipMakeItemButton.gameObject);
+        Click(bag.leftPanelEquipList[1]);
+        Click(bag.equipMakeItemButton);
         Assert.Equal("3/2", bag.makeDataItemCountList[0].text);
         Assert.Equal("50", bag.makePrice.text);
-        Click(bag.equipMakeItemButton.gameObject);
+        Click(bag.equipMakeItemButton);
         RunUntil(() => !bag.makeDataPanel.activeSelf);
 
         Assert.Equal("{\"ite_id\":102}", Sent("additem")["itemarray"]);
@@ -244,11 +185,11 @@ public class PetBagTests : GameTest
     public void EnhancingOnceRaisesTheSlotAndItsPrice()
     {
         PetBagView bag = Opened(Equipped(3));
-        Click(bag.leftPanelEquipList[0].gameObject);
+        Click(bag.leftPanelEquipList[0]);
         Assert.Equal("100", bag.equipStrongPrice.text);
         Reply("itemstrong", OK + ",\"pet\":[" + Equipped(4) + "],\"char\":{\"cha_gold\":\"900\"}}");
 
-        Click(bag.equipStrongOneButton.gameObject);
+        Click(bag.equipStrongOneButton);
         RunUntil(() => MainPlayer.mainPlayer.charGoldCoinCount == 900);
 
         Assert.Equal(new[] { "101", "5", "0" }, new[] { "item_id", "pet_id", "position" }.Select(f => Sent("itemstrong")[f]));
@@ -261,10 +202,10 @@ public class PetBagTests : GameTest
     public void EnhancingManyTimesGoesToTheLevelSent()
     {
         PetBagView bag = Opened(Equipped(3));
-        Click(bag.leftPanelEquipList[2].gameObject);
+        Click(bag.leftPanelEquipList[2]);
         Reply("onceTimeItemStrong", OK + ",\"pet\":[" + Equipped(3, "grade3=8") + "],\"char\":{\"cha_gold\":\"700\"}}");
 
-        Click(bag.equipStrongMoreButton.gameObject);
+        Click(bag.equipStrongMoreButton);
         RunUntil(() => MainPlayer.mainPlayer.charGoldCoinCount == 700);
 
         Assert.Equal("2", Sent("onceTimeItemStrong")["position"]);
@@ -277,7 +218,7 @@ public class PetBagTests : GameTest
         PetBagView bag = Opened(Equipped(10, "pet_tactical=120"));
         Reply("addpetquality", OK + ",\"pet\":[" + Pet(5, 1001, "pet_quality=2", "pet_tactical=300") + "],\"bag\":[]}");
 
-        Click(bag.leftPanelEvolutionButton.gameObject);
+        Click(bag.leftPanelEvolutionButton);
         RunUntil(() => bag.petpinzhiUp_obj.activeSelf);
 
         Assert.Equal("5", Sent("addpetquality")["pet_id"]);
@@ -295,13 +236,13 @@ public class PetBagTests : GameTest
         PetBagView bag = Opened(Pet(5, 1001, "pet_lv=50", "pet_quality=4"), Pet(6, 1002));
         Reply("petExtendPet", OK + ",\"char\":{\"cha_gold\":\"0\"},\"pet\":[" + Pet(5, 1001) + "," + Pet(6, 1002, "pet_lv=40", "pet_quality=4") + "]}");
 
-        Click(bag.smritiButton.gameObject);
-        Click(bag.firstPet.transform.parent.gameObject);
-        Click(bag.grid.transform.Find("006").gameObject);
-        Click(bag.secondPet.transform.parent.gameObject);
+        Click(bag.smritiButton);
+        Click(bag.firstPet.transform.parent);
+        Click(bag.grid.transform.Find("006"));
+        Click(bag.secondPet.transform.parent);
         // 49 levels of 100 exp, four fifths kept: 39 levels passed from level 1.
         Assert.Equal("[ffffff]40[-]", bag.secondPet.level.text);
-        Click(bag.smritiOkButton.gameObject);
+        Click(bag.smritiOkButton);
         RunUntil(() => bag.smritiSucceedPanel.activeSelf);
 
         Assert.Equal(new[] { "5", "6" }, new[] { Sent("petExtendPet")["pet2"], Sent("petExtendPet")["pet1"] });
@@ -316,20 +257,18 @@ public class PetBagTests : GameTest
         BaseData.dict_SceneInfo_AdventureConfig[1102] = new SceneInfoConfig { scene_id = 1102, scnen_name = "1-2 Woods", map_id = 1 };
         BaseData.dict_MapInfoConfig[1] = new MapInfoConfig { map_lv = 1 };
         MainPlayer.mainPlayer.charLevle = 10;
-        Globe.AdventureDesPanel = new GameObject("AdventureDesPanel");
-        Globe.AdventureDesPanel.SetActive(false);
         PetBagView bag = Opened(Pet(5, 1001));
 
-        Click(bag.leftPanelEquipList[2].gameObject);
-        Click(bag.equipMakeItemButton.gameObject);
+        Click(bag.leftPanelEquipList[2]);
+        Click(bag.equipMakeItemButton);
         Assert.Equal("[ffce4b]第1章[-] 1-2 Woods", bag.getAdvNameList[0].text);
-        Click(bag.getAdvNameList[0].transform.parent.gameObject);
+        Click(bag.getAdvNameList[0].transform.parent);
         Host.Frame();
 
         Assert.Equal(1102, MainPlayer.mainPlayer.currentSelectSceneId);
         Assert.True(MainPlayer.mainPlayer.petBagNeedAutoOpen);
+        Assert.Equal(battleType.Adventure, MainPlayer.mainPlayer.currentBattleType);
         Assert.False(bag.gameObject.activeSelf);
-        Assert.True(Globe.AdventureDesPanel.activeSelf);
     }
 
     [Fact]
@@ -360,7 +299,7 @@ public class PetBagTests : GameTest
     {
         MainPlayer.mainPlayer.allEquipID[3001] = stones;
         PetBagView bag = Opened(called ? Pet(5, 1001, "pet_grade=" + grade) : Pet(6, 1002));
-        if (!called) Click(bag.grid.transform.Find("011001").gameObject);
+        if (!called) Click(bag.grid.transform.Find("011001"));
 
         Assert.Equal(label, bag.leftPanelSoilStoneLabel.text);
         Assert.Equal(enabled, bag.leftCallPetOrAddGrade.isEnabled);
@@ -373,7 +312,7 @@ public class PetBagTests : GameTest
     public void StrengthenStopsAtTenTimesTheQuality(int quality, int strength, string level, string price, bool enabled)
     {
         PetBagView bag = Opened(Equipped(strength, "pet_quality=" + quality));
-        Click(bag.leftPanelEquipList[0].gameObject);
+        Click(bag.leftPanelEquipList[0]);
 
         Assert.Equal("[fbff96]强化： [-][ff4200] " + level, bag.equipStrongLv.text);
         Assert.Equal(price, bag.equipStrongPrice.text);
@@ -398,10 +337,10 @@ public class PetBagTests : GameTest
     {
         PetBagView bag = Opened(Equipped(9, "pet_lv=9"));
 
-        Click(bag.leftPanelEquipList[0].gameObject);
-        Click(bag.equipStrongOneButton.gameObject);
-        Click(bag.equipStrongMoreButton.gameObject);
-        Click(bag.leftPanelEvolutionButton.gameObject);
+        Click(bag.leftPanelEquipList[0]);
+        Click(bag.equipStrongOneButton);
+        Click(bag.equipStrongMoreButton);
+        Click(bag.leftPanelEvolutionButton);
         Host.RunFrames(5);
 
         Assert.Equal(new[] { "强化等级不能超出宠物等级", "强化等级不能超出宠物等级", "装备未强化到顶，不能进化" }, tips.Select(t => t[0]));
