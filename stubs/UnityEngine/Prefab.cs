@@ -1,6 +1,7 @@
 // Stand-in for Unity's prefab assets: a prefab is a plain text file. Its first line names the root's
 // scripts; each further line is a child's path, then its components, "hidden" for a child that starts
-// inactive and "+field" to add it to the list of that name on the nearest owner above it.
+// inactive and "+field" to add it to the list of that name on the nearest owner (itself or above it), or
+// to set that field where it is no list.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,13 +61,15 @@ namespace UnityEngine
 
         static void AddToList(GameObject g, string field, string file)
         {
-            for (var t = g.transform._parent; t != null; t = t._parent)
+            for (var t = g.transform; t != null; t = t._parent)
                 foreach (var c in t.go.comps)
                 {
                     var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f == null) continue;
-                    var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                    var one = !f.FieldType.IsArray && !f.FieldType.IsGenericType;
+                    var element = one ? f.FieldType : f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                     var item = element == typeof(GameObject) ? g : element == typeof(Transform) ? g.transform : (object)g.comps.First(k => element.IsInstanceOfType(k));
+                    if (one) { f.SetValue(c, item); return; }
                     var list = (IList)f.GetValue(c);
                     if (f.FieldType.IsArray)
                     {
