@@ -1,5 +1,4 @@
-// Mail, the boxing match and excitation (JOBS.md 69-70, 88-91) from the main screen and their views.
-using System.Collections.Generic;
+// Mail, the boxing match and excitation (JOBS.md 69-70, 88-91) from the main screen, through the panels the game opens.
 using System.Linq;
 using _BaseData;
 using UnityEngine;
@@ -16,48 +15,29 @@ public class MailBoxingExcitationTests : GameTest
         BaseData.dict_ItemData[201001] = new ItemDataConfig { itemID = 201001, itemType = 2001, itemIcon = "stone", itemQuality = 2, itemName = "Stone" };
         BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { add_boxing = { 0 } };
         BaseData.dict_BoxingMatchConfig[1001] = new BoxingMatchConf { go_type = 1, go_price = 1000, earning_type = 1, earning = 20000, num = 3 };
-        Globe.FightPanel = new GameObject("FightPanel");
-        Globe.FightPanel.SetActive(false);
-        Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
     }
 
     static string Json(string text) { return text.Replace('\'', '"').Replace("OK", Ok); }
 
-    static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
-
-    static List<T> One<T>(string name) where T : Component { return new List<T> { Make<T>(name) }; }
-
-    static T Panel<T>(string name, bool active) where T : Component
-    {
-        GameObject panel = new GameObject(name);
-        panel.SetActive(active);
-        return panel.AddComponent<T>();
-    }
-
-    static void Child(Component parent, Component child) { child.transform.parent = parent.transform; }
-
     static string Tip() { return Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text; }
+
+    static T Opened<T>(System.Func<GameObject> panel) where T : Component
+    {
+        RunUntil(() => panel() != null && panel().activeSelf);
+        return panel().GetComponent<T>();
+    }
 
     // ---- mail ----
 
     EmailView OpenMailbox()
     {
-        EmailView view = Panel<EmailView>("EmailPanel", false);
-        view.instanceObj.AddComponent<InitEmailItemView>();
-        Child(view.getItemButton, Make<UILabel>("Label"));
-        view.itemQuality.Add(Make<UISprite>("quality"));
-        view.itemIcon.Add(Make<UISprite>("icon"));
-        view.itemCount.Add(Make<UILabel>("count"));
-        view.itemType.Add(new GameObject("type"));
-        view.OneEmailPanel.SetActive(false);
-        Globe.EmailPanel = view.gameObject;
         Reply("openEmail", Json("{'result':'OK','email':[{'email_title':'Gift','mail_id':'5','sender_id':'1','sender_name':'GM','send_content':'Hi',"
             + "'accessory1':'100','accessory2':'0','send_time':'2014-10-01 10:00:00','send_goods1':'201001','number1':'2','send_goods2':'0','number2':'0',"
             + "'send_goods3':'0','number3':'0'}]}"));
         main.SendMessage("EmailOpen", main.emailTriggerButton.gameObject);
-        RunUntil(() => view.gameObject.activeSelf);
-        GameObject row = view.emailItemPanel.Find("5").gameObject;
-        UIEventListener.Get(row).onClick(row);
+        EmailView view = Opened<EmailView>(() => Globe.EmailPanel);
+        Host.Frame();
+        Player.Click(view.emailItemPanel.Find("5").gameObject);
         return view;
     }
 
@@ -74,6 +54,7 @@ public class MailBoxingExcitationTests : GameTest
         Assert.Equal("领 取", view.getItemButton.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "Gift", "100", "- -" }, new[] { view.emailName.text, view.goldLabel.text, view.couponLabel.text });
         Assert.Equal(new[] { "stone", "2" }, new[] { view.itemIcon[0].spriteName, view.itemCount[0].text });
+        Assert.Equal(new[] { true, false }, view.itemQuality.Take(2).Select(q => q.gameObject.activeSelf));
     }
 
     [Fact]
@@ -81,7 +62,7 @@ public class MailBoxingExcitationTests : GameTest
     {
         EmailView view = OpenMailbox();
         Reply("getEmailItem", Json("{'result':'OK','char':{'cha_gold':'600','cha_coupon':'10','cha_spar':'0','union_donate':'0'},'bag':[201001,2]}"));
-        view.SendMessage("EmailGetItemToBag", view.getItemButton.gameObject);
+        Player.Click(view.getItemButton.gameObject);
         RunUntil(() => !view.OneEmailPanel.activeSelf && view.emailItemPanel.Find("5") == null);
         Assert.Equal("5", Sent("getEmailItem")["mail_id"]);
         Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[201001]);
@@ -93,57 +74,39 @@ public class MailBoxingExcitationTests : GameTest
 
     // ---- boxing match ----
 
-    // The boxing panel as its prefab gives it, with the one match type 1001.
-    static BoxingMatchView Boxing()
+    BoxingMatchView OpenBoxing()
     {
-        BoxingMatchView view = Panel<BoxingMatchView>("BoxingMatchPanel", true);
-        view.costLabel = One<UILabel>("cost");
-        view.getLabel = One<UILabel>("get");
-        view.countLabel = One<UILabel>("count");
-        view.getType = One<UISprite>("getType");
-        view.costType = One<UISprite>("costType");
-        view.goButton = new List<GameObject> { new GameObject("1001") };
-        Globe.BoxingMatchPanel = view.gameObject;
+        MainPlayer.mainPlayer.charLevle = 40;
+        Reply("openBoxing", Json("{'result':'OK','boxing':{'num1':'3','num2':'0','num3':'0','num4':'0'}}"));
+        main.SendMessage("BoxingMatchTriggerButtonClick", main.boxingMatchTriggerButton.gameObject);
+        BoxingMatchView view = Opened<BoxingMatchView>(() => Globe.BoxingMatchPanel);
+        Host.Frame();
         return view;
     }
 
-    // The formation panel as its prefab gives it, pet 7 in the first place.
-    static EmBattleView EmBattle()
+    // Match type 1001 with pet 7 in the first place of the formation, saved: matchmaking starts.
+    EmBattleView EnterMatchmaking(BoxingMatchView view)
     {
         MainPlayer.mainPlayer.allPetCard[7] = new PetCard { id = 7 };
-        MainPlayer.mainPlayer.petInEmBattle = new Dictionary<int, int> { { 7, 1 } };
-        EmBattleView view = Panel<EmBattleView>("EmBattlePanel", false);
-        view.itemInstance.AddComponent<BoxCollider>();
-        view.itemInstance.AddComponent<InitPetItemView>();
-        view.content1.gameObject.AddComponent<UIGrid>();
-        view.inBattleContent.Add(new GameObject("place1"));
-        view.isSoulInBattleIcon = new List<UISprite>();
-        view.haveSoulIcon = new List<UISprite>();
-        view.haveSoulIconMark = new List<GameObject>();
-        Globe.EmBattlePanel = view.gameObject;
-        return view;
+        Reply("lineup", Json("{'result':'OK','char':['7','0','0','0','0','0'],'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}}"));
+        Reply("searchPlayer", Json("{'result':'OK'}"));
+        Player.Click(view.goButton[0]);
+        EmBattleView formation = Opened<EmBattleView>(() => Globe.EmBattlePanel);
+        Host.Frame();
+        Player.Click(formation.SaveEmBattle.gameObject);
+        RunUntil(() => formation.matchGameObject.activeSelf);
+        return formation;
     }
 
     [Fact]
     public void BoxingMatchOpensWithItsCountsAndMatchmakingStarts()
     {
-        MainPlayer.mainPlayer.charLevle = 40;
-        Reply("openBoxing", Json("{'result':'OK','boxing':{'num1':'3','num2':'0','num3':'0','num4':'0'}}"));
-        main.SendMessage("BoxingMatchTriggerButtonClick", main.boxingMatchTriggerButton.gameObject);
-        // The prefab MainView instantiates when the reply comes; it sends OpenSucceed to that copy.
-        BoxingMatchView view = Boxing();
-        RunUntil(() => MainPlayer.mainPlayer.boxingMatchCount.Count == 4);
-        view.SendMessage("OpenSucceed");
+        BoxingMatchView view = OpenBoxing();
         Assert.Equal("42", Sent("openBoxing")["char_id"]);
         Assert.Equal(new[] { "1000", "2万", "次数 : 3/3" }, new[] { view.costLabel[0].text, view.getLabel[0].text, view.countLabel[0].text });
         Assert.False(Globe.LoadingPanel.activeSelf);
 
-        EmBattleView formation = EmBattle();
-        Reply("searchPlayer", Json("{'result':'OK'}"));
-        UIEventListener.Get(view.goButton[0]).onClick(view.goButton[0]);
-        Assert.True(formation.gameObject.activeSelf);
-        formation.SendMessage("SaveEmBattleToServer", formation.SaveEmBattle.gameObject);
-        RunUntil(() => formation.matchGameObject.activeSelf);
+        EmBattleView formation = EnterMatchmaking(view);
         Assert.Equal(new[] { "1001", "1" }, new[] { "type", "stats" }.Select(f => Sent("searchPlayer")[f]));
         Assert.Equal("00:00:00", formation.matchTime.text);
         Assert.True(MainPlayer.mainPlayer.boxingMatchStart);
@@ -153,18 +116,15 @@ public class MailBoxingExcitationTests : GameTest
     [Fact]
     public void AHeartbeatInMatchmakingFetchesTheResultAndPlaysTheFight()
     {
-        BoxingMatchView view = Boxing();
+        BoxingMatchView view = OpenBoxing();
+        EnterMatchmaking(view);
         MainPlayer player = MainPlayer.mainPlayer;
-        player.boxingMatchStart = true;
-        player.boxingMatchType = "1001";
-        player.boxingMatchCount[1001] = 3;
-        player.currentBattleType = battleType.BoxingMatch;
         player.charGoldCoinCount = 5000;
         Reply("getBattleInfo", Json("{'result':'OK','star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'},"
             + "'data':{'char1':{'cha_name':'Me'},'char2':{'cha_name':'Foe'},'pet':[],'he1':[]},'is_win':'1','hechar':{'cha_name':'Foe','union_name':'U'},"
             + "'battleinfo':[],'add_coupon':'5','add_gold':'300','char':{'cha_coupon':'25','cha_spar':'0','union_donate':'0','cha_gold':'5300'},'drop':'false'}"));
         main.SendMessage("Heartbeat");
-        RunUntil(() => Globe.FightPanel.activeSelf);
+        RunUntil(() => Globe.FightPanel != null && Globe.FightPanel.activeSelf);
         Assert.Equal("1001", Sent("getBattleInfo")["type"]);
         Assert.False(player.boxingMatchStart);
         Assert.Equal(1, player.isBattleWinOrFail);
@@ -177,13 +137,8 @@ public class MailBoxingExcitationTests : GameTest
     [Fact]
     public void CancellingMatchmakingStopsTheSearch()
     {
-        EmBattleView formation = EmBattle();
-        formation.gameObject.SetActive(true);
-        formation.matchGameObject.SetActive(true);
-        MainPlayer.mainPlayer.boxingMatchStart = true;
-        MainPlayer.mainPlayer.boxingMatchType = "1001";
-        Reply("searchPlayer", Json("{'result':'OK'}"));
-        formation.SendMessage("CancelMatch", formation.cancelButton.gameObject);
+        EmBattleView formation = EnterMatchmaking(OpenBoxing());
+        Player.Click(formation.cancelButton.gameObject);
         RunUntil(() => !formation.matchGameObject.activeSelf);
         Assert.Equal(new[] { "1001", "0" }, new[] { "type", "stats" }.Select(f => Sent("searchPlayer")[f]));
         Assert.False(MainPlayer.mainPlayer.boxingMatchStart);
@@ -200,61 +155,50 @@ public class MailBoxingExcitationTests : GameTest
     [Fact]
     public void ExcitationOpensTakesABetListsTheFightsAndShowsOneAgain()
     {
-        ExcitationView view = Panel<ExcitationView>("ExcitationPanel", false);
-        InitExcitationItemView template = view.instanceItem.AddComponent<InitExcitationItemView>();
-        GameObject stars = new GameObject("BetCount");
-        stars.transform.parent = view.instanceItem.transform;
-        template.betCountLabel.transform.parent = stars.transform;
-        view.instanceRankObj.AddComponent<UILabel>();
-        Child(view.instanceRankObj.transform, Make<UILabel>("Label"));
-        Globe.ExcitationPanel = view.gameObject;
         MainPlayer.mainPlayer.charCouponCount = 100;
         Reply("openCoolPetBet", Json("{'result':'OK','coolpetchar':[" + Fighter(11, "Ann") + "," + Fighter(12, "Bob") + "],'coolpetmoney':'500','all_num':'3'}"));
         main.SendMessage("ExcitationTriggerButtonClick", main.excitationTriggerButton.gameObject);
-        RunUntil(() => view.gameObject.activeSelf);
+        ExcitationView view = Opened<ExcitationView>(() => Globe.ExcitationPanel);
+        Host.Frame();
         Assert.Equal(new[] { "500", "激励次数 : 3/20" }, new[] { view.allCouponLabel.text, view.excitationBetCountLabel.text });
         InitExcitationItemView ann = view.itemPanel.Find("11").GetComponent<InitExcitationItemView>();
         Assert.Equal(new[] { "Ann", "1500" }, new[] { ann.charHeadImage.charName.text, ann.tacticalLabel.text });
+        Assert.False(ann.betCountLabel.transform.parent.gameObject.activeSelf);
 
         // A bet on Ann, confirmed in the tips dialog.
         Reply("coolPetBet", Json("{'result':'OK','char':{'cha_coupon':'80'},'coolpetmoney':'520','coolpetbet':{'bet1':'1','bet_num':'5','all_num':'2'}}"));
-        UIEventListener.Get(ann.betButton.gameObject).onClick(ann.betButton.gameObject);
+        Player.Click(ann.betButton.gameObject);
         Assert.Equal("是否花费20钻石进行下注！", Tip());
         main.SendMessage("TipsOKButtonClick", main.gameObject);
         RunUntil(() => view.allCouponLabel.text == "520");
         Assert.Equal("11", Sent("coolPetBet")["char_bet"]);
         Assert.Equal(80, MainPlayer.mainPlayer.charCouponCount);
         Assert.Equal(new[] { "激励次数 : 2/20", "1" }, new[] { view.excitationBetCountLabel.text, ann.betCountLabel.text });
+        Assert.True(ann.betCountLabel.transform.parent.gameObject.activeSelf);
         Transform annRank = view.rankPanel.Cast<Transform>().Single(row => row.GetComponent<UILabel>().text == "Ann");
         Assert.Equal("5", annRank.Find("Label").GetComponent<UILabel>().text);
 
         // The fights of the round, fight 101 first.
-        PetBattleView fights = Panel<PetBattleView>("PetBattlePanel", false);
-        fights.nameLabel = new List<UILabel> { Make<UILabel>("name1"), Make<UILabel>("name2") };
-        fights.battleButton = new List<UIButton> { Make<UIButton>("fight1"), Make<UIButton>("fight2") };
-        fights.itemList = new List<InitEquipItemView>();
-        Globe.PetBattlePanel = fights.gameObject;
         string rounds = string.Join(",", Enumerable.Range(101, 15).Select(uid =>
             "{'uid':'" + uid + "','player1':'11','player2':'12','cha_name1':'Ann','cha_name2':'Bob','rank1':'1','rank2':'2'}"));
         Reply("getCoolPetChar", Json("{'result':'OK','chardata':[" + rounds + "]}"));
-        view.SendMessage("ShowBttleButtonClick", view.showBattleButton.gameObject);
-        RunUntil(() => fights.gameObject.activeSelf);
+        Player.Click(view.showBattleButton.gameObject);
+        PetBattleView fights = Opened<PetBattleView>(() => Globe.PetBattlePanel);
+        Host.Frame();
         Assert.Equal(new[] { "Ann", "3010100011" }, new[] { fights.firstNameLabel.text, fights.firstHeadImage.spriteName });
-        Assert.Equal(new[] { "Ann", "Bob", "101" }, new[] { fights.nameLabel[0].text, fights.nameLabel[1].text, fights.battleButton[0].name });
+        Assert.Equal(new[] { "Ann", "Bob", "101", "115" }, new[] { fights.nameLabel[0].text, fights.nameLabel[1].text, fights.battleButton[0].name, fights.battleButton[14].name });
 
         // Watching it plays the report; the playback's end opens the result, whose replay plays it again.
-        PetBattleAccountView account = Panel<PetBattleAccountView>("PetBattleAccountPanel", false);
-        Globe.PetBattleAccountPanel = account.gameObject;
         Reply("getBattleReport", Json("{'result':'OK','data':{'char1':{'cha_name':'Ann'},'char2':{'cha_name':'Bob'},'pet':[],'he1':[]},'battleinfo':[]}"));
-        fights.SendMessage("BattleButtonClick", fights.battleButton[0].gameObject);
-        RunUntil(() => Globe.FightPanel.activeSelf);
+        Player.Click(fights.battleButton[0].gameObject);
+        RunUntil(() => Globe.FightPanel != null && Globe.FightPanel.activeSelf);
         Assert.Equal("101", Sent("getBattleReport")["uid"]);
         Assert.Equal("Bob", MainPlayer.mainPlayer.boxingMatchRightName);
-        Globe.gameCore.SendMessage("AccountOpenController");
-        Assert.True(account.gameObject.activeSelf);
+        PetBattleAccountView account = Opened<PetBattleAccountView>(() => Globe.PetBattleAccountPanel);
         Assert.False(Globe.FightPanel.activeSelf);
         Assert.Equal(new[] { "Ann", "Bob" }, new[] { account.headImage1.charName.text, account.headImage2.charName.text });
-        account.SendMessage("Replace", account.replaceButton.gameObject);
+        Host.Frame();
+        Player.Click(account.replaceButton.gameObject);
         Assert.True(Globe.FightPanel.activeSelf);
     }
 }
