@@ -14,6 +14,8 @@ public class ConfigAndMiningTests : GameTest
         void LoginSucceed() { loginSucceed = true; }
     }
 
+    static string Json(string text) { return text.Replace('\'', '"').Replace("OK", "f899139df5e1059396431415e770c6dd"); }
+
     // A bundle file read with XmlSerializer: ArrayOfX holding XArray with one record.
     static void WriteArray(string bundle, string name, string record)
     {
@@ -55,18 +57,21 @@ public class ConfigAndMiningTests : GameTest
     [Fact]
     public void StartMiningSendsTheMineAndShowsIt()
     {
-        Reply("scoopDiggings", "{'result':'f899139df5e1059396431415e770c6dd','diggings':{'diggings_id':'12002','my_resource':'30','lost_resource':'5'}}".Replace('\'', '"'));
-        MainPlayer.mainPlayer.charID = 42;
+        MainView main = CreateMainScreen();
         BaseData.dict_DiggingsConfig[12002] = new DiggingsConf { max_resource = 7200, resource_output = 10 };
         BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { add_diggingsCount = 2 };
         BaseData.dict_diggingsScerchGoldConfig[0] = new DiggingsScerchGoldConf { scerch_cost = 100 };
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        CreateGameCore();
-        DiggingsView view = new GameObject("DiggingsPanel").AddComponent<DiggingsView>();
-        Globe.DiggingsPanel = view.gameObject;
+        MainPlayer.mainPlayer.charLevle = 25;
+        Reply("opendiggings", Json("{'result':'OK','diggings':{'diggings_id':'0','my_resource':'0','lost_resource':'0','attack_num':'0','time':'0',"
+            + "'search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0','foeunion':'0','spar':'0','union_donate':'0'},"
+            + "'diggings_num':'0','defend_char1':'0','defend_char2':'0','defend_char3':'0'}}"));
+        Reply("scoopDiggings", Json("{'result':'OK','diggings':{'diggings_id':'12002','my_resource':'30','lost_resource':'5'}}"));
+        main.SendMessage("DiggingsOpen", main.gameObject);
+        RunUntil(() => Globe.DiggingsPanel != null && Globe.DiggingsPanel.activeSelf);
+        DiggingsView view = Globe.DiggingsPanel.GetComponent<DiggingsView>();
         Host.Frame();
 
+        Player.Click(view.mineButton.gameObject);
         Player.Click(view.goldMineButton.gameObject);
         Player.Click(view.mediumMineButton.gameObject);
         RunUntil(() => !view.selectDiggingsSizePanel.activeSelf);
@@ -75,6 +80,7 @@ public class ConfigAndMiningTests : GameTest
         Assert.Equal("42", Sent("scoopDiggings")["char_id"]);
         Assert.Equal(12002, MainPlayer.mainPlayer.myMineDiggingsId);
         Assert.False(Globe.LoadingPanel.activeSelf);
+        Assert.True(view.myMinePanel.activeSelf);
         Assert.Equal(new[] { "+30", "-5", "(12:00)", "0/22", "中型金矿" },
             new[] { view.myAllGoldLabel, view.myLoseLabel, view.surplusTimeLabel, view.plunderCountLabel, view.diggingsSizeLabel }.Select(l => l.text));
     }

@@ -1,4 +1,4 @@
-// Section test, diggings and magic box (JOBS.md 43-45, 50-52) from their buttons.
+// Section test, diggings and magic box (JOBS.md 43-45, 50-52) from their buttons, through the panels the game opens.
 using System.Linq;
 using _BaseData;
 using UnityEngine;
@@ -11,6 +11,13 @@ public class SectionDiggingsBoxTests : ScreenTest
         BaseData.dict_ItemData[id] = new ItemDataConfig { itemID = id, itemType = 2001, itemIcon = "stone", itemQuality = 3 };
     }
 
+    static T Opened<T>(System.Func<GameObject> panel) where T : Component
+    {
+        RunUntil(() => panel() != null && panel().activeSelf);
+        Host.Frame();
+        return panel().GetComponent<T>();
+    }
+
     [Fact]
     public void SectionTestOpensOnTheServersNodeAndAChestGivesItsItems()
     {
@@ -19,34 +26,17 @@ public class SectionDiggingsBoxTests : ScreenTest
         Answer("opensectiontestbox", "{'result':'OK','item':['201001','2'],'boxmark':'11000','bag':[201001,2]}");
         BaseData.dict_Sceneinfo_SectionTestConfig[130113] = new Sceneinfo_SectionTestConf { map_id = 1301 };
         BaseData.dict_SectionTest_MapInfoConfig[1301] = new SectionTest_MapInfoConf { points = { 130111, 130112, 130113, 130114, 130115 } };
-        Globe.allSceneMagicObject["T220006"] = Magic("T220006");
         Item(201001);
         MainPlayer.mainPlayer.charLevle = 30;
-        SectionTestView section = Panel<SectionTestView>(v =>
-        {
-            v.sectionTestNodeButton = Some<UIButton>(5);
-            v.sectionTestMark = Objects(5);
-            v.sectionTestBoxClose = Some<UISprite>(5);
-            v.sectionTestBoxClose.ForEach(box => box.gameObject.AddComponent<BoxCollider>());
-            v.sectionTestBoxOpen = Some<UISprite>(5);
-            v.boxItemQuality = Some<UISprite>(1);
-            v.boxItemIcon = Some<UISprite>(1);
-            v.boxItemCount = Some<UILabel>(1);
-            v.boxItemType = Objects(1);
-            v.boxResultPanel.SetActive(false);
-            v.gameObject.AddComponent<UIPanel>();
-        });
-        Globe.SectionTestPanel = section.gameObject;
 
         main.SendMessage("BlastQuestRelatedOpen", main.gameObject);
-        RunUntil(() => section.gameObject.activeSelf);
+        SectionTestView section = Opened<SectionTestView>(() => Globe.SectionTestPanel);
 
         Assert.Equal("C5", MainPlayer.mainPlayer.sectionTestCharDate[5].charName);
         Assert.Equal(new[] { false, false, true, false }, section.sectionTestNodeButton.Take(4).Select(b => b.isEnabled));
         Assert.Equal("130113", section.sectionTestNodeButton[2].name);
         Assert.True(section.sectionTestBoxOpen[0].gameObject.activeSelf);
         Assert.Equal(new[] { true, false }, section.sectionTestBoxClose.Skip(1).Take(2).Select(b => b.GetComponent<BoxCollider>().enabled));
-        Host.Frame();
         Click(section.sectionTestBoxClose[1]);
         RunUntil(() => section.boxResultPanel.activeSelf);
 
@@ -54,40 +44,34 @@ public class SectionDiggingsBoxTests : ScreenTest
         Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[201001]);
         Assert.Equal(new[] { "3", "stone" }, new[] { section.boxItemQuality[0], section.boxItemIcon[0] }.Select(s => s.spriteName));
         Assert.Equal("2", section.boxItemCount[0].text);
+        Assert.False(section.boxItemQuality[1].gameObject.activeSelf);
         Assert.True(section.sectionTestBoxOpen[1].gameObject.activeSelf);
         Assert.False(section.sectionTestBoxClose[1].gameObject.activeSelf);
     }
 
-    static DiggingsView Diggings()
+    // The diggings opened from the main screen: mine 12002 at work with 500 gold won, or none (id 0) with nothing to collect.
+    DiggingsView OpenDiggings(int mine, int bought = 2)
     {
+        Answer("opendiggings", "{'result':'OK','diggings':{'diggings_id':'" + mine + "','my_resource':'" + (mine == 0 ? 0 : 500) + "','lost_resource':'40',"
+            + "'attack_num':'5','time':'125','search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0',"
+            + "'foeunion':'0','spar':'0','union_donate':'0'},'diggings_num':'" + bought + "','defend_char1':'7','defend_char2':'0','defend_char3':'0'}}");
         BaseData.dict_diggingsScerchGoldConfig[5] = new DiggingsScerchGoldConf { scerch_cost = 100 };
-        MainPlayer.mainPlayer.attackOtherDiggingsCount = 5;
-        DiggingsView view = Panel<DiggingsView>(v =>
-        {
-            v.haveDefenderSprite = Some<UISprite>(3);
-            v.noDefenderSprite = Some<UISprite>(3);
-        });
-        Globe.DiggingsPanel = view.gameObject;
-        return view;
+        MainPlayer.mainPlayer.charLevle = 25;
+        main.SendMessage("DiggingsOpen", main.gameObject);
+        return Opened<DiggingsView>(() => Globe.DiggingsPanel);
     }
 
     [Fact]
     public void DiggingsOpenShowsTheMineAtWork()
     {
-        Answer("opendiggings", "{'result':'OK','diggings':{'diggings_id':'12002','my_resource':'500','lost_resource':'40','attack_num':'5','time':'125',"
-            + "'search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0','foeunion':'0','spar':'0','union_donate':'0'},"
-            + "'diggings_num':'2','defend_char1':'7','defend_char2':'0','defend_char3':'0'}}");
-        MainPlayer.mainPlayer.charLevle = 25;
-        DiggingsView view = Diggings();
-
-        main.SendMessage("DiggingsOpen", main.gameObject);
-        RunUntil(() => view.gameObject.activeSelf);
+        DiggingsView view = OpenDiggings(12002);
 
         Assert.True(view.myMineInfoPanel.activeSelf);
         Assert.False(view.mineOrPlunderPanel.activeSelf);
         Assert.Equal(new[] { "+500", "+540", "-40", "(2:05)", "5/22", "中型金矿", "100" },
             new[] { view.myAllGoldLabel, view.baiseGoldLabel, view.myLoseLabel, view.surplusTimeLabel, view.plunderCountLabel, view.diggingsSizeLabel, view.myMinePnaelScerchCostLabel }.Select(l => l.text));
         Assert.Equal(7, MainPlayer.mainPlayer.myDefenderId[0]);
+        Assert.True(view.haveDefenderSprite.All(s => s.gameObject.activeSelf));
         Assert.False(Globe.LoadingPanel.activeSelf);
     }
 
@@ -95,9 +79,7 @@ public class SectionDiggingsBoxTests : ScreenTest
     public void MyMineWithoutAMineOffersTheSearchOnlyWithGoldEnough()
     {
         MainPlayer.mainPlayer.charGoldCoinCount = 99;
-        DiggingsView view = Diggings();
-        view.gameObject.SetActive(true);
-        Host.Frame();
+        DiggingsView view = OpenDiggings(0);
 
         Click(view.myDiggingsButton);
 
@@ -111,11 +93,8 @@ public class SectionDiggingsBoxTests : ScreenTest
     [Fact]
     public void BuyingAllPlunderAttemptsTakesTheRestOfTheDaysTwentyThenNoMore()
     {
+        DiggingsView view = OpenDiggings(12002, bought: 17);
         Answer("addDiggngsNum", "{'result':'OK','buy_num':'20','attack_num':'8','char':{'cha_coupon':'40'}}");
-        MainPlayer.mainPlayer.addPlunderCount = 17;
-        DiggingsView view = Diggings();
-        view.gameObject.SetActive(true);
-        Host.Frame();
 
         Click(view.addPlunderCountButton);
         Click(view.addAllButton);
@@ -147,37 +126,22 @@ public class SectionDiggingsBoxTests : ScreenTest
         Assert.False(Globe.LoadingPanel.activeSelf);
     }
 
-    static BoxView Box()
+    BoxView OpenBox(int free = 3, int cooldown = 0)
     {
-        BoxView box = Panel<BoxView>(v =>
-        {
-            Counter(v.freeCountLabel);
-            new GameObject("Label").AddComponent<UILabel>().transform.parent = v.oneAgainButton.transform;
-            v.qualityList = Some<UISprite>(2);
-            v.iconList = Some<UISprite>(2);
-            v.countList = Some<UILabel>(2);
-            v.typeList = Objects(2);
-            v.resultPanel.SetActive(false);
-            // Parts the draw hides and shows by their parents, which the prefab gives them.
-            foreach (Component part in new Component[] { v.boxClose.transform, v.againCouponLabel, v.quality })
-                part.transform.parent = new GameObject("holder") { transform = { parent = v.transform } }.transform;
-        });
-        Globe.BoxPanel = box.gameObject;
-        return box;
+        Answer("openBox", "{'result':'OK','freecount':'" + free + "','freetime':'" + cooldown + "'}");
+        main.SendMessage("BoxTriggerButtonClick", main.gameObject);
+        return Opened<BoxView>(() => Globe.BoxPanel);
     }
 
     [Fact]
     public void BoxOpensWithTheFreeDraws()
     {
-        Answer("openBox", "{'result':'OK','freecount':'3','freetime':'0'}");
-
-        main.SendMessage("BoxTriggerButtonClick", main.gameObject);
-        BoxView box = Box();
-        RunUntil(() => box.gameObject.activeSelf);
+        BoxView box = OpenBox();
 
         Assert.Equal("免费次数：3/5", box.freeCountLabel.text);
         Assert.Equal("免费", box.oncePrice.text);
         Assert.Equal(3, MainPlayer.mainPlayer.boxFreeCount);
+        Assert.False(box.resultPanel.activeSelf);
         Assert.False(Globe.LoadingPanel.activeSelf);
     }
 
@@ -186,13 +150,7 @@ public class SectionDiggingsBoxTests : ScreenTest
     [InlineData(2, 65, "免费冷却时间：1:05", "200")]
     public void ADrawIsFreeWhileFreeDrawsAreLeftAndNotCoolingDown(int free, int cooldown, string label, string price)
     {
-        MainPlayer.mainPlayer.boxFreeCount = free;
-        MainPlayer.mainPlayer.boxFreeTimeLimit = cooldown;
-        BoxView box = Box();
-        box.gameObject.SetActive(true);
-
-        box.SendMessage("BoxOpenInit");
-        Host.Frame();
+        BoxView box = OpenBox(free, cooldown);
 
         Assert.Equal(label, box.freeCountLabel.text);
         Assert.Equal(price, box.oncePrice.text);
@@ -201,13 +159,11 @@ public class SectionDiggingsBoxTests : ScreenTest
     [Fact]
     public void DrawingOnceShowsTheItemAndStartsTheFreeCooldown()
     {
+        Item(201001);
+        BoxView box = OpenBox();
+        MainPlayer.mainPlayer.charCouponCount = 100;
         Answer("onceTimeBox", "{'result':'OK','item':[{'item_type':'1000','item_count':'2','item_id':'201001'}],'char':{'cha_coupon':'100'},"
             + "'freetime':'600','freecount':'2','bag':[201001,2]}");
-        Item(201001);
-        MainPlayer.mainPlayer.charCouponCount = 100;
-        BoxView box = Box();
-        box.gameObject.SetActive(true);
-        Host.Frame();
 
         Click(box.openOnceButton);
         RunUntil(() => box.resultPanel.activeSelf);
@@ -216,7 +172,9 @@ public class SectionDiggingsBoxTests : ScreenTest
         Assert.Equal(new[] { "3", "stone" }, new[] { box.quality, box.icon }.Select(s => s.spriteName));
         Assert.Equal(new[] { "2", "200", "200" }, new[] { box.count, box.againCouponLabel, box.oncePrice }.Select(l => l.text));
         Assert.True(box.type.activeSelf);
+        Assert.True(box.quality.transform.parent.gameObject.activeSelf);
         Assert.False(box.boxClose.transform.parent.gameObject.activeSelf);
+        Assert.True(box.gameObject.activeSelf);
         Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[201001]);
         Assert.Equal(2, MainPlayer.mainPlayer.boxFreeCount);
         Assert.Equal(1, MainPlayer.mainPlayer.openBoxTaskCount);
@@ -226,23 +184,22 @@ public class SectionDiggingsBoxTests : ScreenTest
     [Fact]
     public void DrawingTenTimesShowsEveryPrizeAndCardsTheNewPet()
     {
-        Answer("tenTimeBox", "{'result':'OK','item':[{'item_type':'2000','item_count':'1','item_id':'1001'},{'item_type':'1000','item_count':'1','item_id':'201001'}],"
-            + "'char':{'cha_coupon':'200'}}");
         Item(201001);
         BaseData.dict_PetConfig[1001] = new PetCard { name = "Wolf", quality = 2, petIcon = "wolf" };
-        Globe.allSceneMagicObject["T220010"] = Magic("T220010", "t01/t001", "t02/t002", "t03");
-        GetNewPetView card = Panel<GetNewPetView>(v => v.gameObject.AddComponent<UIPanel>());
-        Globe.GetNewPetPanel = card.gameObject;
+        BoxView box = OpenBox();
         MainPlayer.mainPlayer.charCouponCount = 2000;
-        BoxView box = Box();
-        box.gameObject.SetActive(true);
-        Host.Frame();
+        Answer("tenTimeBox", "{'result':'OK','item':[{'item_type':'2000','item_count':'1','item_id':'1001'},{'item_type':'1000','item_count':'1','item_id':'201001'}],"
+            + "'char':{'cha_coupon':'200'}}");
 
         Click(box.openTenTimesButton);
-        RunUntil(() => box.okButton.gameObject.activeSelf && card.gameObject.activeSelf);
+        RunUntil(() => box.okButton.gameObject.activeSelf && Globe.GetNewPetPanel != null && Globe.GetNewPetPanel.activeSelf);
+        GetNewPetView card = Globe.GetNewPetPanel.GetComponent<GetNewPetView>();
 
         Assert.Equal(new[] { "2", "wolf", "3", "stone" }, new[] { box.qualityList[0], box.iconList[0], box.qualityList[1], box.iconList[1] }.Select(s => s.spriteName));
+        Assert.Equal(new[] { true, true, false }, box.qualityList.Take(3).Select(q => q.transform.parent.gameObject.activeSelf));
+        Assert.False(box.quality.transform.parent.gameObject.activeSelf);
         Assert.Equal("1800", box.againCouponLabel.text);
+        Assert.True(box.againCouponLabel.transform.parent.gameObject.activeSelf);
         Assert.Equal("[00f900]Wolf[-]", card.petCardView.petCardName.text);
         Assert.Equal(200, MainPlayer.mainPlayer.charCouponCount);
         Assert.Equal(10, MainPlayer.mainPlayer.openBoxTaskCount);
@@ -252,10 +209,10 @@ public class SectionDiggingsBoxTests : ScreenTest
     [Fact]
     public void TenDrawsWithFewerThan1800DiamondsOnlyTip()
     {
+        BoxView box = OpenBox();
         MainPlayer.mainPlayer.charCouponCount = 1799;
-        BoxView box = Box();
 
-        box.SendMessage("OpenBoxTenTimes", box.gameObject);
+        Click(box.openTenTimesButton);
 
         Assert.Equal("钻石不足", tips.Single());
         NotRequested("tenTimeBox");
