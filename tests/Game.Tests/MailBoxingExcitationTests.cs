@@ -132,6 +132,8 @@ public class MailBoxingExcitationTests : GameTest
         Assert.Equal(300, player.accountInfo.goldAdd);
         Assert.Equal(5300, player.charGoldCoinCount);
         Assert.Equal("次数 : 2/3", view.countLabel[0].text);
+        BoxingMatchSucceedView won = Opened<BoxingMatchSucceedView>(() => Globe.BoxingMatchSuccess);
+        Assert.Equal(new[] { "[fff4eb]击败玩家：Foe\n[fff4eb]所属公会：U\n", "300" }, new[] { won.contentlabel.text, won.getGold.text });
     }
 
     [Fact]
