@@ -30,15 +30,9 @@ public class ShopMallTaskTests : GameTest
         BaseData.dict_ItemData[id] = new ItemDataConfig { itemID = id, itemType = 2001, itemIcon = "icon" + id, itemQuality = 2, itemName = "Item" + id % 1000 };
     }
 
-    static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+    static void Click(Component c) { Click(c.gameObject); }
 
-    // An inactive panel, as MainView instantiates it or finds it hidden.
-    static T Panel<T>(string name) where T : Component
-    {
-        GameObject panel = new GameObject(name);
-        panel.SetActive(false);
-        return panel.AddComponent<T>();
-    }
+    static void Click(GameObject go) { UIEventListener.Get(go).onClick(go); }
 
     static string Tip() { return Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text; }
 
@@ -51,34 +45,14 @@ public class ShopMallTaskTests : GameTest
         return Json("{'result':'OK','shop':{'pos_isbuy':'" + isBuy + "','upd_time':'2014-10-01 13:00:00'" + items + "},'char':{'cha_coupon':'80'}}");
     }
 
-    // The shop panel as its prefab gives it: six goods slots.
-    static ShopView Shop(string name)
+    // The shop opened by its main screen button, once the server has answered and the panel has started.
+    ShopView OpenShop(bool spar = false, string isBuy = "999919")
     {
-        ShopView view = Panel<ShopView>(name);
-        view.gameObject.AddComponent<UIPanel>();
-        for (int i = 0; i < 6; i++)
-        {
-            view.shopItemObject.Add(new GameObject("slot"));
-            view.shopItemInvaild.Add(new GameObject("sold"));
-            view.shopItemType.Add(new GameObject("type"));
-            view.shopItemName.Add(Make<UILabel>("name"));
-            view.shopItemPrice.Add(Make<UILabel>("price"));
-            view.shopItemCount.Add(Make<UILabel>("count"));
-            view.shopItemQuailty.Add(Make<UISprite>("quality"));
-            view.shopItemIcon.Add(Make<UISprite>("icon"));
-            view.shopItemPriceType.Add(Make<UISprite>("priceType"));
-        }
-        return view;
-    }
-
-    ShopView OpenShop()
-    {
-        ShopView shop = Shop("ShopPanel");
-        Globe.ShopPanel = shop.gameObject;
-        Reply("openAllShop", ShopReply(1, "999919"));
-        main.SendMessage("ShopTriggerButtonClick", main.shopTriggerButton.gameObject);
-        RunUntil(() => shop.gameObject.activeSelf);
-        return shop;
+        Reply("openAllShop", ShopReply(spar ? 2 : 1, isBuy));
+        Click(spar ? main.sparShopTriggerButton : main.shopTriggerButton);
+        RunUntil(() => (spar ? Globe.SparShopPanel : Globe.ShopPanel) != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return (spar ? Globe.SparShopPanel : Globe.ShopPanel).GetComponent<ShopView>();
     }
 
     [Fact]
@@ -87,6 +61,7 @@ public class ShopMallTaskTests : GameTest
         ShopView shop = OpenShop();
         Assert.Equal(new[] { "42", "1002" }, new[] { "char_id", "mark" }.Select(f => Sent("openAllShop")[f]));
         Assert.Equal(new DateTime(2014, 10, 1, 13, 0, 0), MainPlayer.mainPlayer.lastRefreshTime);
+        Assert.True(shop.gameObject.activeSelf);
         Assert.Equal("商 店", shop.shopNameLabel.text);
         Assert.Equal("3,3;", shop.shopItemObject[2].name);
         Assert.Equal("[00f900]Item3[-]", shop.shopItemName[2].text);
@@ -94,20 +69,16 @@ public class ShopMallTaskTests : GameTest
         Assert.Equal("GoldCoin", shop.shopItemPriceType[2].spriteName);
         Assert.True(shop.shopItemInvaild[4].activeSelf);
         Assert.False(shop.shopItemInvaild[0].activeSelf);
-        Assert.False(Globe.LoadingPanel.activeSelf);
     }
 
     [Fact]
     public void MysteryShopOpensWithItsGoodsAndTheSparCount()
     {
-        ShopView shop = Shop("SparShopPanel");
-        Globe.SparShopPanel = shop.gameObject;
         MainPlayer.mainPlayer.charSparCount = 70;
-        Reply("openAllShop", ShopReply(2, "999999"));
-        main.SendMessage("SparShopTriggerButtonClick", main.sparShopTriggerButton.gameObject);
-        RunUntil(() => shop.shopNameLabel.text == "神秘商店");
+        ShopView shop = OpenShop(spar: true, isBuy: "999999");
         Assert.Equal("1003", Sent("openAllShop")["mark"]);
         Assert.Equal(new DateTime(2014, 10, 1, 13, 0, 0), MainPlayer.mainPlayer.sparShopLastRefreshTime);
+        Assert.Equal("神秘商店", shop.shopNameLabel.text);
         Assert.Equal("[00f900]Item2[-]", shop.shopItemName[0].text);
         Assert.Equal("70", shop.ContributeLabel.text);
     }
@@ -118,9 +89,10 @@ public class ShopMallTaskTests : GameTest
         ShopView shop = OpenShop();
         MainPlayer.mainPlayer.charGoldCoinCount = 1000;
         Reply("buyGoods", Json("{'result':'OK','isbuy':'199919','char':{'cha_gold':'900'},'bag':[201001,2]}"));
-        shop.SendMessage("OpenBuyPanel", shop.shopItemObject[0]);
+        Click(shop.shopItemObject[0]);
+        Assert.True(shop.buyPanel.activeSelf);
         Assert.Equal("100", shop.buyPanelItemPrice.text);
-        shop.SendMessage("BuyItemButtonClick", shop.buyPanelButButton.gameObject);
+        Click(shop.buyPanelButButton);
         RunUntil(() => !shop.buyPanel.activeSelf);
         Assert.Equal(new[] { "1", "1", "1002" }, new[] { "item_id", "position_id", "mark" }.Select(f => Sent("buyGoods")[f]));
         Assert.Equal(900, MainPlayer.mainPlayer.charGoldCoinCount);
@@ -135,7 +107,7 @@ public class ShopMallTaskTests : GameTest
         ShopView shop = OpenShop();
         MainPlayer.mainPlayer.charCouponCount = 100;
         Reply("updateShopTime", ShopReply(2, "999999"));
-        shop.SendMessage("RefreshButtonClick", shop.refreshButton.gameObject);
+        Click(shop.refreshButton);
         Assert.Equal("是否花费20钻石进行刷新操作！", Tip());
         main.SendMessage("TipsOKButtonClick", main.gameObject);
         RunUntil(() => MainPlayer.mainPlayer.charCouponCount == 80);
@@ -148,10 +120,9 @@ public class ShopMallTaskTests : GameTest
     [Fact]
     public void ReachingLevel35MakesTheMysteryMerchantAppear()
     {
-        Reply("updateMysteryShop", Json("{'result':'OK'}"));
+        Assert.False(main.sparShopTriggerButton.gameObject.activeSelf);
         MainPlayer.mainPlayer.charLevle = 35;
         MainPlayer.mainPlayer.tipsLevel = 200;
-        main.sparShopTriggerButton.gameObject.SetActive(false);
         main.SendMessage("CharLevleUp");
         Host.Frame();
         Assert.Equal("42", Sent("updateMysteryShop")["char_id"]);
@@ -160,7 +131,7 @@ public class ShopMallTaskTests : GameTest
     }
 
     // Shops refresh at 0, 6, 12 and 18 o'clock: the last refresh now, at the start of the slot
-    // before this one, or a day before this slot.
+    // before this one, or a day before this slot. A closed shop reopens without the server until then.
     [Theory]
     [InlineData(false, 0, false)]
     [InlineData(false, 6, true)]
@@ -170,23 +141,16 @@ public class ShopMallTaskTests : GameTest
     [InlineData(true, 24, true)]
     public void AShopAsksTheServerAgainOnlyOnceARefreshSlotHasPassed(bool spar, int hoursBeforeSlot, bool refresh)
     {
+        ShopView shop = OpenShop(spar);
+        Click(shop.returnButton);
+        Assert.False(shop.gameObject.activeSelf);
         DateTime now = DateTime.Now;
         DateTime last = hoursBeforeSlot == 0 ? now : now.Date.AddHours(now.Hour / 6 * 6 - hoursBeforeSlot);
-        GameObject panel = new GameObject("ShopPanel");
-        panel.SetActive(false);
-        if (spar)
-        {
-            Globe.SparShopPanel = panel;
-            MainPlayer.mainPlayer.sparShopLastRefreshTime = last;
-        }
-        else
-        {
-            Globe.ShopPanel = panel;
-            MainPlayer.mainPlayer.lastRefreshTime = last;
-        }
-        main.SendMessage(spar ? "SparShopTriggerButtonClick" : "ShopTriggerButtonClick", main.gameObject);
+        if (spar) MainPlayer.mainPlayer.sparShopLastRefreshTime = last;
+        else MainPlayer.mainPlayer.lastRefreshTime = last;
+        Click(spar ? main.sparShopTriggerButton : main.shopTriggerButton);
         Assert.Equal(refresh, Globe.LoadingPanel.activeSelf);
-        Assert.Equal(!refresh, panel.activeSelf);
+        Assert.Equal(!refresh, shop.gameObject.activeSelf);
     }
 
     // ---- mall and VIP ----
@@ -199,11 +163,10 @@ public class ShopMallTaskTests : GameTest
         BaseData.dict_MallConfig[5] = new MallConf { mall_id = 5, mall_name = "60 diamonds", need_rmb = 6, isrecommend = 1 };
         MainPlayer.mainPlayer.vip_level = 1;
         MainPlayer.mainPlayer.cost_rmb = 30;
-        MallView mall = Panel<MallView>("MallPanel");
-        mall.instanceObj.AddComponent<InitMallItemView>();
-        Globe.MallPanel = mall.gameObject;
-        main.SendMessage("MallOpen", main.mallTriggerButton.gameObject);
-        return mall;
+        Click(main.mallTriggerButton);
+        RunUntil(() => Globe.MallPanel != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return Globe.MallPanel.GetComponent<MallView>();
     }
 
     [Fact]
@@ -228,9 +191,7 @@ public class ShopMallTaskTests : GameTest
         BaseData.dict_ServerListDate[1] = new ServerListData { serverRealNum = 3 };
         PlayerPrefs.SetString("servernum", "1");
         MainPlayer.mainPlayer.charCouponCount = 10;
-        Host.Frame();
-        GameObject goods = mall.mallItemPanel.Find("05").gameObject;
-        UIEventListener.Get(goods).onClick(goods);
+        Click(mall.mallItemPanel.Find("05").gameObject);
         Assert.True(Globe.tipsPanel.activeSelf);
         Assert.Equal("支付失败！", Tip());
         Assert.Equal(10, MainPlayer.mainPlayer.charCouponCount);
@@ -240,15 +201,16 @@ public class ShopMallTaskTests : GameTest
     public void PrivilegesShowThePlayersLevelAndPageToTheNext()
     {
         MallView mall = OpenMall();
-        VipDesView des = Panel<VipDesView>("VipDesPanel");
-        Globe.VipDesPanel = des.gameObject;
-        mall.SendMessage("PrivilegeButtonClick", mall.privilegeButton.gameObject);
+        Click(mall.privilegeButton);
+        RunUntil(() => Globe.VipDesPanel != null && Globe.VipDesPanel.GetComponent<VipDesView>().VipLvLabel.text != "");
+        Host.Frame();
+        VipDesView des = Globe.VipDesPanel.GetComponent<VipDesView>();
         Assert.True(des.gameObject.activeSelf);
         Assert.Equal("再充值  [8dffff]70元[-]  即可成为", des.needRMBLabel.text);
         Assert.Equal("[ffd800]VIP 1[-][fff5b5] 等级特权[-]", des.VipLvLabel.text);
         Assert.StartsWith("[67350b]累计充值[18414f]10元[-]即可享受该级特权。\n每天可获得扫荡劵[18414f]2[-]张", des.privilegeLabel.text);
         Assert.False(des.previousButton.gameObject.activeSelf);
-        des.SendMessage("NextButtonClick", des.nextButton.gameObject);
+        Click(des.nextButton);
         Assert.Equal("[ffd800]VIP 2[-][fff5b5] 等级特权[-]", des.VipLvLabel.text);
         Assert.Contains("包含[18414f]VIP1[-]等级所有特权", des.privilegeLabel.text);
         Assert.Contains("每天可购买体力[18414f]4[-]次", des.privilegeLabel.text);
@@ -260,18 +222,14 @@ public class ShopMallTaskTests : GameTest
     const string Marks = "'mark':{'venturecount':'3','arenacount':'0','rewardcount':'0','openboxcount':'0','sectiontest_count':'0','arenamax':'50',"
         + "'diggingscount':'0','attack_num':'0','petlv':'0','petquality':'0','petgrade':'0','petcount':'0'}";
 
-    TaskView OpenTasks(string entry)
+    // The task or daily activity list opened by its main screen button.
+    TaskView OpenTasks(bool activities = false)
     {
         Reply("opentask", Json("{'result':'OK','tasknode':[0,2001,1,2002]," + Marks + "}"));
-        main.SendMessage(entry, main.taskTriggerButton.gameObject);
-        // The prefab MainView instantiates when the reply comes.
-        TaskView view = Panel<TaskView>(entry == "TaskOpen" ? "TaskPanel" : "AcitvePanel");
-        view.grid.gameObject.AddComponent<UIPanel>();
-        view.instanceObj.AddComponent<InitTaskItemView>();
-        if (entry == "TaskOpen") Globe.TaskPanel = view.gameObject;
-        else Globe.AcitvePanel = view.gameObject;
-        RunUntil(() => view.gameObject.activeSelf);
-        return view;
+        Click(activities ? main.acitveTriggerButton : main.taskTriggerButton);
+        RunUntil(() => (activities ? Globe.AcitvePanel : Globe.TaskPanel) != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return (activities ? Globe.AcitvePanel : Globe.TaskPanel).GetComponent<TaskView>();
     }
 
     static UIButton Submit(TaskView view, string row)
@@ -281,28 +239,33 @@ public class ShopMallTaskTests : GameTest
     }
 
     [Theory]
-    [InlineData("TaskOpen", 2001)]
-    [InlineData("AcitveOpen", 2002)]
-    public void TasksOrActivitiesOpenWithTheServersTaskList(string entry, int listed)
+    [InlineData(false, 2001)]
+    [InlineData(true, 2002)]
+    public void TasksOrActivitiesOpenWithTheServersTaskList(bool activities, int listed)
     {
-        TaskView view = OpenTasks(entry);
+        TaskView view = OpenTasks(activities);
         Assert.Equal("42", Sent("opentask")["char_id"]);
         Assert.Equal(new[] { 2001, 2002 }, MainPlayer.mainPlayer.allTaskNode);
         Assert.Equal(3, MainPlayer.mainPlayer.ventureTaskCount);
+        Assert.True(view.gameObject.activeSelf);
         Assert.Equal(new[] { listed }, view.allTaskItemId);
         Assert.True(Submit(view, "0" + listed).isEnabled);
-        Assert.False(Globe.LoadingPanel.activeSelf);
     }
 
     [Fact]
     public void SubmittingATaskTakesTheRewardAndRefreshesTheList()
     {
-        TaskView view = OpenTasks("TaskOpen");
+        BaseData.dict_TaskConfig[2001].equipReward[201003] = 1;
+        TaskView view = OpenTasks();
+        // A reward item shows its tips.
+        InitTaskItemView row = view.grid.transform.Find("02001").GetComponent<InitTaskItemView>();
+        Click(row.equipList[0]);
+        Assert.Equal("Item3", Globe.ItemTipsPanel.GetComponent<InitItemTipsView>().itemName.text);
+
         BaseData.dict_TaskConfig[2003] = new TaskConfig { taskType = 2000, taskName = "Arena", condition_type = 2001, condition_count = 5 };
         Reply("gettask", Json("{'result':'OK','tasknode':[0,2003],'char':{'cha_gold':'500','cha_spar':'0','cha_coupon':'30','cha_lv':'20','cha_exp':'10'},"
             + "'physical':{'physical':'50'}}"));
-        UIButton submit = Submit(view, "02001");
-        UIEventListener.Get(submit.gameObject).onClick(submit.gameObject);
+        Click(Submit(view, "02001"));
         RunUntil(() => Submit(view, "12003") != null && Submit(view, "02001") == null);
         Assert.Equal("2001", Sent("gettask")["task_completeid"]);
         Assert.Equal(500, MainPlayer.mainPlayer.charGoldCoinCount);
@@ -316,28 +279,17 @@ public class ShopMallTaskTests : GameTest
     {
         BaseData.dict_TaskConfig[3121] = new TaskConfig { taskType = 2000, taskGold = 500, equipReward = { { 201001, 2 } } };
         Item(231003);
-        GameObject magic = new GameObject("T220004");
-        new GameObject("t01").AddComponent<Renderer>().transform.parent = magic.transform;
-        Globe.allSceneMagicObject["T220004"] = magic;
-        // The first-pay panel holding the claim button and the four reward slots.
-        GameObject panel = new GameObject("FirstPayPanel");
-        panel.AddComponent<UIPanel>();
-        panel.transform.parent = main.transform;
-        main.payButton.transform.parent = panel.transform;
-        UILabel caption = Make<UILabel>("Label");
-        caption.transform.parent = main.payButton.transform;
-        panel.SetActive(false);
-        main.payItemList = Enumerable.Range(0, 4).Select(i => Make<InitEquipItemView>("reward")).ToList();
         MainPlayer.mainPlayer.cost_rmb = 6;
         Reply("gettask", Json("{'result':'OK','tasknode':[0],'char':{'cha_gold':'600','cha_spar':'0','cha_coupon':'0','cha_lv':'20','cha_exp':'0'},"
             + "'physical':{'physical':'0'},'bag':[201001,2]}"));
 
-        main.SendMessage("FirstPayOpen", main.firstPayTriggerButton.gameObject);
+        Click(main.firstPayTriggerButton);
+        GameObject panel = main.payButton.transform.parent.gameObject;
         Assert.True(panel.activeSelf);
-        Assert.Equal("领 取", caption.text);
+        Assert.Equal("领 取", main.payButton.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "201001", "2", "231003", "500" },
             new[] { main.payItemList[0].name, main.payItemList[0].count.text, main.payItemList[3].name, main.payItemList[3].count.text });
-        main.SendMessage("PayButtonClick", main.payButton.gameObject);
+        Click(main.payButton);
         RunUntil(() => !panel.activeSelf);
         Assert.Equal("3121", Sent("gettask")["task_completeid"]);
         Assert.False(main.firstPayTriggerButton.gameObject.activeSelf);
@@ -354,7 +306,7 @@ public class ShopMallTaskTests : GameTest
     {
         BaseData.dict_TaskConfig[2001] = new TaskConfig { taskType = 2000, condition_type = condition, condition_count = count };
         MainPlayer.mainPlayer.battleWinCount = 10;
-        TaskView view = OpenTasks("TaskOpen");
+        TaskView view = OpenTasks();
         Assert.Equal(met, Submit(view, (met ? "0" : "1") + "2001").isEnabled);
     }
 }
