@@ -13,51 +13,33 @@ public class RequestModelTests : GameTest
 
     public RequestModelTests()
     {
-        MainPlayer.mainPlayer.charID = 42;
-        MainPlayer.mainPlayer.loginMark = "mark";
-        Globe.UICamera = new GameObject("UICamera");
-        Globe.LoadingPanel = new GameObject("LoadingPanel");
-        Globe.LoadingPanel.SetActive(false);
-        CreateGameCore();
-        // The main screen answers its messages; its Start, which needs the whole screen, is left out.
-        main = new GameObject("MainPanel").AddComponent<MainView>();
-        main.enabled = false;
-        main.uiPlay.gameObject.AddComponent<UIToggle>().value = true;
-        BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { insurance = 100 };
+        main = CreateMainScreen();
+        BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf { insurance = 100, goldCount = 5 };
     }
 
     static string Json(string text) { return text.Replace('\'', '"').Replace("OK", Ok); }
 
-    static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+    static void Click(Component c) { Click(c.gameObject); }
 
-    static void Label(Component parent)
+    static void Click(GameObject go) { UIEventListener.Get(go).onClick(go); }
+
+    // ---- buying gold ----
+
+    void OpenBuyGold()
     {
-        Make<UILabel>("Label").transform.parent = parent.transform;
+        BaseData.dict_AddGoldPowerConfig[0] = new AddGoldPowerConf { getGold = 5000 };
+        BaseData.dict_AddGoldPowerConfig[1] = new AddGoldPowerConf { addGoldNeedCoupon = 20 };
+        Click(main.addGoldButton);
+        Assert.True(main.addPanel.activeSelf);
+        Assert.Equal("消费[00ffff]20[-]钻石购买[00ffff]5000[-]点金币，是否继续？(今日已购买[00ffff]0/5[-]次)", main.addPanelOneContentLabel.text);
     }
-
-    DiggingsView Diggings()
-    {
-        BaseData.dict_diggingsScerchGoldConfig[5] = new DiggingsScerchGoldConf { scerch_cost = 100 };
-        MainPlayer.mainPlayer.attackOtherDiggingsCount = 5;
-        DiggingsView view = Make<DiggingsView>("DiggingsPanel");
-        for (int i = 0; i < 3; i++)
-        {
-            view.haveDefenderSprite.Add(Make<UISprite>("have"));
-            view.noDefenderSprite.Add(Make<UISprite>("no"));
-        }
-        view.plunderGoldPanel.SetActive(false);
-        Globe.DiggingsPanel = view.gameObject;
-        return view;
-    }
-
-    const string Found = "'search_char':{'defend_char1':'77','defend_char2':'0','defend_char3':'0','get_resource':'300','foe':'0','foeunion':'0','spar':'0','union_donate':'0'}";
 
     [Fact]
     public void BuyGoldSendsTheCountAndShowsTheGoldBought()
     {
         Reply("addGoldOrPower", Json("{'result':'OK','buy_num':'1','get_num':'5000','char':{'cha_gold':'6000','cha_coupon':'80','physical':'11'}}"));
-        MainPlayer.mainPlayer.addType = AddGoldOrPowerType.gold;
-        main.SendMessage("AddOneButtonClick", main.addOneButton.gameObject);
+        OpenBuyGold();
+        Click(main.addOneButton);
         RunUntil(() => !main.addPanel.activeSelf);
         Assert.Equal(new[] { "42", "1", "0", "mark" }, new[] { "char_id", "num", "mark", "sku_number" }.Select(f => Sent("addGoldOrPower")[f]));
         Assert.Equal(1, MainPlayer.mainPlayer.addGoldCount);
@@ -70,11 +52,32 @@ public class RequestModelTests : GameTest
     public void BuyGoldWithTooFewDiamondsChangesNothing()
     {
         Reply("addGoldOrPower", Json("{'result':'38b3eff8baf56627478ec76a704e9b52'}"));
-        main.SendMessage("AddOneButtonClick", main.addOneButton.gameObject);
+        OpenBuyGold();
+        Click(main.addOneButton);
         RunUntil(() => !Globe.LoadingPanel.activeSelf);
         Assert.True(main.addPanel.activeSelf);
         Assert.Equal(0, MainPlayer.mainPlayer.addGoldCount);
         Assert.Equal(0, MainPlayer.mainPlayer.getGoldCount);
+    }
+
+    // ---- diggings ----
+
+    const string NoneFound = "'search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0','foeunion':'0','spar':'0','union_donate':'0'}";
+    const string Found = "'search_char':{'defend_char1':'77','defend_char2':'0','defend_char3':'0','get_resource':'300','foe':'0','foeunion':'0','spar':'0','union_donate':'0'}";
+
+    // The diggings opened by the main screen's button, the player with no mine of his own unless given,
+    // five plunders made and the search as the server last left it.
+    DiggingsView Diggings(string search = NoneFound, string mine = "'diggings_id':'0','my_resource':'0','lost_resource':'0','time':'0'")
+    {
+        BaseData.dict_diggingsScerchGoldConfig[5] = new DiggingsScerchGoldConf { scerch_cost = 100 };
+        MainPlayer.mainPlayer.charLevle = 25;
+        MainPlayer.mainPlayer.charGoldCoinCount = 1000;
+        Reply("opendiggings", Json("{'result':'OK','diggings':{" + mine + ",'attack_num':'5'," + search
+            + ",'diggings_num':'0','defend_char1':'0','defend_char2':'0','defend_char3':'0'}}"));
+        Click(main.diggingsTriggerButton);
+        RunUntil(() => Globe.DiggingsPanel != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return Globe.DiggingsPanel.GetComponent<DiggingsView>();
     }
 
     [Fact]
@@ -82,8 +85,8 @@ public class RequestModelTests : GameTest
     {
         DiggingsView view = Diggings();
         Reply("searchDiggings", Json("{'result':'OK'," + Found + ",'char':{'cha_gold':'900'}}"));
-        view.SendMessage("AgainstScerchClick", view.againstScerch.gameObject);
-        view.SendMessage("PlunderScerchButtonClick", view.mineOrPlunderPanelScerchButton.gameObject);
+        Click(view.againstScerch);
+        Click(view.mineOrPlunderPanelScerchButton);
         RunUntil(() => view.plunderGoldPanel.activeSelf);
         Assert.Equal("against", Sent("searchDiggings")["search"]);
         Assert.Equal(77, MainPlayer.mainPlayer.plunderData.char_id);
@@ -96,38 +99,32 @@ public class RequestModelTests : GameTest
     [Fact]
     public void ViewTargetShowsTheDefendersCharacterAndPets()
     {
-        DiggingsView view = Diggings();
+        BaseData.dict_PetConfig[1001] = new PetCard { name = "Wolf", petIcon = "wolf" };
+        DiggingsView view = Diggings(Found);
         Reply("getPlunderChar", Json("{'result':'OK','char':{'cha_name':'Foe','cha_job':'1','cha_sex':'0','cha_lv':'30','is_vip':'2',"
             + "'cha_battlecount':'1234','justice_value':'5','union_name':'U'},'pet':[{'pet_type':'1001','pet_quality':'3','pet_grade':'1','pet_lv':'20'}]}"));
-        BaseData.dict_PetConfig[1001] = new PetCard { name = "Wolf", petIcon = "wolf" };
-        MainPlayer.mainPlayer.plunderData.char_id = 77;
-        view.myMineInfoPanel.SetActive(false);
-        view.plunderFightPanel.SetActive(false);
-        InitPetItemView pet = Make<InitPetItemView>("pet");
-        pet.haveDieMark = null;
-        pet.gradeSpriteList.Add(Make<UISprite>("grade"));
-        view.plunderPetItemList = new List<InitPetItemView> { pet };
-        view.SendMessage("GetCharBattleInfo", view.attackButton.gameObject);
+        Click(view.attackButton);
         RunUntil(() => view.plunderFightPanel.activeSelf);
         Assert.Equal("77", Sent("getPlunderChar")["defend_char"]);
         Assert.Equal("战斗力 : 1234", view.plunderTacticalLabel.text);
         Assert.Equal("2 Foe", view.plunderHeadImage.charName.text);
-        Assert.Equal("wolf", pet.iconSprite.spriteName);
+        Assert.Equal("wolf", view.plunderPetItemList[0].iconSprite.spriteName);
         Assert.Equal("U", MainPlayer.mainPlayer.plunderCharBase.unionname);
     }
 
     [Fact]
     public void CollectOreShowsTheInfoThenTakesTheGold()
     {
-        DiggingsView view = Diggings();
+        BaseData.dict_DiggingsConfig[12002] = new DiggingsConf { diggings_id = 12002 };
+        DiggingsView view = Diggings(mine: "'diggings_id':'12002','my_resource':'500','lost_resource':'40','time':'1'");
         Reply("getGoldInfo", Json("{'result':'OK','diggings':{'my_resource':'500','lost_resource':'40','box_num':'2'}}"));
         Reply("getGold", Json("{'result':'OK','char':{'cha_gold':'1500','cha_coupon':'10'}}"));
-        view.getPanel.SetActive(false);
-        Host.Frame();
-        view.getGoldButton.gameObject.SendMessage("OnClick");
+        // The mine's last minute runs out.
+        RunUntil(() => view.getGoldButton.gameObject.activeSelf);
+        Click(view.getGoldButton);
         RunUntil(() => view.getPanel.activeSelf);
         Assert.Equal(new[] { "+540", "+500", "-40", "+40", "x2" }, new[] { view.getLabel1, view.getLabel2, view.getLabel3, view.getLabel4, view.getLabel5 }.Select(l => l.text));
-        view.getButton.gameObject.SendMessage("OnClick");
+        Click(view.getButton);
         RunUntil(() => !view.getGoldButton.gameObject.activeSelf);
         Assert.Equal("0", Sent("getGold")["mark"]);
         Assert.Equal(1500, MainPlayer.mainPlayer.charGoldCoinCount);
@@ -143,19 +140,19 @@ public class RequestModelTests : GameTest
             + "'record':[{'record_id':'9','attack_char':'77','attack_cha_name':'Foe','defend_char':'42','defend_cha_name':'Me','attack_result':'1',"
             + "'attack_getresource':'50','attack_getspar':'0','attack_getdonate':'0'}]}"));
         Reply("attackBack", Json("{'result':'OK'," + Found + ",'char':{'cha_gold':'900'}}"));
-        Label(view.instanceObj.AddComponent<InitBlunderDefendItemView>().attackBack);
-        view.recordLogPanel.SetActive(false);
-        view.SendMessage("DefenderRecordLogButtonClick", view.defenderRecordLogButton.gameObject);
+        Click(view.defenderRecordLogButton);
         RunUntil(() => view.recordLogPanel.activeSelf);
         Assert.Equal("[ff0000]败[-]4", view.todayDefenderFailCountLabel.text);
         InitBlunderDefendItemView row = view.content.Find((90000000 - 9).ToString()).GetComponent<InitBlunderDefendItemView>();
         Assert.Equal("[691001]防守  Foe   [-][ff0000]失败[-]", row.attackName.text);
         Assert.Equal("50", row.getGold.text);
-        row.attackBack.gameObject.SendMessage("OnClick");
+        Click(row.attackBack);
         RunUntil(() => view.plunderGoldPanel.activeSelf);
         Assert.Equal("77", Sent("attackBack")["defend_char"]);
         Assert.Equal("300", view.plunderGoldCountLabel.text);
     }
+
+    // ---- sign-in, festival, activity guide ----
 
     [Fact]
     public void SignInOpensWithTheCountAndClaimsTheNextDay()
@@ -165,20 +162,18 @@ public class RequestModelTests : GameTest
         {
             BaseData.dict_SignConfig[day] = new SignInfo { mon_id = day, item_id = 201001, item_num = 2 };
         }
-        SignPetView sign = Make<SignPetView>("SignPanel");
-        sign.instanceObj.AddComponent<InitSignItemView>();
-        Globe.SignPanel = sign.gameObject;
-        MainPlayer.mainPlayer.lastSignDateTime = new DateTime(2014, 10, 1);
         PlayerPrefs.SetString("isfirst", "nofirst");
         Reply("openSign", Json("{'result':'OK','sign_count':'3'}"));
         Reply("getSignItem", Json("{'result':'OK','sign_count':'4','bag':[201001,2]}"));
-        main.SendMessage("Sign_Open", main.gameObject);
-        RunUntil(() => sign.While_Open_Need_Show_count.text == "本月已累计签到3次");
+        Click(main.signTriggerButton);
+        RunUntil(() => Globe.SignPanel != null && Globe.SignPanel.GetComponent<SignPetView>().While_Open_Need_Show_count.text == "本月已累计签到3次");
+        Host.Frame();
+        SignPetView sign = Globe.SignPanel.GetComponent<SignPetView>();
         GameObject day4 = sign.allSignItemPanel.transform.Find("4").gameObject;
         Assert.False(day4.GetComponent<InitSignItemView>().Sprite_Mark.activeSelf);
-        day4.SendMessage("OnClick");
+        Click(day4);
         Assert.True(sign.SignItemGetPanel.activeSelf);
-        sign.Sign_Add_Ok_Button.gameObject.SendMessage("OnClick");
+        Click(sign.Sign_Add_Ok_Button);
         RunUntil(() => !sign.SignItemGetPanel.activeSelf);
         Assert.Equal("4", Sent("getSignItem")["mon_id"]);
         Assert.Equal("本月已累计签到4次", sign.While_Open_Need_Show_count.text);
@@ -190,45 +185,54 @@ public class RequestModelTests : GameTest
     [Fact]
     public void FestivalOpensWithTheServersConfigAndAClaimRemovesTheActivity()
     {
-        FestivalActivityView festival = Make<FestivalActivityView>("FestivalActivityPanel");
-        Label(festival.instanceButton.transform);
-        new GameObject("stateSprite").transform.parent = festival.instanceButton.transform;
-        festival.instanceButton.AddComponent<UIToggle>();
-        festival.allButtonPlane.gameObject.AddComponent<UIPanel>();
-        festival.contentGrid.gameObject.AddComponent<UIPanel>();
-        Label(festival.instanceObj.AddComponent<InitFestivalActivityItemView>().getButton);
-        Globe.FestivalActivityPanel = festival.gameObject;
         Reply("getFestivalActivityConf", Json("{'result':'OK','activity':[{'activity_id':'501','activity_name':'New Year','activity_title':'Level 1','activity_type':'5',"
             + "'introduce':'Reach level 1','condition_type':'1000','condition_count':'1','start_time':'2015-01-01','end_time':'2015-01-07','time_type':'1001',"
             + "'buytime':'1','vip_lv':'0','type':'1000','item':[]}]}"));
         Reply("openFestivalActivity", Json("{'result':'OK','activity':['501'],'day_rmb':'6'}"));
         Reply("getFestivalActivity", Json("{'result':'OK'}"));
-        main.SendMessage("FestivalActivityButtonClick", main.gameObject);
-        RunUntil(() => festival.allButtonPlane.childCount == 1);
+        Click(main.FestivalActivityButton);
+        RunUntil(() => Globe.FestivalActivityPanel != null && Globe.FestivalActivityPanel.GetComponent<FestivalActivityView>().allButtonPlane.childCount == 1);
+        Host.Frame();
+        FestivalActivityView festival = Globe.FestivalActivityPanel.GetComponent<FestivalActivityView>();
+        Assert.Equal("活 动", festival.titelLabel.text);
         Assert.Equal("New Year", festival.allButtonPlane.Find("5").Find("Label").GetComponent<UILabel>().text);
         Assert.Equal("2015.01.01~2015.01.07", festival.activityTimeLabel.text);
         Assert.Equal(6, MainPlayer.mainPlayer.everyDayCostRmb);
         Transform item = festival.activityItemPanel.Find("0501");
-        item.GetComponent<InitFestivalActivityItemView>().getButton.gameObject.SendMessage("OnClick");
+        Click(item.GetComponent<InitFestivalActivityItemView>().getButton);
         RunUntil(() => festival.allButtonPlane.childCount == 0);
         Assert.Equal("501", Sent("getFestivalActivity")["activity_id"]);
         Assert.Empty(MainPlayer.mainPlayer.festivalActivitys);
     }
 
     [Fact]
-    public void ActivityGuideFetchesTheRemainingCounts()
+    public void ActivityGuideListsItsEntriesWithTheRemainingCountsAndJumpsToTheMall()
     {
+        BaseData.dict_ActivityGuideConfig[1002] = new ActivityGuideConf { activity_id = 1002, activity_title = "Bounty", activity_type = new List<string> { "1" }, openLv = 1 };
+        BaseData.dict_ActivityGuideConfig[3003] = new ActivityGuideConf { activity_id = 3003, activity_title = "Mall", activity_type = new List<string> { "1" }, openLv = 10 };
+        BaseData.dict_vipPrivilegeConfig[1] = new VipPrivilegeConf { need_rmb = 10 };
+        MainPlayer.mainPlayer.charLevle = 20;
         Reply("getActivityGuideNum", Json("{'result':'OK','reward_num':'7','arena_num':'12'}"));
-        main.SendMessage("ActivityGuideButtonClick", main.gameObject);
-        RunUntil(() => MainPlayer.mainPlayer.arenaCurrentCount == 12);
-        Assert.Equal(7, MainPlayer.mainPlayer.rewardCurrentCount);
+        Click(main.ActivityGuideButton);
+        RunUntil(() => Globe.ActivityGuidePanel != null);
+        Host.Frame();
         Assert.Equal("42", Sent("getActivityGuideNum")["char_id"]);
-        // MainView.GetActivityGuideNumSucceed was reached: it loads the panel's prefab, which the stand-in lacks.
-        Assert.Contains(Host.log, line => line.Contains("instantiate is null"));
+        Assert.Equal(12, MainPlayer.mainPlayer.arenaCurrentCount);
+        ActivityGuideView guide = Globe.ActivityGuidePanel.GetComponent<ActivityGuideView>();
+        Assert.True(guide.allActivityGuideButton[0].GetComponent<UIToggle>().value);
+        InitActivityGuideItemView bounty = guide.contentPanel.Find("1002").GetComponent<InitActivityGuideItemView>();
+        Assert.Equal("[fdff2d]Bounty[-](7/20)", bounty.activityNameLabel.text);
+        Assert.False(bounty.activityOpenLvLabel.gameObject.activeSelf);
+        InitActivityGuideItemView mall = guide.contentPanel.Find("3003").GetComponent<InitActivityGuideItemView>();
+        Assert.Equal("开放等级 : 10", mall.activityOpenLvLabel.text);
+
+        Click(mall.activityGoButton);
+        RunUntil(() => Globe.MallPanel != null && Globe.MallPanel.activeSelf);
+        Assert.False(guide.gameObject.activeSelf);
     }
 
     [Fact]
-    public void HeartbeatAfterTheDailyResetTimeRefreshesTheCounters()
+    public void TheMinuteTickAfterTheDailyResetTimeRefreshesTheCounters()
     {
         string chars = "";
         for (int i = 1; i < 6; i++)
@@ -240,7 +244,6 @@ public class RequestModelTests : GameTest
         MainPlayer.mainPlayer.functionLastRefreshTime = new DateTime(2014, 10, 1);
         MainPlayer.mainPlayer.addGoldCount = 3;
         MainPlayer.mainPlayer.boxFreeCount = 0;
-        Make<HeartBeatTick>("HeartBeat");
         RunUntil(() => MainPlayer.mainPlayer.functionLastRefreshTime.Year == 2015);
         Assert.Equal("42", Sent("refreshFunction")["char_id"]);
         Assert.Equal(0, MainPlayer.mainPlayer.addGoldCount);
