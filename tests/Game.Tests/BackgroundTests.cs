@@ -18,22 +18,27 @@ public class BackgroundTests : GameTest
 
     static string Tip() { return Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text; }
 
+    static void Click(GameObject go) { UIEventListener.Get(go).onClick(go); }
+
     [Fact]
     public void HeartbeatShowsNewMailThePlunderAlertAndTheHornThenSyncsPaidDiamonds()
     {
+        // The main screen's first heartbeat brought mail and a notice, and no plunder.
+        Assert.True(main.isHaveNewEmail.activeSelf);
+        Assert.False(main.MessageMarkButton.gameObject.activeSelf);
+        Assert.Equal("欢迎来到新服", main.scrollLabel.text);
         BaseData.dict_vipPrivilegeConfig[2] = new VipPrivilegeConf();
-        main.MessageMarkButton.gameObject.AddComponent<TweenColor>();
-        foreach (GameObject mark in new[] { main.isHaveNewEmail, main.MessageMarkButton.gameObject, main.scrollGameObject, main.sparShopTriggerButton.gameObject })
-            mark.SetActive(false);
         Reply("checkPost", Json("{'result':'OK','union_apply':'0','email':'1','coupon':'1','diggings':'1','notice':[{'content':'Hello all','num':'1'}]}"));
         Reply("getcoupon", Json("{'result':'OK','char':{'is_vip':'2','cha_coupon':'300','pit_rmb':'100'}}"));
-        main.SendMessage("Heartbeat");
         RunUntil(() => MainPlayer.mainPlayer.vip_level == 2);
         Assert.Equal("mark", Sent("checkPost")["sku_number"]);
         Assert.True(main.isHaveNewEmail.activeSelf);
         Assert.True(main.MessageMarkButton.gameObject.activeSelf);
         Assert.Equal(UITweener.Style.Loop, main.MessageMarkButton.GetComponent<TweenColor>().style);
         Assert.True(main.scrollGameObject.activeSelf);
+        // The horn plays its notices in turn: the next when the scroll's tween ends.
+        Assert.Equal(new[] { "欢迎来到新服", "Hello all" }, MainPlayer.mainPlayer.scrollStrList);
+        main.Scroll_Label_Over();
         Assert.Equal("Hello all", main.scrollLabel.text);
         Assert.Equal("42", Sent("getcoupon")["char_id"]);
         Assert.Equal(300, MainPlayer.mainPlayer.charCouponCount);
@@ -50,8 +55,9 @@ public class BackgroundTests : GameTest
         MainPlayer player = MainPlayer.mainPlayer;
         player.arenaCurrentCount = player.attackOtherDiggingsCount = player.rewardCurrentCount = 20;
         player.boxingMatchCount[1001] = 3;
+        player.functionLastRefreshTime = System.DateTime.Now; // the day's counters are fresh: the minute tick leaves them
+        Reply("checkPost", Json("{'result':'OK','union_apply':'0','email':'0','coupon':'1','diggings':'0','notice':[]}"));
         Reply("getcoupon", Json("{'result':'OK','char':{'is_vip':'3','cha_coupon':'300','pit_rmb':'200'}}"));
-        Globe.gameCore.SendMessage("SyncCouponModel");
         RunUntil(() => player.vip_level == 3);
         Assert.Equal(new[] { 25, 22, 23, 4 }, new[] { player.arenaCurrentCount, player.attackOtherDiggingsCount, player.rewardCurrentCount, player.boxingMatchCount[1001] });
     }
@@ -59,13 +65,20 @@ public class BackgroundTests : GameTest
     [Fact]
     public void GuideStepsAndLevelTipsAreSavedOnTheServer()
     {
+        // The first step shows a picture (a blank texture here); a click on it leads to the next step.
+        BaseData.dict_GuideConfig[1] = new GuideConf { guideDescribe = "#guide1" };
         BaseData.dict_GuideConfig[2] = new GuideConf { guideDescribe = "Open the magic box" };
-        GuideView guide = new GameObject("GuidePanel").AddComponent<GuideView>();
-        Globe.GuidePanel = guide.gameObject;
-        Globe.guide_View = guide;
         MainPlayer.mainPlayer.guideStepCount = 1;
         Reply("guide", Json("{'result':'OK'}"));
-        main.SendMessage("GuideFirstStep", guide.gameObject);
+        Click(main.uiPlay.gameObject);
+        Host.Frame();
+        GuideView guide = Globe.GuidePanel.GetComponent<GuideView>();
+        Assert.Same(guide, Globe.guide_View);
+        Assert.True(guide.gameObject.activeSelf);
+        Assert.True(guide.uiTexture.gameObject.activeSelf);
+        Assert.Equal("guide1", guide.uiTexture.mainTexture.name);
+        Host.Frame();
+        Click(guide.transform.Find("Sprite").gameObject);
         Assert.True(guide.gameObject.activeSelf);
         Assert.Equal("Open the magic box", guide.label.text);
         Host.Frame();
@@ -87,7 +100,7 @@ public class BackgroundTests : GameTest
     public void ANetworkErrorOffersToReconnectAndBackOnAndroidOffersToQuit()
     {
         // No reply served: the server answers 404, which the game's WWW reports as an error.
-        main.SendMessage("EmailOpen", main.emailTriggerButton.gameObject);
+        Click(main.emailTriggerButton.gameObject);
         RunUntil(() => Globe.tipsPanel.activeSelf);
         Assert.Equal("网络连接超时，请尝试重新连接。", Tip());
         Assert.False(Globe.LoadingPanel.activeSelf);
