@@ -1,6 +1,7 @@
 // Stand-in for Unity's prefab assets: a prefab is a plain text file. Its first line names the root's
 // scripts; each further line is a child's path, then its components, "hidden" for a child that starts
-// inactive and "+field" to add it to the list of that name on the nearest owner above it.
+// inactive, "+field" to add it to the list of that name on the nearest owner above it (or, for a field
+// that is no list, to bind the field to it) and "-field" to leave that field of its own components unset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,7 @@ namespace UnityEngine
                 foreach (var w in words.Skip(1))
                     if (w == "hidden") g._active = false;
                     else if (w.StartsWith("+")) AddToList(g, w.Substring(1), file);
+                    else if (w.StartsWith("-")) Unset(g, w.Substring(1), file);
                     else Add(g, w, file);
             }
             EmptyLists(root);
@@ -58,6 +60,17 @@ namespace UnityEngine
             if (g.comps.All(c => c.GetType() != type)) Host.AddComponent(g, type, 0);
         }
 
+        // A field that the prefab leaves unset: null, without its placeholder.
+        static void Unset(GameObject g, string field, string file)
+        {
+            var c = g.comps.FirstOrDefault(k => k.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public) != null)
+                ?? throw new InvalidDataException(file + ": no field " + field + " on " + g.name);
+            var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public);
+            var old = f.GetValue(c) is Component oc ? oc.gameObject : f.GetValue(c) as GameObject;
+            if (old != null && old.name == field && old.transform._parent == g.transform) Host.Kill(old, true);
+            f.SetValue(c, null);
+        }
+
         static void AddToList(GameObject g, string field, string file)
         {
             for (var t = g.transform._parent; t != null; t = t._parent)
@@ -65,8 +78,16 @@ namespace UnityEngine
                 {
                     var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f == null) continue;
-                    var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                    var single = !f.FieldType.IsArray && !(f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                    var element = single ? f.FieldType : f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                     var item = element == typeof(GameObject) ? g : element == typeof(Transform) ? g.transform : (object)g.comps.First(k => element.IsInstanceOfType(k));
+                    if (single) // a plain field: this child in place of its placeholder
+                    {
+                        var old = f.GetValue(c) is Component oc ? oc.gameObject : f.GetValue(c) as GameObject;
+                        if (old != null && old != g && old.name == field && old.transform._parent == t) Host.Kill(old, true);
+                        f.SetValue(c, item);
+                        return;
+                    }
                     var list = (IList)f.GetValue(c);
                     if (f.FieldType.IsArray)
                     {

@@ -77,10 +77,12 @@ public class BackgroundTests : GameTest
         Assert.True(guide.gameObject.activeSelf);
         Assert.True(guide.uiTexture.gameObject.activeSelf);
         Assert.Equal("guide1", guide.uiTexture.mainTexture.name);
+        Assert.False(guide.label.transform.parent.gameObject.activeSelf);
         Host.Frame();
         Click(guide.transform.Find("Sprite").gameObject);
         Assert.True(guide.gameObject.activeSelf);
         Assert.Equal("Open the magic box", guide.label.text);
+        Assert.True(guide.label.transform.parent.gameObject.activeSelf);
         Host.Frame();
         Assert.Equal("3", Sent("guide")["guide"]);
 

@@ -283,8 +283,9 @@ public class ShopMallTaskTests : GameTest
         Reply("gettask", Json("{'result':'OK','tasknode':[0],'char':{'cha_gold':'600','cha_spar':'0','cha_coupon':'0','cha_lv':'20','cha_exp':'0'},"
             + "'physical':{'physical':'0'},'bag':[201001,2]}"));
 
-        Click(main.firstPayTriggerButton);
         GameObject panel = main.payButton.transform.parent.gameObject;
+        Assert.False(panel.activeSelf);
+        Click(main.firstPayTriggerButton);
         Assert.True(panel.activeSelf);
         Assert.Equal("领 取", main.payButton.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal(new[] { "201001", "2", "231003", "500" },
@@ -295,6 +296,7 @@ public class ShopMallTaskTests : GameTest
         Assert.False(main.firstPayTriggerButton.gameObject.activeSelf);
         Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[201001]);
         Assert.Equal(600, MainPlayer.mainPlayer.charGoldCoinCount);
+        Assert.True(main.gameObject.activeSelf);
     }
 
     // Levels, the best arena rank (a rank at or above the count) and fights won.
