@@ -170,7 +170,7 @@ namespace UnityEngine
         static object Remap(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var k) ? k : v;
-            if (v is Array a && !a.GetType().GetElementType().IsValueType)
+            if (v is Array a && a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
             {
                 var b = (Array)a.Clone();
                 for (int i = 0; i < b.Length; i++) b.SetValue(Remap(b.GetValue(i), map), i);
