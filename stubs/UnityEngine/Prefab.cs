@@ -1,8 +1,8 @@
 // Stand-in for Unity's prefab assets: a prefab is a plain text file. Its first line names the root's
 // scripts; each further line is a child's path, then its components, "hidden" for a child that starts
-// inactive, "+field" to add it to the list of that name on the nearest owner above it (or to set that field,
-// in place of its blank placeholder, when the field holds one object) and "-field" for a field of the child's
-// own scripts that the prefab leaves empty.
+// inactive and "+field" to add it to the list of that name on the nearest owner above it (or, for a
+// field that holds one object, to set that field to it in place of its placeholder); "-field" leaves
+// that field of the child's own scripts empty, as a prefab leaves an optional reference unset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace UnityEngine
                 foreach (var w in words.Skip(1))
                     if (w == "hidden") g._active = false;
                     else if (w.StartsWith("+")) AddToList(g, w.Substring(1), file);
-                    else if (w.StartsWith("-")) Unset(g, w.Substring(1), file);
+                    else if (w.StartsWith("-")) LeaveEmpty(g, w.Substring(1), file);
                     else Add(g, w, file);
             }
             EmptyLists(root);
@@ -71,7 +71,14 @@ namespace UnityEngine
                     var single = !f.FieldType.IsArray && !typeof(IList).IsAssignableFrom(f.FieldType);
                     var element = single ? f.FieldType : f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                     var item = element == typeof(GameObject) ? g : element == typeof(Transform) ? g.transform : (object)g.comps.First(k => element.IsInstanceOfType(k));
-                    if (single) { Unset(c, f); f.SetValue(c, item); return; }
+                    if (single)
+                    {
+                        // A single field: this child takes the place of the field's blank placeholder.
+                        var old = f.GetValue(c) as GameObject ?? (f.GetValue(c) as Component)?.gameObject;
+                        if (old != null && old != g && old.name == field && old.transform._parent == t) Host.Kill(old, true);
+                        f.SetValue(c, item);
+                        return;
+                    }
                     var list = (IList)f.GetValue(c);
                     if (f.FieldType.IsArray)
                     {
@@ -90,21 +97,14 @@ namespace UnityEngine
             throw new InvalidDataException(file + ": no list " + field + " above " + g.name);
         }
 
-        static void Unset(GameObject g, string field, string file)
+        // An optional reference that the prefab leaves unset: the field stays null, its placeholder dropped.
+        static void LeaveEmpty(GameObject g, string field, string file)
         {
-            foreach (var c in g.comps)
-            {
-                var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public);
-                if (f != null) { Unset(c, f); return; }
-            }
-            throw new InvalidDataException(file + ": no field " + field + " on " + g.name);
-        }
-
-        // Empties a field, removing the blank placeholder child that it held.
-        static void Unset(Component c, FieldInfo f)
-        {
-            var old = f.GetValue(c) is Component k ? k.go : f.GetValue(c) as GameObject;
-            if (old != null && old.transform._parent == c.go.transform && old.name == f.Name) Host.Kill(old, true);
+            var c = g.comps.FirstOrDefault(k => k.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public) != null)
+                ?? throw new InvalidDataException(file + ": no field " + field + " on " + g.name);
+            var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public);
+            var old = f.GetValue(c) as GameObject ?? (f.GetValue(c) as Component)?.gameObject;
+            if (old != null && old.name == field && old.transform._parent == g.transform) Host.Kill(old, true);
             f.SetValue(c, null);
         }
 

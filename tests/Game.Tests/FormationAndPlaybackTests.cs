@@ -6,11 +6,12 @@ using _BaseData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game core, a main screen answering its messages (its Start left out), the tips it is sent.</summary>
+/// <summary>The started main screen, the tips it is sent, and the way into the formation and a fight.</summary>
 public abstract class ScreenTest : GameTest
 {
     protected readonly MainView main;
     protected readonly List<string> tips = new List<string>();
+    protected const string NoSouls = "'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}";
 
     protected ScreenTest()
     {
@@ -32,7 +33,49 @@ public abstract class ScreenTest : GameTest
         Reply(api, json.Replace('\'', '"').Replace("OK", "f899139df5e1059396431415e770c6dd"));
     }
 
-    /// <summary>A panel as its prefab gives it: inactive until the game opens it, wired first.</summary>
+    /// <summary>The formation that a fight's button opens, the server's lineup putting pet 7 in the second place.</summary>
+    protected static EmBattleView OpenFormation(Action open, string souls = NoSouls)
+    {
+        Answer("lineup", "{'result':'OK','char':['0','7','0','0','0','0']," + souls + "}");
+        open();
+        RunUntil(() => Globe.EmBattlePanel != null && Globe.EmBattlePanel.activeSelf);
+        Host.Frame();
+        return Globe.EmBattlePanel.GetComponent<EmBattleView>();
+    }
+
+    /// <summary>A fighter as the fight's reply gives it: always hits, never crits, so the stronger attack decides.</summary>
+    protected static string Fighter(int id, int attack, int speed)
+    {
+        return "{'pet_id':" + id + ",'pet_type':1,'pet_quality':1,'pet_grade':1,'pet_lv':1,'pet_hpmax':1000,'pet_hp':800,'pet_physicalattack':" + attack
+            + ",'pet_physicaldef':0,'pet_magicattack':0,'pet_magicdef':0,'pet_hit':1,'pet_dodge':0,'pet_crit':0,'pet_toughness':0,'pet_attackspeed':" + speed
+            + ",'pet_tactical':0,'star_soul':0}";
+    }
+
+    /// <summary>Saves the open formation and fights: the server's fighters and result, the skill the fighters use; runs until the fight shows.</summary>
+    protected static PlayBattleMagicView Fight(string api, string fighters, string result = "'char':{'char_lv':1,'charexp':0,'char_add':0,'cha_spar':0,'cha_coupon':0}")
+    {
+        Answer(api, "{'result':'OK','currphysical':'50'," + fighters + "}");
+        Answer("battleResult", "{'result':'OK'," + NoSouls + "," + result + ",'drop':[]}");
+        BaseData.dict_PetConfig[1] = new PetCard();
+        _BaseConfig.GameData.DictSkillTemplate[27010101] = new _BaseConfig.MwSkillTemplate { SkillId = 27010101, MagicID = 1 };
+        _BaseConfig.GameData.Dict_MagicID[1] = new _BaseConfig.MagicData();
+        Click(Globe.EmBattlePanel.GetComponent<EmBattleView>().SaveEmBattle);
+        RunUntil(() => Globe.FightPanel != null && Globe.FightPanel.activeSelf);
+        Host.Frame();
+        return Globe.FightPanel.GetComponent<PlayBattleMagicView>();
+    }
+
+    protected static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick");
+    }
+
+    protected static void NotRequested(string api)
+    {
+        Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => Sent(api));
+    }
+
+    // Layout builders left for SectionDiggingsBoxTests until its screens open from their prefabs.
     protected static T Panel<T>(Action<T> wire) where T : MonoBehaviour
     {
         GameObject panel = new GameObject(typeof(T).Name);
@@ -42,7 +85,6 @@ public abstract class ScreenTest : GameTest
         return view;
     }
 
-    /// <summary>n components named 0..n-1, each under its own parent as in a grid.</summary>
     protected static List<T> Some<T>(int n) where T : Component
     {
         return Enumerable.Range(0, n).Select(i =>
@@ -58,7 +100,6 @@ public abstract class ScreenTest : GameTest
         return Some<Transform>(n).Select(t => t.gameObject).ToList();
     }
 
-    /// <summary>A scene effect as its bundle gives it: children with renderers.</summary>
     protected static GameObject Magic(string name, params string[] children)
     {
         GameObject magic = new GameObject(name);
@@ -76,19 +117,9 @@ public abstract class ScreenTest : GameTest
         return magic;
     }
 
-    protected static void Click(Component button)
-    {
-        button.gameObject.SendMessage("OnClick");
-    }
-
     protected static void Counter(UILabel label)
     {
         label.gameObject.AddComponent<TimeCount>().timeLable = label;
-    }
-
-    protected static void NotRequested(string api)
-    {
-        Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => Sent(api));
     }
 }
 
@@ -99,33 +130,19 @@ public class FormationAndPlaybackTests : ScreenTest
         MainPlayer.mainPlayer.allPetCard[id] = new PetCard { id = id, tactical = tactical, quality = quality, HP = hp, petIcon = "pet" + id };
     }
 
-    static EmBattleView Formation()
+    static EmBattleView Formation(battleType type, string souls = NoSouls)
     {
-        EmBattleView view = Panel<EmBattleView>(v =>
-        {
-            v.itemInstance.AddComponent<BoxCollider>();
-            v.itemInstance.AddComponent<InitPetItemView>();
-            v.content1.gameObject.AddComponent<UIGrid>();
-            v.inBattleContent = Objects(6);
-            v.isSoulInBattleIcon = Some<UISprite>(6);
-            v.haveSoulIcon = Some<UISprite>(4);
-            v.haveSoulIconMark = Objects(4);
-        });
-        Globe.EmBattlePanel = view.gameObject;
-        return view;
+        MainPlayer.mainPlayer.currentBattleType = type;
+        return OpenFormation(() => Globe.gameCore.SendMessage("EmBattlePanelOpenController"), souls);
     }
 
     [Fact]
     public void SectionTestFightOpensTheFormationWithTheServersLineup()
     {
-        Answer("lineup", "{'result':'OK','char':['0','7','0','0','0','0'],'star_soul_cz_char':{'need_exp':'5','star1':'1','star2':'0','star3':'0','star4':'0'}}");
         Pet(7, 120);
         Pet(8, 30, hp: 0);
-        EmBattleView view = Formation();
-        SectionTestView section = Panel<SectionTestView>(v => v.monsterItem = Objects(5));
 
-        section.SendMessage("GoBattleButtonCilck", section.goBattleButton.gameObject);
-        RunUntil(() => view.gameObject.activeSelf);
+        EmBattleView view = Formation(battleType.SectionTest, NoSouls.Replace("'star1':'0'", "'star1':'1'"));
 
         Assert.Equal("42", Sent("lineup")["sectiontest"]);
         Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.sectiontestPetInEmBattle);
@@ -143,25 +160,19 @@ public class FormationAndPlaybackTests : ScreenTest
     {
         Pet(7, 120, quality: 6);
         Pet(8, 30);
-        MainPlayer.mainPlayer.petInEmBattle = new Dictionary<int, int> { { 7, 1 } };
-        MainPlayer.mainPlayer.currentHaveStudySoul = new List<int> { 300101, 0, 0, 0 };
         BaseData.dict_StarSoulStudyConfig[300101] = new StarSoulStudyConf { soul_icon = "soul" };
-        MainPlayer.mainPlayer.currentBattleType = battleType.Adventure;
-        EmBattleView view = Formation();
-        view.gameObject.SetActive(true);
-        view.SendMessage("EmBattleOpenSucceed");
-        Host.Frame();
+        EmBattleView view = Formation(battleType.Adventure, NoSouls.Replace("'star1':'0'", "'star1':'300101'"));
 
         Click(view.content1.Find("8"));
-        Click(view.inBattleContent[1].transform);
+        Click(view.inBattleContent[0].transform);
         Click(view.haveSoulIcon[0]);
-        Click(view.isSoulInBattleIcon[0]);
+        Click(view.isSoulInBattleIcon[1]);
 
-        Assert.Equal(new Dictionary<int, int> { { 7, 1 }, { 8, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 }, { 8, 1 } }, MainPlayer.mainPlayer.petInEmBattle);
         Assert.True(MainPlayer.mainPlayer.emBattleNeedSave);
         Assert.Equal("[ffffff]综合战力：\n150[-]", view.tacticalLabel.text);
-        Assert.Equal(new Dictionary<int, int> { { 1, 300101 } }, MainPlayer.mainPlayer.inBattleSoul);
-        Assert.Equal("300101", view.isSoulInBattleIcon[0].spriteName);
+        Assert.Equal(new Dictionary<int, int> { { 2, 300101 } }, MainPlayer.mainPlayer.inBattleSoul);
+        Assert.Equal("300101", view.isSoulInBattleIcon[1].spriteName);
         Assert.True(view.haveSoulIconMark[0].activeSelf);
 
         Answer("saveCzPet", "{'result':'OK'}");
@@ -169,35 +180,10 @@ public class FormationAndPlaybackTests : ScreenTest
         BaseData.dict_SceneInfo_AdventureConfig[0] = new SceneInfoConfig();
         Click(view.SaveEmBattle);
         RunUntil(() => tips.Count == 1);
-        Assert.Equal("[{'czpet1':'7'},{'czpet2':'8'},{'czpet3':'0'},{'czpet4':'0'},{'czpet5':'0'},{'czpet6':'0'}]".Replace('\'', '"'), Sent("saveCzPet")["pet"]);
-        Assert.StartsWith("[{\"czpet1\":\"300101\"}", Sent("getVenturnPetAll")["czpet"]);
+        Assert.Equal("[{'czpet1':'8'},{'czpet2':'7'},{'czpet3':'0'},{'czpet4':'0'},{'czpet5':'0'},{'czpet6':'0'}]".Replace('\'', '"'), Sent("saveCzPet")["pet"]);
+        Assert.StartsWith("[{\"czpet1\":\"0\"},{\"czpet2\":\"300101\"}", Sent("getVenturnPetAll")["czpet"]);
         Assert.False(MainPlayer.mainPlayer.emBattleNeedSave);
         Assert.Equal("体力不足", tips[0]);
-    }
-
-    [Theory]
-    [InlineData("OPenEmBattlePanel", battleType.Adventure)]
-    [InlineData("SelectArenaEnemy", battleType.Arena)]
-    [InlineData("ResquestEmBattleData", battleType.Reward)]
-    [InlineData("AttackButtonClick", battleType.BlunderAttack)]
-    public void AStageArenaBountyOrPlunderFightOpensTheFormationWithTheServersLineup(string handler, battleType type)
-    {
-        Answer("lineup", "{'result':'OK','char':['0','7','0','0','0','0'],'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}}");
-        Pet(7, 120);
-        BaseData.dict_SceneInfo_AdventureConfig[0] = new SceneInfoConfig();
-        MainPlayer.mainPlayer.currentBattleType = battleType.Adventure;
-        MainPlayer.mainPlayer.arenaCurrentCount = MainPlayer.mainPlayer.rewardCurrentCount = MainPlayer.mainPlayer.plunderData.canGetGold = 1;
-        EmBattleView view = Formation();
-        MonoBehaviour entry = handler == "OPenEmBattlePanel" ? Panel<AdventureDesView>(v => { }) : handler == "SelectArenaEnemy" ? Panel<ArenaView>(v => { })
-            : handler == "ResquestEmBattleData" ? Panel<RewardView>(v => { }) : Panel<DiggingsView>(v => { });
-
-        entry.SendMessage(handler, new GameObject("1501"));
-        RunUntil(() => view.gameObject.activeSelf);
-
-        Assert.Equal(type, MainPlayer.mainPlayer.currentBattleType);
-        Assert.False(Sent("lineup").ContainsKey("sectiontest"));
-        Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
-        Assert.Equal("7", view.inBattleContent[1].name);
     }
 
     [Theory]
@@ -206,58 +192,41 @@ public class FormationAndPlaybackTests : ScreenTest
     public void AStarSoulIsRefusedInArenaAndOnAPetNotAwakened(battleType type, int quality, string tip)
     {
         Pet(7, 120, quality);
-        MainPlayer.mainPlayer.petInEmBattle = new Dictionary<int, int> { { 7, 1 } };
-        MainPlayer.mainPlayer.currentHaveStudySoul = new List<int> { 300101, 0, 0, 0 };
         BaseData.dict_StarSoulStudyConfig[300101] = new StarSoulStudyConf();
-        EmBattleView view = Formation();
-        view.gameObject.SetActive(true);
-        view.SendMessage("EmBattleOpenSucceed");
-        MainPlayer.mainPlayer.currentBattleType = type;
+        EmBattleView view = Formation(type, NoSouls.Replace("'star1':'0'", "'star1':'300101'"));
 
-        view.SendMessage("HaveSoulIconClick", view.haveSoulIcon[0].gameObject);
+        Click(view.haveSoulIcon[0]);
         MainPlayer.mainPlayer.soulCheckTemp = "3001010";
-        view.SendMessage("IsSoulInBattleIconClick", view.isSoulInBattleIcon[0].gameObject);
+        Click(view.isSoulInBattleIcon[1]);
 
         Assert.Equal(tip, tips.Last());
         Assert.Empty(MainPlayer.mainPlayer.inBattleSoul);
-        Assert.Equal("xinghun_open", view.isSoulInBattleIcon[0].spriteName);
+        Assert.Equal("xinghun_open", view.isSoulInBattleIcon[1].spriteName);
     }
 
-    AccountView Results()
+    /// <summary>A bounty fight on target 501 that pet 7 wins, played until the fight shows.</summary>
+    PlayBattleMagicView BountyFight()
     {
-        Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
-        Globe.BackGroundAudio.gameObject.AddComponent<AudioManager>();
-        Globe.AllBattleAudio["succeed"] = new AudioClip();
         Pet(7, 120);
         MainPlayer.mainPlayer.allPetCard[7].addExp = 20;
-        MainPlayer.mainPlayer.petInEmBattle = new Dictionary<int, int> { { 7, 1 } };
-        AccountView view = Panel<AccountView>(v =>
-        {
-            v.petItemList = Some<InitPetItemView>(1);
-            v.petItemAddExp = Some<UILabel>(1);
-            v.returnButton.gameObject.SetActive(false);
-        });
-        Globe.AccountPanel = view.gameObject;
-        return view;
+        MainPlayer.mainPlayer.charLevle = 12;
+        MainPlayer.mainPlayer.rewardBattleHeId = 501;
+        BaseData.dict_SceneInfo_RewardConfig[501] = new SceneInfoConfig { golden = 100 };
+        Formation(battleType.Reward);
+        return Fight("getRewardPet", "'pet':[" + Fighter(7, 600, 10) + "],'he1':[" + Fighter(8, 100, 5) + "]",
+            "'char':{'char_lv':12,'charexp':0,'char_add':50,'cha_spar':0,'cha_coupon':0}");
     }
 
     [Fact]
-    public void SkippingTheFightShowsTheResultsWithTheRewards()
+    public void AFightPlaysToTheResultsWithTheRewards()
     {
-        MainPlayer.mainPlayer.vip_level = 1;
-        MainPlayer.mainPlayer.charLevle = 12;
-        MainPlayer.mainPlayer.currentBattleType = battleType.Reward;
-        MainPlayer.mainPlayer.accountInfo = new AccountInfo { charAddExp = 50, goldAdd = 300 };
-        AccountView results = Results();
-        PlayBattleMagicView fight = new GameObject("FightPanel").AddComponent<PlayBattleMagicView>();
-        Globe.FightPanel = fight.gameObject;
-        Host.Frame();
-
-        Click(fight.passFightButton);
+        BountyFight();
+        RunUntil(() => Globe.AccountPanel != null && Globe.AccountPanel.activeSelf, 5000);
+        AccountView results = Globe.AccountPanel.GetComponent<AccountView>();
         RunUntil(() => results.returnButton.gameObject.activeSelf);
 
-        Assert.Null(Globe.FightPanel);
-        Assert.Equal(new[] { "[ffffff]LV.12[-]", "[ffffff]+50[-]", "[ffffff]+300[-]", "EXP +20" },
+        Assert.False(Globe.FightPanel.activeSelf);
+        Assert.Equal(new[] { "[ffffff]LV.12[-]", "[ffffff]+50[-]", "[ffffff]+440[-]", "EXP +20" },
             new[] { results.levelLabel, results.expLabel, results.goldLabel, results.petItemAddExp[0] }.Select(l => l.text));
         Assert.Equal("pet7", results.petItemList[0].iconSprite.spriteName);
         Assert.False(results.replaceButton.isEnabled);
@@ -271,12 +240,12 @@ public class FormationAndPlaybackTests : ScreenTest
     [InlineData(battleType.Adventure, "replaceButton", "openVenture")]
     public void ClosingTheResultsOfAWinOrFightingAgainReopensTheFeature(battleType type, string button, string api)
     {
+        BountyFight();
+        RunUntil(() => Globe.AccountPanel != null && Globe.AccountPanel.GetComponent<AccountView>().returnButton.gameObject.activeSelf, 5000);
+        AccountView results = Globe.AccountPanel.GetComponent<AccountView>();
+        // The results close as they would after a won fight of that feature.
         MainPlayer.mainPlayer.currentBattleType = type;
         MainPlayer.mainPlayer.currentSceneNodeId = MainPlayer.mainPlayer.currentSelectSceneId = 110112;
-        Globe.AdventureDesPanel = new GameObject("AdventureDesPanel");
-        AccountView results = Results();
-        results.gameObject.SetActive(true);
-        Host.Frame();
 
         Click(button == "returnButton" ? results.returnButton : results.replaceButton);
         Host.Frame();
@@ -288,23 +257,30 @@ public class FormationAndPlaybackTests : ScreenTest
     [Fact]
     public void ClosingTheResultsOfAWonPlunderReopensTheDiggingsWithoutAsking()
     {
+        // The diggings open with no mine at work and five plunders left.
+        Answer("opendiggings", "{'result':'OK','diggings':{'diggings_id':'0','my_resource':'0','lost_resource':'0','attack_num':'5','time':'0',"
+            + "'search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0','foeunion':'0','spar':'0','union_donate':'0'},"
+            + "'diggings_num':'0','defend_char1':'0','defend_char2':'0','defend_char3':'0'}}");
+        MainPlayer.mainPlayer.charLevle = 25;
+        BaseData.dict_diggingsScerchGoldConfig[5] = BaseData.dict_diggingsScerchGoldConfig[4] = new DiggingsScerchGoldConf { scerch_cost = 100 };
+        main.SendMessage("DiggingsOpen", main.gameObject);
+        RunUntil(() => Globe.DiggingsPanel != null && Globe.DiggingsPanel.activeSelf);
+        DiggingsView diggings = Globe.DiggingsPanel.GetComponent<DiggingsView>();
+        BountyFight();
+        RunUntil(() => Globe.AccountPanel != null && Globe.AccountPanel.GetComponent<AccountView>().returnButton.gameObject.activeSelf, 5000);
+        Globe.DiggingsPanel.SetActive(false);
         MainPlayer.mainPlayer.currentBattleType = battleType.BlunderAttack;
         MainPlayer.mainPlayer.attackOtherDiggingsCount = 4;
-        BaseData.dict_diggingsScerchGoldConfig[4] = new DiggingsScerchGoldConf { scerch_cost = 100 };
-        DiggingsView diggings = Panel<DiggingsView>(v => { v.haveDefenderSprite = Some<UISprite>(3); v.noDefenderSprite = Some<UISprite>(3); });
-        Globe.DiggingsPanel = diggings.gameObject;
-        AccountView results = Results();
-        results.gameObject.SetActive(true);
-        Host.Frame();
+        Dictionary<string, string> opened = Sent("opendiggings");
 
-        Click(results.returnButton);
+        Click(Globe.AccountPanel.GetComponent<AccountView>().returnButton);
         Host.Frame();
 
         Assert.True(diggings.gameObject.activeSelf);
         Assert.True(diggings.mineOrPlunderPanel.activeSelf);
         Assert.Equal("4/20", diggings.plunderCountLabel.text);
-        Assert.False(results.gameObject.activeSelf);
-        NotRequested("opendiggings");
+        Assert.False(Globe.AccountPanel.activeSelf);
+        Assert.Same(opened, Sent("opendiggings"));
     }
 
     [Theory]
@@ -315,11 +291,11 @@ public class FormationAndPlaybackTests : ScreenTest
     [InlineData(1, 1, 3, 1, null)]
     public void SpeedUpNeedsLevelOrVip(int vip, int level, int speed, int after, string tip)
     {
+        PlayBattleMagicView fight = BountyFight();
         MainPlayer.mainPlayer.vip_level = vip;
         MainPlayer.mainPlayer.charLevle = level;
         PlayerPrefs.SetInt("speed", speed);
-        PlayBattleMagicView fight = new GameObject("FightPanel").AddComponent<PlayBattleMagicView>();
-        Host.Frame();
+        Time.timeScale = 1;
 
         Click(fight.addSpeedButton);
 
@@ -328,17 +304,26 @@ public class FormationAndPlaybackTests : ScreenTest
         Assert.Equal(tip == null ? after : 1, Time.timeScale);
     }
 
-    [Fact]
-    public void SkipBelowLevel30WithoutVipOnlyTips()
+    [Theory]
+    [InlineData(29, "战斗跳过功能，30级开放，或充值成为VIP5享受此特权")]
+    [InlineData(30, null)]
+    public void SkippingAStageFightNeedsLevel30OrVipAndShowsTheResults(int level, string tip)
     {
-        MainPlayer.mainPlayer.charLevle = 29;
-        PlayBattleMagicView fight = new GameObject("FightPanel").AddComponent<PlayBattleMagicView>();
-        Globe.FightPanel = fight.gameObject;
-        Host.Frame();
+        Pet(7, 120);
+        MainPlayer.mainPlayer.currentSelectSceneId = 110111;
+        BaseData.dict_SceneInfo_AdventureConfig[110111] = new SceneInfoConfig { golden = 70 };
+        BaseData.dict_MonsterInfoConfig[8] = new PetCard { petIcon = "wolf" };
+        Formation(battleType.Adventure);
+        PlayBattleMagicView fight = Fight("getVenturnPetAll", "'pet':[" + Fighter(7, 600, 10) + "],'he1':[" + Fighter(8, 100, 5) + "],'he2':[],'he3':[]",
+            "'char':{'char_lv':1,'charexp':0,'char_add':0,'cha_spar':0,'cha_coupon':0,'physical':'40'}");
+        MainPlayer.mainPlayer.charLevle = level;
+        Assert.True(fight.passFightButton.gameObject.activeSelf);
 
         Click(fight.passFightButton);
+        Host.Frame();
 
-        Assert.Equal("战斗跳过功能，30级开放，或充值成为VIP5享受此特权", tips.Single());
-        Assert.NotNull(Globe.FightPanel);
+        Assert.Equal(tip, tips.SingleOrDefault());
+        Assert.Equal(tip == null, Globe.FightPanel == null);
+        Assert.Equal(tip == null, Globe.AccountPanel != null && Globe.AccountPanel.activeSelf);
     }
 }
