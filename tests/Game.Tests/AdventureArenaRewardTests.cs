@@ -1,4 +1,4 @@
-// Adventure, arena and bounty (JOBS.md 33, 35-36, 38-43; their fights in FormationAndPlaybackTests) from their buttons.
+// Adventure, arena and bounty (JOBS.md 33-43; their fights in BattleTests and FormationAndPlaybackTests) from their buttons.
 using System.Collections.Generic;
 using System.Linq;
 using _BaseData;
@@ -9,8 +9,11 @@ public class AdventureArenaRewardTests : ScreenTest
 {
     const string Souls = "'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}";
 
-    AdventureDesView Stage(int power)
+    /// <summary>The map opened from the main screen's button on the server's node, forest 1101 with stages 110111-110115.</summary>
+    AdventureView OpenMap(int node = 110112)
     {
+        Answer("openVenture", "{'result':'OK','venture':{'venture_node':'" + node + "','map_id':'1101'}}");
+        BaseData.dict_MapInfoConfig[1101] = new MapInfoConfig { map_name = "Forest", map_bg = "bg", points = { 110111, 110112, 110113, 110114, 110115 } };
         BaseData.dict_SceneInfo_AdventureConfig[110111] = new SceneInfoConfig
         {
             scnen_name = "Gate", scene_introduce = "Wolves", scene_power = 6, golden = 70, monster_groups = { 0, 0, 5 }, drop1 = 9
@@ -18,51 +21,52 @@ public class AdventureArenaRewardTests : ScreenTest
         BaseData.dict_MonsterGroupConfig[5] = new MonsterGroupConfig { monsterids = { 301 } };
         BaseData.dict_MonsterInfoConfig[301] = new PetCard { petIcon = "wolf" };
         BaseData.dict_DropConfig[9] = new DropConfig();
-        MainPlayer.mainPlayer.currentBattleType = battleType.Adventure;
-        MainPlayer.mainPlayer.charPowerCount = power;
         MainPlayer.mainPlayer.charLevle = 10;
-        AdventureDesView stage = Panel<AdventureDesView>(v =>
-        {
-            InitPetItemView monster = Some<InitPetItemView>(1)[0];
-            monster.haveDieMark = null;
-            v.petItem.Add(monster.gameObject);
-            v.scrollPanel.gameObject.AddComponent<UIPanel>();
-            v.SweepingList = Some<InitSweepingItemView>(10).Select(s => s.gameObject).ToList();
-            v.SweepingbattleAccountPanel.SetActive(false);
-        });
-        Globe.AdventureDesPanel = stage.gameObject;
-        return stage;
+
+        main.SendMessage("AdventureTriggerButtonClick", main.gameObject);
+        RunUntil(() => Globe.AdventurePanel != null && Globe.AdventurePanel.activeSelf);
+        Host.Frame();
+        return Globe.AdventurePanel.GetComponent<AdventureView>();
+    }
+
+    /// <summary>Stage 110111 opened from the map's first node.</summary>
+    AdventureDesView OpenStage(int power, int node = 110112)
+    {
+        AdventureView map = OpenMap(node);
+        MainPlayer.mainPlayer.charPowerCount = power;
+        Click(map.allNodeButtonList[0]);
+        RunUntil(() => Globe.AdventureDesPanel != null);
+        Host.Frame();
+        return Globe.AdventureDesPanel.GetComponent<AdventureDesView>();
     }
 
     [Fact]
-    public void AdventureOpensOnTheServersNodeAndAStageShowsItsDetails()
+    public void AdventureOpensOnTheServersNodeAndAStageShowsItsDetailsAndFightsFromTheFormation()
     {
-        Answer("openVenture", "{'result':'OK','venture':{'venture_node':'110112','map_id':'1101'}}");
-        BaseData.dict_MapInfoConfig[1101] = new MapInfoConfig { map_name = "Forest", map_bg = "bg", points = { 110111, 110112, 110113, 110114, 110115 } };
-        Globe.allSceneMagicObject["T220006"] = Magic("T220006");
         MainPlayer.mainPlayer.allEquipID[231001] = 3;
-        AdventureDesView stage = Stage(50);
+        AdventureView map = OpenMap();
 
-        main.SendMessage("AdventureTriggerButtonClick", main.gameObject);
-        AdventureView map = Panel<AdventureView>(v =>
-        {
-            v.allNodeButtonList = Some<UIButton>(5);
-            v.allCheckmark = Some<UISprite>(5);
-            v.gameObject.AddComponent<UIPanel>();
-        });
-        Globe.AdventurePanel = map.gameObject;
-        RunUntil(() => map.mapName.text == "Forest");
-
+        Assert.Equal("Forest", map.mapName.text);
         Assert.Equal(110112, MainPlayer.mainPlayer.currentSceneNodeId);
         Assert.Equal(new[] { true, true, false }, map.allNodeButtonList.Take(3).Select(b => b.isEnabled));
         Assert.True(map.allCheckmark[1].gameObject.activeSelf);
         Assert.False(Globe.LoadingPanel.activeSelf);
-        Host.Frame();
+
+        MainPlayer.mainPlayer.charPowerCount = 50;
         Click(map.allNodeButtonList[0]);
-        Assert.True(stage.gameObject.activeSelf);
+        RunUntil(() => Globe.AdventureDesPanel != null);
+        AdventureDesView stage = Globe.AdventureDesPanel.GetComponent<AdventureDesView>();
         Assert.Equal(110111, MainPlayer.mainPlayer.currentSelectSceneId);
         Assert.Equal(new[] { "[c3f2ff]Gate[-]", "6", "3" }, new[] { stage.sceneName, stage.powerUseCount, stage.sweepingCouponCountLabel }.Select(l => l.text));
         Assert.Equal("wolf", stage.petItem[0].GetComponent<InitPetItemView>().iconSprite.spriteName);
+        Assert.False(stage.petItem[1].activeSelf);
+
+        Host.Frame();
+        MainPlayer.mainPlayer.allPetCard[7] = new PetCard { id = 7 };
+        OpenFormation(() => Click(stage.goButton));
+        Assert.Equal(battleType.Adventure, MainPlayer.mainPlayer.currentBattleType);
+        Assert.False(Sent("lineup").ContainsKey("sectiontest"));
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
     }
 
     [Fact]
@@ -72,10 +76,7 @@ public class AdventureArenaRewardTests : ScreenTest
         Answer("mopVenture", "{'result':'OK','char':{'cha_gold':'900','physical':'25','cha_spar':'3','char_lv':'10','charexp':'40','char_add':'120'},"
             + "'drop':[" + drops + "],'bonus':[]," + Souls + ",'bag':[231001,2]}");
         MainPlayer.mainPlayer.allEquipID[231001] = 12;
-        MainPlayer.mainPlayer.currentSelectSceneId = 110111;
-        AdventureDesView stage = Stage(60);
-        stage.gameObject.SetActive(true);
-        Host.Frame();
+        AdventureDesView stage = OpenStage(60);
 
         Click(stage.sweepingBattleTenCountButton);
         RunUntil(() => stage.SweepingbattleAccountPanel.activeSelf);
@@ -95,11 +96,7 @@ public class AdventureArenaRewardTests : ScreenTest
             + "'drop':[[]],'bonus':['201001']," + Souls + ",'bag':[231001,2]}");
         BaseData.dict_ItemData[201001] = new ItemDataConfig { itemIcon = "stone", itemType = 2001 };
         MainPlayer.mainPlayer.allEquipID[231001] = 3;
-        MainPlayer.mainPlayer.currentSelectSceneId = 110111;
-        AdventureDesView stage = Stage(60);
-        stage.sweepCompleteItem = Some<InitEquipItemView>(1).Select(i => i.gameObject).ToList();
-        stage.gameObject.SetActive(true);
-        Host.Frame();
+        AdventureDesView stage = OpenStage(60);
 
         Click(stage.sweepingBattleButton);
         RunUntil(() => stage.SweepingbattleAccountPanel.activeSelf);
@@ -109,6 +106,7 @@ public class AdventureArenaRewardTests : ScreenTest
         Assert.Equal(new[] { "第1战", "12", "70" }, new[] { first.battleCountLabel, first.getExpLabel, first.getGoldLabel }.Select(l => l.text));
         Assert.False(stage.SweepingList[1].activeSelf);
         Assert.Equal("stone", stage.sweepCompleteItem[0].GetComponent<InitEquipItemView>().icon.spriteName);
+        Assert.False(stage.sweepCompleteItem[1].activeSelf);
         Assert.Equal(2, MainPlayer.mainPlayer.allEquipID[231001]);
     }
 
@@ -120,12 +118,10 @@ public class AdventureArenaRewardTests : ScreenTest
     [InlineData("sweepingBattleTenCountButton", 0, 10, 59, "体力不足")]
     public void SweepNeedsAPassedNodeTicketsAndPower(string button, int node, int tickets, int power, string tip)
     {
-        MainPlayer.mainPlayer.currentSceneNodeId = node;
-        MainPlayer.mainPlayer.currentSelectSceneId = 110111;
         if (tickets > 0) MainPlayer.mainPlayer.allEquipID[231001] = tickets;
-        AdventureDesView stage = Stage(power);
+        AdventureDesView stage = OpenStage(power, node);
 
-        stage.SendMessage(button == "sweepingBattleButton" ? "OpenSweepingBattlePanel" : "OpenSweepingBattleTenCountPanel", stage.gameObject);
+        Click(button == "sweepingBattleButton" ? stage.sweepingBattleButton : stage.sweepingBattleTenCountButton);
 
         Assert.Equal(tip, tips.Single());
         NotRequested("mopVenture");
@@ -134,53 +130,42 @@ public class AdventureArenaRewardTests : ScreenTest
 
     const string Foe = "{'cha_name':'Foe','cha_id':'77','cha_job':'1','cha_lv':'30','cha_rank':'4','battle':'900','cha_sex':'0','cha_wincount':'3'}";
 
-    static ArenaView Arena()
+    /// <summary>The arena opened from the main screen's button: rank 5, the given attempts and cooldown, one opponent.</summary>
+    ArenaView OpenArena(int attempts = 7, int cooldown = 30, int diamonds = 100)
     {
+        // The code takes the count from "num" only when the second member has a fifth field.
+        Answer("openArena", "{'result':'OK','char':{'cha_rank':'5','cha_coupon':'" + diamonds + "','cha_id':'42','cha_name':'Me','cha_lv':'30'},'num':'" + attempts
+            + "','time':'" + cooldown + "','rank':[{'cha_name':'Top'}],'he':[" + Foe + "]}");
         BaseData.dict_vipPrivilegeConfig[1] = new VipPrivilegeConf { add_arenaCount = 2 };
         MainPlayer.mainPlayer.vip_level = 1;
-        ArenaView arena = Panel<ArenaView>(v =>
-        {
-            v.headImageList = Some<InitHeadImageView>(1);
-            v.matchRankList = Some<UILabel>(1);
-            v.matchTacticalList = Some<UILabel>(1);
-            v.matchWinList = Some<UILabel>(1);
-            v.matchEnemyButton = Some<UIButton>(1);
-            v.allRankItem = Objects(1);
-            v.allRankName = Some<UILabel>(1);
-            Counter(v.timeColdLabel);
-        });
-        Globe.ArenaPanel = arena.gameObject;
-        return arena;
+
+        main.SendMessage("ArenaTriggerButtonClick", main.gameObject);
+        RunUntil(() => Globe.ArenaPanel != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return Globe.ArenaPanel.GetComponent<ArenaView>();
     }
 
     [Fact]
     public void ArenaOpensWithRankCountsAndOpponentsAndWaitsOutTheCooldown()
     {
-        // The code takes the count from "num" only when the second member has a fifth field.
-        Answer("openArena", "{'result':'OK','char':{'cha_rank':'5','cha_coupon':'100','cha_id':'42','cha_name':'Me','cha_lv':'30'},'num':'7','time':'30',"
-            + "'rank':[{'cha_name':'Top'}],'he':[" + Foe + "]}");
-        ArenaView arena = Arena();
-
-        main.SendMessage("ArenaTriggerButtonClick", main.gameObject);
-        RunUntil(() => arena.gameObject.activeSelf);
+        ArenaView arena = OpenArena();
 
         Assert.Equal(new[] { "5", "挑战次数：7/22", "Top", "Foe", "900" },
             new[] { arena.myRank, arena.challengeCountLabel, arena.allRankName[0], arena.headImageList[0].charName, arena.matchTacticalList[0] }.Select(l => l.text));
+        Assert.True(arena.allRankItem[0].activeSelf);
+        Assert.False(arena.allRankItem[1].activeSelf);
         Assert.Equal("77", arena.matchEnemyButton[0].name);
         Assert.False(arena.matchEnemyButton[0].isEnabled);
         Assert.True(arena.accelerate.isEnabled);
         Assert.Equal(100, MainPlayer.mainPlayer.charCouponCount);
-        Host.Frame();
-        Assert.Equal("挑战冷却：0:30", arena.timeColdLabel.text);
+        Assert.Equal("挑战冷却：0:30", arena.timeColdLabel.GetComponent<TimeCount>().timeLable.text);
     }
 
     [Fact]
     public void ArenaRefreshShowsNewOpponents()
     {
+        ArenaView arena = OpenArena();
         Answer("updateCharArena", "{'result':'OK','char':{'cha_rank':'4'},'rank':[{'cha_name':'Top'}],'he':[" + Foe.Replace("Foe", "Ace").Replace("77", "88") + "]}");
-        ArenaView arena = Arena();
-        arena.gameObject.SetActive(true);
-        Host.Frame();
 
         Click(arena.refreshButton);
         RunUntil(() => arena.matchEnemyButton[0].name == "88");
@@ -193,13 +178,8 @@ public class AdventureArenaRewardTests : ScreenTest
     [Fact]
     public void ArenaCooldownResetCostsDiamondsAfterTheConfirmAndFreesTheOpponents()
     {
+        ArenaView arena = OpenArena(cooldown: 200);
         Answer("updateTimeArena", "{'result':'OK','char':{'cha_coupon':'95'}}");
-        MainPlayer.mainPlayer.charCouponCount = 100;
-        MainPlayer.mainPlayer.arenaColdTime = 200;
-        ArenaView arena = Arena();
-        arena.gameObject.SetActive(true);
-        Host.Frame();
-        arena.matchEnemyButton[0].isEnabled = false;
 
         Click(arena.accelerate);
         Assert.Equal("是否花费5钻石进行刷新操作！", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
@@ -216,10 +196,10 @@ public class AdventureArenaRewardTests : ScreenTest
     [InlineData(false)]
     public void CooldownResetWithFewerThanFiveDiamondsOnlyTips(bool arena)
     {
+        UIButton accelerate = arena ? OpenArena(diamonds: 4).accelerate : OpenReward(Targets("501", 60)).accelerate;
         MainPlayer.mainPlayer.charCouponCount = 4;
-        MonoBehaviour view = arena ? Arena() : Reward();
 
-        view.SendMessage("AccelerateClick", view.gameObject);
+        Click(accelerate);
 
         Assert.Equal("钻石不足", tips.Single());
         Assert.Equal(HttpConnectType.Normal, MainPlayer.mainPlayer.httpConnectType);
@@ -227,56 +207,44 @@ public class AdventureArenaRewardTests : ScreenTest
     }
 
     [Theory]
-    [InlineData("SelectArenaEnemy")]
-    [InlineData("ResquestEmBattleData")]
-    public void ChallengingWithNoAttemptsLeftOnlyTips(string handler)
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ChallengingWithNoAttemptsLeftOnlyTips(bool arena)
     {
-        MainPlayer.mainPlayer.arenaCurrentCount = 0;
-        MonoBehaviour view = handler == "SelectArenaEnemy" ? Arena() : Reward();
+        UIButton target = arena ? OpenArena(attempts: 0, cooldown: 0).matchEnemyButton[0] : OpenReward(Targets("501", 0, 0)).allButton[0];
 
-        view.SendMessage(handler, new GameObject("1501"));
+        Click(target);
 
         Assert.Equal("挑战次数不足", tips.Single());
         NotRequested("lineup");
     }
 
-    static RewardView Reward()
+    /// <summary>The bounty board opened from the main screen's button at level 30.</summary>
+    RewardView OpenReward(string targets)
     {
+        Answer("openReward", targets);
         BaseData.dict_vipPrivilegeConfig[1] = new VipPrivilegeConf { add_rewardCount = 3 };
         MainPlayer.mainPlayer.vip_level = 1;
         MainPlayer.mainPlayer.charLevle = 30;
         for (int i = 1; i <= 4; i++)
             BaseData.dict_SceneInfo_RewardConfig[500 + i] = new SceneInfoConfig { scene_id = i, scnen_name = "T" + i, scene_introduce = "Bandit", monster_lv = 2, golden = 10 };
-        RewardView reward = Panel<RewardView>(v =>
-        {
-            v.allButton = Some<UIButton>(4);
-            v.itemHeadImage = Some<UISprite>(4);
-            v.itemName = Some<UILabel>(4);
-            v.itemLevel = Some<UILabel>(4);
-            v.itemTactical = Some<UILabel>(4);
-            v.canGetGold = Some<UILabel>(4);
-            v.isDieSprite = Objects(4);
-            Counter(v.timeCount);
-        });
-        Globe.RewardPanel = reward.gameObject;
-        return reward;
+
+        main.SendMessage("RewardTriggerButtonClick", main.gameObject);
+        RunUntil(() => Globe.RewardPanel != null && !Globe.LoadingPanel.activeSelf);
+        Host.Frame();
+        return Globe.RewardPanel.GetComponent<RewardView>();
     }
 
-    static string Targets(string first, int time)
+    static string Targets(string first, int time, int attempts = 5)
     {
         return "{'result':'OK','reward':{'reward1':'" + first + "','reward2':'502','reward3':'503','reward4':'504','icon1':'a','icon2':'b','icon3':'c','icon4':'d',"
-            + "'isreward':'0100','time':'" + time + "','currentnum':'5','buy_num':'2'}}";
+            + "'isreward':'0100','time':'" + time + "','currentnum':'" + attempts + "','buy_num':'2'}}";
     }
 
     [Fact]
-    public void BountyBoardShowsTheTargetsTheirRewardsAndTheCount()
+    public void BountyBoardShowsTheTargetsTheirRewardsAndTheCountAndATargetIsFoughtFromTheFormation()
     {
-        Answer("openReward", Targets("501", 0));
-        MainPlayer.mainPlayer.charLevle = 30;
-
-        main.SendMessage("RewardTriggerButtonClick", main.gameObject);
-        RewardView reward = Reward();
-        RunUntil(() => reward.gameObject.activeSelf);
+        RewardView reward = OpenReward(Targets("501", 0));
 
         Assert.Equal("1501", reward.allButton[0].name);
         Assert.Equal(new[] { "[00f900]T1[-]", "32", "80", "5/25", "刷新冷却:  - -" },
@@ -284,15 +252,19 @@ public class AdventureArenaRewardTests : ScreenTest
         Assert.True(reward.isDieSprite[1].activeSelf);
         Assert.False(reward.allButton[1].isEnabled);
         Assert.True(reward.refreshButton.isEnabled);
+
+        MainPlayer.mainPlayer.allPetCard[7] = new PetCard { id = 7 };
+        OpenFormation(() => Click(reward.allButton[0]));
+        Assert.Equal(battleType.Reward, MainPlayer.mainPlayer.currentBattleType);
+        Assert.Equal(501, MainPlayer.mainPlayer.rewardBattleHeId);
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
     }
 
     [Fact]
     public void BountyRefreshShowsNewTargetsAndStartsTheCooldown()
     {
+        RewardView reward = OpenReward(Targets("501", 0));
         Answer("updateRewardPet", Targets("504", 60));
-        RewardView reward = Reward();
-        reward.gameObject.SetActive(true);
-        Host.Frame();
 
         Click(reward.refreshButton);
         RunUntil(() => reward.allButton[0].name == "1504");
@@ -307,13 +279,9 @@ public class AdventureArenaRewardTests : ScreenTest
     [Fact]
     public void BountyCooldownResetCostsDiamondsAfterTheConfirm()
     {
+        RewardView reward = OpenReward(Targets("501", 60));
         Answer("updateTimeReward", "{'result':'OK','char':{'cha_coupon':'45'}}");
         MainPlayer.mainPlayer.charCouponCount = 50;
-        MainPlayer.mainPlayer.rewardColdTime = 60;
-        RewardView reward = Reward();
-        reward.gameObject.SetActive(true);
-        Host.Frame();
-        reward.refreshButton.isEnabled = false;
 
         Click(reward.accelerate);
         Assert.True(Globe.tipsPanel.activeSelf);
@@ -328,15 +296,11 @@ public class AdventureArenaRewardTests : ScreenTest
     [Fact]
     public void BuyingABountyAttemptRaisesTheCount()
     {
+        RewardView reward = OpenReward(Targets("501", 0));
         Answer("addDiggngsNum", "{'result':'OK','buy_num':'3','attack_num':'6','char':{'cha_coupon':'80'}}");
-        MainPlayer.mainPlayer.addRewardCount = 2;
-        RewardView reward = Reward();
-        reward.gameObject.SetActive(true);
-        AddCountView add = Panel<AddCountView>(v => { });
-        Globe.AddPanel = add.gameObject;
-        Host.Frame();
 
         Click(reward.addCountButton);
+        AddCountView add = Globe.AddPanel.GetComponent<AddCountView>();
         Assert.Equal("消费[00ffff]20[-]钻石购买悬赏次数[00ffff]1[-]次，是否继续？(今日已购买[00ffff]2/20[-]次)", add.addPanelOneContentLabel.text);
         Host.Frame();
         Click(add.addOneButton);

@@ -311,7 +311,7 @@ public class FormationAndPlaybackTests : ScreenTest
     {
         Pet(7, 120);
         MainPlayer.mainPlayer.currentSelectSceneId = 110111;
-        BaseData.dict_SceneInfo_AdventureConfig[110111] = new SceneInfoConfig { golden = 70 };
+        BaseData.dict_SceneInfo_AdventureConfig[110111] = new SceneInfoConfig { golden = 70, scene_model1 = 172001 };
         BaseData.dict_MonsterInfoConfig[8] = new PetCard { petIcon = "wolf" };
         Formation(battleType.Adventure);
         PlayBattleMagicView fight = Fight("getVenturnPetAll", "'pet':[" + Fighter(7, 600, 10) + "],'he1':[" + Fighter(8, 100, 5) + "],'he2':[],'he3':[]",
