@@ -7,8 +7,6 @@ using Xunit;
 
 public class AdventureArenaRewardTests : ScreenTest
 {
-    const string Souls = "'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}";
-
     /// <summary>The map opened from the main screen's button on the server's node, forest 1101 with stages 110111-110115.</summary>
     AdventureView OpenMap(int node = 110112)
     {
@@ -74,7 +72,7 @@ public class AdventureArenaRewardTests : ScreenTest
     {
         string drops = string.Join(",", Enumerable.Repeat("[]", 10));
         Answer("mopVenture", "{'result':'OK','char':{'cha_gold':'900','physical':'25','cha_spar':'3','char_lv':'10','charexp':'40','char_add':'120'},"
-            + "'drop':[" + drops + "],'bonus':[]," + Souls + ",'bag':[231001,2]}");
+            + "'drop':[" + drops + "],'bonus':[]," + NoSouls + ",'bag':[231001,2]}");
         MainPlayer.mainPlayer.allEquipID[231001] = 12;
         AdventureDesView stage = OpenStage(60);
 
@@ -93,7 +91,7 @@ public class AdventureArenaRewardTests : ScreenTest
     public void SweepingOnceListsOneFightAndItsBonusItem()
     {
         Answer("mopVenture", "{'result':'OK','char':{'cha_gold':'900','physical':'54','cha_spar':'3','char_lv':'10','charexp':'40','char_add':'12'},"
-            + "'drop':[[]],'bonus':['201001']," + Souls + ",'bag':[231001,2]}");
+            + "'drop':[[]],'bonus':['201001']," + NoSouls + ",'bag':[231001,2]}");
         BaseData.dict_ItemData[201001] = new ItemDataConfig { itemIcon = "stone", itemType = 2001 };
         MainPlayer.mainPlayer.allEquipID[231001] = 3;
         AdventureDesView stage = OpenStage(60);
