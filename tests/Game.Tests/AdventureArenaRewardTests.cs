@@ -157,6 +157,10 @@ public class AdventureArenaRewardTests : ScreenTest
         Assert.True(arena.accelerate.isEnabled);
         Assert.Equal(100, MainPlayer.mainPlayer.charCouponCount);
         Assert.Equal("挑战冷却：0:30", arena.timeColdLabel.GetComponent<TimeCount>().timeLable.text);
+
+        BaseData.dict_ArenaRuleConfig.AddRange(new[] { "Win to rise", "Lose to wait" });
+        Click(arena.ruleButton);
+        Assert.Equal("Win to rise\nLose to wait", Globe.RulePanel.GetComponent<InitRulePanel>().describe.text);
     }
 
     [Fact]
