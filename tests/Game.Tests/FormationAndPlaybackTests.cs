@@ -1,4 +1,4 @@
-// Formation and results (JOBS.md 27-32; the fights of 34, 37, 40 and 47 open it), with the setup the feature screens' tests share.
+// Formation, fight and results (JOBS.md 27-32; the stage, arena and bounty fights open it in AdventureArenaRewardTests and BattleTests), with the steps the screen tests share.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,6 +130,7 @@ public class FormationAndPlaybackTests : ScreenTest
         MainPlayer.mainPlayer.allPetCard[id] = new PetCard { id = id, tactical = tactical, quality = quality, HP = hp, petIcon = "pet" + id };
     }
 
+    // The formation opened as a fight's button opens it when it was never loaded: the controller message on the game core.
     static EmBattleView Formation(battleType type, string souls = NoSouls)
     {
         MainPlayer.mainPlayer.currentBattleType = type;
