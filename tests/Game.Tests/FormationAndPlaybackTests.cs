@@ -16,7 +16,7 @@ public abstract class ScreenTest : GameTest
     protected ScreenTest()
     {
         main = CreateMainScreen();
-        // OpereteTips shows its text on a prefab that is not written: the tips are taken where they reach the panel.
+        // The tips are taken where they reach the main screen: their own panel destroys itself after two seconds.
         main.gameObject.AddComponent<Tips>().list = tips;
         BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf();
     }
@@ -73,53 +73,6 @@ public abstract class ScreenTest : GameTest
     protected static void NotRequested(string api)
     {
         Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => Sent(api));
-    }
-
-    // Layout builders left for SectionDiggingsBoxTests until its screens open from their prefabs.
-    protected static T Panel<T>(Action<T> wire) where T : MonoBehaviour
-    {
-        GameObject panel = new GameObject(typeof(T).Name);
-        panel.SetActive(false);
-        T view = panel.AddComponent<T>();
-        wire(view);
-        return view;
-    }
-
-    protected static List<T> Some<T>(int n) where T : Component
-    {
-        return Enumerable.Range(0, n).Select(i =>
-        {
-            T c = new GameObject(i.ToString()).AddComponent<T>();
-            c.transform.parent = new GameObject("cell").transform;
-            return c;
-        }).ToList();
-    }
-
-    protected static List<GameObject> Objects(int n)
-    {
-        return Some<Transform>(n).Select(t => t.gameObject).ToList();
-    }
-
-    protected static GameObject Magic(string name, params string[] children)
-    {
-        GameObject magic = new GameObject(name);
-        foreach (string path in children.DefaultIfEmpty("t01"))
-        {
-            Transform parent = magic.transform;
-            foreach (string part in path.Split('/'))
-            {
-                Transform child = parent.Find(part) ?? new GameObject(part).transform;
-                child.parent = parent;
-                parent = child;
-            }
-            parent.gameObject.AddComponent<Renderer>();
-        }
-        return magic;
-    }
-
-    protected static void Counter(UILabel label)
-    {
-        label.gameObject.AddComponent<TimeCount>().timeLable = label;
     }
 }
 

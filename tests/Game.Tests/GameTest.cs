@@ -91,7 +91,7 @@ public abstract class GameTest : IDisposable
         return core;
     }
 
-    /// <summary>The OpereteTips that reach the main screen from now on: they show on a prefab that is not written.</summary>
+    /// <summary>The OpereteTips that reach the main screen from now on (their own panel destroys itself after two seconds).</summary>
     protected static List<List<string>> TipsOf(MainView main)
     {
         return main.gameObject.AddComponent<TipsTaken>().tips;

@@ -75,22 +75,22 @@ public class StartTests : GameTest
         Assert.True(Host.quitRequested);
     }
 
-    // The SDK's answers as it sends them: init, then logout, switch account and exit.
+    // The SDK's answers as it sends them: init, then, on the main screen, switch account, logout and exit.
     [Fact]
     public void SdkEventsInitLogOutSwitchTheAccountAndExit()
     {
         Assert.True(LoginView.initSDKOK);
-        MainPlayer.mainPlayer.charID = 7;
-        Globe.gameCore.SendMessage("UserExternalCall", "code=2&msg=");
-        Assert.Equal(0, MainPlayer.mainPlayer.charID);
-        Assert.Contains(Host.log, line => line.EndsWith("LoadLevel 0"));
-
-        Globe.UICamera = Globe.LoginPanel.transform.parent.gameObject;
-        new GameObject("MainPanel").AddComponent<MainView>().enabled = false;
+        Reply("login", Char);
+        PressLogin();
+        RunUntil(() => Globe.MainPanel != null);
         Globe.gameCore.SendMessage("UserExternalCall", "code=4&msg=");
         Assert.Equal("帐号切换成功，点击确定退出游戏，请自行重新登入。", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal(HttpConnectType.quitApp, MainPlayer.mainPlayer.httpConnectType);
         Assert.False(Host.quitRequested);
+
+        Globe.gameCore.SendMessage("UserExternalCall", "code=2&msg=");
+        Assert.Equal(0, MainPlayer.mainPlayer.charID);
+        Assert.Contains(Host.log, line => line.EndsWith("LoadLevel 0"));
 
         Globe.gameCore.SendMessage("UserExternalCall", "code=3&msg=");
         Assert.True(Host.quitRequested);
