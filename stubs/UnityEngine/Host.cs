@@ -306,7 +306,7 @@ namespace UnityEngine
 
         internal static void LogException(Exception ex)
         {
-            var cond = ex.GetType().Name + ": " + ex.Message; if (Environment.GetEnvironmentVariable("STACK") != null) Console.WriteLine(ex.StackTrace); //TMP
+            var cond = ex.GetType().Name + ": " + ex.Message;
             Write("Exception: " + cond, cond, ex.StackTrace ?? "", LogType.Exception);
         }
     }
