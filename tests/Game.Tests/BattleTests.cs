@@ -9,7 +9,7 @@ public class BattleTests : ScreenTest
     void FightToTheResults(string api, int mine, int his, Action open)
     {
         MainPlayer.mainPlayer.allPetCard[7] = new PetCard { id = 7, HP = 800 };
-        BaseData.dict_Sceneinfo_SectionTestConfig[0] = new Sceneinfo_SectionTestConf();
+        BaseData.dict_Sceneinfo_SectionTestConfig[MainPlayer.mainPlayer.sectionTestMark] = new Sceneinfo_SectionTestConf();
         OpenFormation(open);
 
         PlayBattleMagicView fight = Fight(api, "'pet':[" + Fighter(7, mine, 10) + "],'he1':[" + Fighter(7, his, 5) + "]");

@@ -18,7 +18,6 @@ public abstract class ScreenTest : GameTest
         main = CreateMainScreen();
         // The tips are taken where they reach the main screen: their own panel destroys itself after two seconds.
         main.gameObject.AddComponent<Tips>().list = tips;
-        BaseData.dict_vipPrivilegeConfig[0] = new VipPrivilegeConf();
     }
 
     class Tips : MonoBehaviour

@@ -133,6 +133,7 @@ public abstract class GameTest : IDisposable
         Globe.LoadingPanel = new GameObject("LoadingPanel");
         Globe.LoadingPanel.SetActive(false);
         Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
+        Globe.BackGroundAudio.gameObject.AddComponent<AudioManager>();
         Globe.tipsPanel = new GameObject("TipsPanel");
         Globe.tipsPanel.transform.parent = Globe.UICamera.transform;
         foreach (string name in new[] { "Label", "OkButton", "CancelButton", "CloseButton" })
@@ -140,6 +141,7 @@ public abstract class GameTest : IDisposable
         Globe.tipsPanel.transform.Find("Label").gameObject.AddComponent<UILabel>();
         Globe.tipsPanel.SetActive(false);
         CreateGameCore();
+        _BaseData.BaseData.dict_vipPrivilegeConfig[0] = new _BaseData.VipPrivilegeConf(); // the config bundle's level 0 that the refresh reads
         Globe.filePath = "file://" + Player.StreamingAssets + "/";
         WWW ui = new WWW(Globe.filePath + Globe.StringEncryption("UIResource") + ".unity3d");
         RunUntil(() => ui.isDone);

@@ -254,7 +254,10 @@ public class PetBagTests : GameTest
     public void WhereAnItemDropsLeadsToThatStage()
     {
         BaseData.dict_ItemData[103].get_adv.Add(1102);
-        BaseData.dict_SceneInfo_AdventureConfig[1102] = new SceneInfoConfig { scene_id = 1102, scnen_name = "1-2 Woods", map_id = 1 };
+        BaseData.dict_SceneInfo_AdventureConfig[1102] = new SceneInfoConfig { scene_id = 1102, scnen_name = "1-2 Woods", map_id = 1, monster_groups = { 0, 0, 5 } };
+        BaseData.dict_MonsterGroupConfig[5] = new MonsterGroupConfig { monsterids = { 301 } };
+        BaseData.dict_MonsterInfoConfig[301] = new PetCard();
+        BaseData.dict_DropConfig[0] = new DropConfig();
         BaseData.dict_MapInfoConfig[1] = new MapInfoConfig { map_lv = 1 };
         MainPlayer.mainPlayer.charLevle = 10;
         PetBagView bag = Opened(Pet(5, 1001));
@@ -269,6 +272,7 @@ public class PetBagTests : GameTest
         Assert.True(MainPlayer.mainPlayer.petBagNeedAutoOpen);
         Assert.Equal(battleType.Adventure, MainPlayer.mainPlayer.currentBattleType);
         Assert.False(bag.gameObject.activeSelf);
+        Assert.Equal("[c3f2ff]1-2 Woods[-]", Globe.AdventureDesPanel.GetComponent<AdventureDesView>().sceneName.text);
     }
 
     [Fact]

@@ -116,6 +116,7 @@ public class RequestModelTests : GameTest
     public void CollectOreShowsTheInfoThenTakesTheGold()
     {
         BaseData.dict_DiggingsConfig[12002] = new DiggingsConf { diggings_id = 12002 };
+        BaseData.dict_diggingsScerchGoldConfig[20] = new DiggingsScerchGoldConf { scerch_cost = 100 };
         DiggingsView view = Diggings(mine: "'diggings_id':'12002','my_resource':'500','lost_resource':'40','time':'1'");
         Reply("getGoldInfo", Json("{'result':'OK','diggings':{'my_resource':'500','lost_resource':'40','box_num':'2'}}"));
         Reply("getGold", Json("{'result':'OK','char':{'cha_gold':'1500','cha_coupon':'10'}}"));

@@ -475,6 +475,7 @@ public class UnionTests : GameTest
     public void MinuteTickStartsTheActivityOfTheHour()
     {
         BaseData.dict_UnionActivityTimeConfig[System.DateTime.Now.Hour] = new UnionActivityStartTimeConf { activityType = 1000 };
+        BaseData.dict_UnionActivityTimeConfig[21] = new UnionActivityStartTimeConf { activityId = 21, activityType = 3000 };
         MainPlayer.mainPlayer.sparCanAppear = "1";
         MainPlayer.mainPlayer.functionLastRefreshTime = System.DateTime.Now;
         bool started = false;
