@@ -10,21 +10,17 @@ using Xunit;
 public abstract class ScreenTest : GameTest
 {
     protected readonly MainView main;
-    protected readonly List<string> tips = new List<string>();
+    readonly List<List<string>> taken;
     protected const string NoSouls = "'star_soul_cz_char':{'need_exp':'0','star1':'0','star2':'0','star3':'0','star4':'0'}";
 
     protected ScreenTest()
     {
         main = CreateMainScreen();
-        // The tips are taken where they reach the main screen: their own panel destroys itself after two seconds.
-        main.gameObject.AddComponent<Tips>().list = tips;
+        taken = TipsOf(main);
     }
 
-    class Tips : MonoBehaviour
-    {
-        public List<string> list;
-        void OpereteTips(List<string> tip) { list.Add(tip[0]); }
-    }
+    /// <summary>The texts of the tips that reached the main screen.</summary>
+    protected List<string> tips { get { return taken.Select(tip => tip[0]).ToList(); } }
 
     /// <summary>Reply with ' for " and OK for the OK code.</summary>
     protected static void Answer(string api, string json)
