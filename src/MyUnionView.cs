@@ -158,7 +158,7 @@ public class MyUnionView : MonoBehaviour
     //公会活动进行中显示参加，无活动时显示已结束活动的结果
     void UnionActivityChange () {
         List<UnionActivityReport> reports = new List<UnionActivityReport> ( BaseData.dict_UnionActivityReport.Values );
-        activityItem.gameObject.SetActive ( MainPlayer.mainPlayer.isUnionActivityStart || reports.Count != 0 || MainPlayer.mainPlayer.unionBattleResultId != 0 );
+        activityItem.gameObject.SetActive ( true );
         if ( MainPlayer.mainPlayer.isUnionActivityStart ) {
             activityItem.InitUnionActivityItem ( MainPlayer.mainPlayer.unionActivityCurrentId );
         } else if ( reports.Count != 0 ) {
@@ -166,6 +166,8 @@ public class MyUnionView : MonoBehaviour
         } else if ( MainPlayer.mainPlayer.unionBattleResultId != 0 ) {
             List<string> result = MainPlayer.mainPlayer.unionBattleResultList;
             activityItem.InitUnionActivityResultItem ( MainPlayer.mainPlayer.unionBattleResultId , result.Count == 8 && result[7] == "1" ? 1 : 0 );
+        } else {
+            activityItem.gameObject.SetActive ( false );
         }
     }
 
