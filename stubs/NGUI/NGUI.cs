@@ -105,6 +105,9 @@ public class UIToggle : MonoBehaviour
 	}
 
 	void Start() { mStarted = true; mValue = startsActive; }
+
+	// A tap flips the value; being the toggle's own, it runs before the click's listeners added later.
+	void OnClick() { if (enabled) value = !value; }
 }
 
 public class UIInput : MonoBehaviour
@@ -142,6 +145,15 @@ public class UIEventListener : MonoBehaviour
 		if (listener == null) listener = go.AddComponent<UIEventListener>();
 		return listener;
 	}
+}
+
+// Sets the target's active state on a tap: how the editor wires a close button to its panel.
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) target.SetActive(state); }
 }
 
 public class UIDragDropItem : MonoBehaviour

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; }
         public static void OpenURL(string url) { Host.openedUrls.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() { Host.quitRequested = true; }
-        public static void LoadLevel(int index) { Debug.Log("LoadLevel " + index); }
+        public static void LoadLevel(int index) { Host.levelToLoad = index; }
         public static void RegisterLogCallback(LogCallback handler) { Host.logCallback = handler; }
     }
 

@@ -17,6 +17,8 @@ namespace UnityEngine
         public static List<string> log = new List<string>();
         public static List<string> openedUrls = new List<string>();
         public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        public static Action[] levels = new Action[0]; // what builds each scene of the build, handed in by the host
+        internal static int levelToLoad = -1;
 
         internal const double step = 0.05;
         internal static double time, unscaled;
@@ -61,7 +63,19 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray()) if (c.wait is WaitForEndOfFrame) Step(c);
             foreach (var d in destroyQueue.ToArray())
                 if (d.Value <= time + 1e-6) { destroyQueue.Remove(d); Kill(d.Key, false); }
+            if (levelToLoad >= 0) LoadLevel();
             keysThisFrame.Clear();
+        }
+
+        // Application.LoadLevel at the end of its frame: the scene's objects go (assets stay), then the scene is built again.
+        static void LoadLevel()
+        {
+            int index = levelToLoad;
+            levelToLoad = -1;
+            if (index >= levels.Length) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
+            foreach (var g in objects.ToArray())
+                if (g.transform != null && g.transform._parent == null && g != Prefab.holder) Kill(g, false);
+            levels[index]();
         }
 
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
@@ -77,7 +91,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pending.Clear();
             log.Clear(); keysDown.Clear(); keysThisFrame.Clear(); openedUrls.Clear();
-            quitRequested = false; time = unscaled = 0; frameCount = 0; Time.timeScale = 1; logCallback = null;
+            quitRequested = false; levelToLoad = -1; levels = new Action[0]; time = unscaled = 0; frameCount = 0; Time.timeScale = 1; logCallback = null;
             PlayerPrefs.Drop(); Random.Reseed();
         }
 

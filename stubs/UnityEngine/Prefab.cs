@@ -2,7 +2,8 @@
 // scripts; each further line is a child's path, then its components, "hidden" for a child that starts
 // inactive, "+field" to add it to the list of that name on the nearest owner, itself or above it (or to set that field,
 // in place of its blank placeholder, when the field holds one object) and "-field" for a field of the child's
-// own scripts that the prefab leaves empty, and "=name" to rename it (a placeholder whose name the code reads).
+// own scripts that the prefab leaves empty (a bool false), "^field" for one that holds the prefab's root (a close
+// button's target), and "=name" to rename it (a placeholder whose name the code reads).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,16 +15,14 @@ namespace UnityEngine
 {
     internal static class Prefab
     {
-        static GameObject holder;
+        internal static GameObject holder;
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         // Builds the prefab asset under an inactive holder, so that no script wakes until it is instantiated.
         internal static GameObject Build(string file)
         {
-            if (holder == null) { holder = new GameObject("Assets"); holder.SetActive(false); }
             var lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("#")).ToList();
-            var root = new GameObject(Path.GetFileNameWithoutExtension(file));
-            root.transform.parent = holder.transform;
+            var root = Asset(new GameObject(Path.GetFileNameWithoutExtension(file)));
             foreach (var script in lines[0].Split(' ', StringSplitOptions.RemoveEmptyEntries)) Add(root, script, file);
             foreach (var line in lines.Skip(1))
             {
@@ -39,11 +38,20 @@ namespace UnityEngine
                     if (w == "hidden") g._active = false;
                     else if (w.StartsWith("+")) AddToList(g, w.Substring(1), file);
                     else if (w.StartsWith("-")) Unset(g, w.Substring(1), file);
+                    else if (w.StartsWith("^")) Unset(g, w.Substring(1), file, root);
                     else if (w.StartsWith("=")) g.name = w.Substring(1);
                     else Add(g, w, file);
             }
             EmptyLists(root);
             return root;
+        }
+
+        // An asset lies under the holder: no scene, so a level load leaves it.
+        internal static GameObject Asset(GameObject g)
+        {
+            if (holder == null) { holder = new GameObject("Assets"); holder.SetActive(false); }
+            g.transform.parent = holder.transform;
+            return g;
         }
 
         // A serialized list or array is never null in a prefab: one that the code leaves null is empty.
@@ -91,12 +99,12 @@ namespace UnityEngine
             throw new InvalidDataException(file + ": no list " + field + " above " + g.name);
         }
 
-        static void Unset(GameObject g, string field, string file)
+        static void Unset(GameObject g, string field, string file, GameObject value = null)
         {
             foreach (var c in g.comps)
             {
                 var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public);
-                if (f != null) { Unset(c, f); return; }
+                if (f != null) { Unset(c, f); if (value != null) f.SetValue(c, value); return; }
             }
             throw new InvalidDataException(file + ": no field " + field + " on " + g.name);
         }

@@ -87,7 +87,7 @@ namespace UnityEngine
                         case ".prefab": return Prefab.Build(f);
                         default: return new TextAsset { name = name, text = File.ReadAllText(f) };
                     }
-            return new GameObject(name); // art that the bundle lacks: a blank prefab
+            return Prefab.Asset(new GameObject(name)); // art that the bundle lacks: a blank prefab
         }
 
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
