@@ -28,9 +28,11 @@ public static class Player
         return loggedIn ? 0 : 1;
     }
 
-    /// <summary>The start scene: game core, UI camera with the login panel and its panels, background audio.</summary>
+    /// <summary>The start scene (the build's scene 0, which Application.LoadLevel(0) builds again): game core with
+    /// its minute tick, UI camera with the tips dialog and the login panel and its panels, background audio.</summary>
     public static void BuildScene()
     {
+        Host.levels = new Action[] { BuildScene };
         GameObject camera = new GameObject("UICamera");
         camera.AddComponent<Camera>();
 
@@ -38,12 +40,12 @@ public static class Player
         core.AddComponent<HttpRequrstController>();
         core.AddComponent<HttpRequestModel>();
         core.AddComponent<MyResourceManager>();
+        core.AddComponent<HeartBeatTick>();
         InitializeGame initialize = core.AddComponent<InitializeGame>();
-        initialize.tipsPanel.name = "TipsPanel";
-        initialize.tipsPanel.transform.parent = camera.transform;
-        Label(initialize.tipsPanel);
-        foreach (string button in new[] { "OkButton", "CancelButton", "CloseButton" }) Child(initialize.tipsPanel, button);
-        initialize.tipsPanel.SetActive(false);
+        TipsPanel(initialize.tipsPanel, camera.transform);
+        initialize.okButton = initialize.tipsPanel.transform.Find("OkButton").GetComponent<UIButton>();
+        initialize.cancleButton = initialize.tipsPanel.transform.Find("CancelButton").GetComponent<UIButton>();
+        initialize.closeButton = initialize.tipsPanel.transform.Find("CloseButton").GetComponent<UIButton>();
         core.SetActive(true);
 
         GameObject audio = Inactive("BackGroundAudio", null);
@@ -73,6 +75,24 @@ public static class Player
         Label(servers.oneServerListObj);
         servers.oneServerListObj.AddComponent<UIToggle>();
         login.SetActive(true);
+    }
+
+    /// <summary>The UI camera's tips dialog: its label, and three buttons that each hide it, as the scene wires them.</summary>
+    public static void TipsPanel(GameObject tips, Transform camera)
+    {
+        tips.name = "TipsPanel";
+        tips.transform.parent = camera;
+        Label(tips);
+        foreach (string name in new[] { "OkButton", "CancelButton", "CloseButton" })
+        {
+            GameObject button = Child(tips, name);
+            button.AddComponent<UIButton>();
+            UIButtonActivate close = button.AddComponent<UIButtonActivate>();
+            UnityEngine.Object.DestroyImmediate(close.target);
+            close.target = tips;
+            close.state = false;
+        }
+        tips.SetActive(false);
     }
 
     /// <summary>A tap on an NGUI button.</summary>
