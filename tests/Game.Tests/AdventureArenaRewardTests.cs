@@ -185,7 +185,7 @@ public class AdventureArenaRewardTests : ScreenTest
 
         Click(arena.accelerate);
         Assert.Equal("是否花费5钻石进行刷新操作！", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
+        Confirm();
         RunUntil(() => arena.matchEnemyButton[0].isEnabled);
 
         Assert.Equal(0, MainPlayer.mainPlayer.arenaColdTime);
@@ -287,7 +287,7 @@ public class AdventureArenaRewardTests : ScreenTest
 
         Click(reward.accelerate);
         Assert.True(Globe.tipsPanel.activeSelf);
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
+        Confirm();
         RunUntil(() => reward.refreshButton.isEnabled);
 
         Assert.Equal(0, MainPlayer.mainPlayer.rewardColdTime);

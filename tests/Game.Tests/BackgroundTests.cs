@@ -106,18 +106,17 @@ public class BackgroundTests : GameTest
         RunUntil(() => Globe.tipsPanel.activeSelf);
         Assert.Equal("网络连接超时，请尝试重新连接。", Tip());
         Assert.False(Globe.LoadingPanel.activeSelf);
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
-        Assert.Contains(Host.log, line => line.EndsWith("LoadLevel 0"));
+        Confirm();
+        Assert.False(Globe.tipsPanel.activeSelf);
         Assert.Equal(0, MainPlayer.mainPlayer.charID);
 
-        Globe.tipsPanel.SetActive(false);
         Host.platform = RuntimePlatform.Android;
         Host.keysDown.Add(KeyCode.Escape);
         Host.Frame();
         Host.platform = RuntimePlatform.WindowsEditor;
         Assert.True(Globe.tipsPanel.activeSelf);
         Assert.Equal("是否确定退出游戏？", Tip());
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
+        Confirm();
         Assert.True(Host.quitRequested);
     }
 }

@@ -67,6 +67,18 @@ public abstract class GameTest : IDisposable
         File.WriteAllText(file, text);
     }
 
+    /// <summary>Serves what the GameServer stand-in serves for the Player, where the test has not served a file itself.</summary>
+    protected static void ServePlayersData()
+    {
+        string data = Path.Combine(AppContext.BaseDirectory, "ServerData");
+        foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(server.DataRoot, Path.GetRelativePath(data, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            if (!File.Exists(target)) File.Copy(file, target);
+        }
+    }
+
     /// <summary>Serves the reply of a game API (Globe.serverIP + "index.php/home/index/" + api).</summary>
     protected static void Reply(string api, string json)
     {
@@ -88,6 +100,7 @@ public abstract class GameTest : IDisposable
         core.AddComponent<HttpRequrstController>();
         core.AddComponent<HttpRequestModel>();
         core.AddComponent<MyResourceManager>();
+        core.AddComponent<HeartBeatTick>();
         return core;
     }
 
@@ -122,24 +135,13 @@ public abstract class GameTest : IDisposable
     {
         MainPlayer.mainPlayer.charID = 42;
         MainPlayer.mainPlayer.loginMark = "mark";
-        string data = Path.Combine(AppContext.BaseDirectory, "ServerData");
-        foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-        {
-            string target = Path.Combine(server.DataRoot, Path.GetRelativePath(data, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            if (!File.Exists(target)) File.Copy(file, target);
-        }
+        ServePlayersData();
         Globe.UICamera = new GameObject("UICamera");
         Globe.LoadingPanel = new GameObject("LoadingPanel");
         Globe.LoadingPanel.SetActive(false);
         Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
         Globe.BackGroundAudio.gameObject.AddComponent<AudioManager>();
-        Globe.tipsPanel = new GameObject("TipsPanel");
-        Globe.tipsPanel.transform.parent = Globe.UICamera.transform;
-        foreach (string name in new[] { "Label", "OkButton", "CancelButton", "CloseButton" })
-            new GameObject(name).transform.parent = Globe.tipsPanel.transform;
-        Globe.tipsPanel.transform.Find("Label").gameObject.AddComponent<UILabel>();
-        Globe.tipsPanel.SetActive(false);
+        Player.TipsPanel(Globe.tipsPanel = new GameObject(), Globe.UICamera.transform);
         CreateGameCore();
         _BaseData.BaseData.dict_vipPrivilegeConfig[0] = new _BaseData.VipPrivilegeConf(); // the config bundle's level 0 that the refresh reads
         Globe.filePath = "file://" + Player.StreamingAssets + "/";
@@ -148,6 +150,12 @@ public abstract class GameTest : IDisposable
         MainView main = ((GameObject)UnityEngine.Object.Instantiate(ui.assetBundle.Load("MainPanel"))).GetComponent<MainView>();
         RunUntil(() => main.activityNoticePanel.activeSelf && main.isHaveNewEmail.activeSelf);
         return main;
+    }
+
+    /// <summary>A tap on the tips dialog's confirm button (the CancelButton, which MainView binds to TipsOKButtonClick).</summary>
+    protected static void Confirm()
+    {
+        Player.Click(Globe.tipsPanel.transform.Find("CancelButton").gameObject);
     }
 
     /// <summary>Runs frames until done holds; fails the test if it never does.</summary>

@@ -12,15 +12,17 @@ public class HudTests : GameTest
         MainView main = CreateMainScreen();
         Assert.Equal(1f, Globe.BackGroundAudio.volume);
 
-        main.muteUIToggle.value = false;
-        Click(main.muteUIToggle.gameObject);
-
+        Player.Click(main.muteUIToggle.gameObject);
         Assert.Equal(0f, Globe.BackGroundAudio.volume);
         Assert.Equal("true", PlayerPrefs.GetString("IsMute"));
+
+        Player.Click(main.muteUIToggle.gameObject);
+        Assert.Equal(1f, Globe.BackGroundAudio.volume);
+        Assert.Equal("false", PlayerPrefs.GetString("IsMute"));
     }
 
     [Fact]
-    public void ActivityNoticeIsReadAndShown()
+    public void ActivityNoticeIsReadShownAndClosedByItsOk()
     {
         Serve(7000, "ActivityNotice/110000.xml", "<RECORDS><RECORD notice_id='3' title='Sale' describe='Half price' image_name='sale'/></RECORDS>");
         MainView main = CreateMainScreen();
@@ -29,6 +31,10 @@ public class HudTests : GameTest
         Transform shown = main.activityNoticeContentPanel.GetChild(0);
         Assert.Equal("Sale", shown.Find("TitleLabel").GetComponent<UILabel>().text);
         Assert.Equal("Half price", shown.Find("DescribeLabel").GetComponent<UILabel>().text);
+
+        Host.Frame();
+        Player.Click(main.activityNoticeOKButton.gameObject);
+        Assert.False(main.activityNoticePanel.activeSelf);
     }
 
     [Fact]

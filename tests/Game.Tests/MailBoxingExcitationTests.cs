@@ -55,6 +55,9 @@ public class MailBoxingExcitationTests : GameTest
         Assert.Equal(new[] { "Gift", "100", "- -" }, new[] { view.emailName.text, view.goldLabel.text, view.couponLabel.text });
         Assert.Equal(new[] { "stone", "2" }, new[] { view.itemIcon[0].spriteName, view.itemCount[0].text });
         Assert.Equal(new[] { true, false }, view.itemQuality.Take(2).Select(q => q.gameObject.activeSelf));
+
+        Player.Click(view.transform.Find("closeButton").gameObject);
+        Assert.False(Globe.EmailPanel.activeSelf);
     }
 
     [Fact]
@@ -171,7 +174,7 @@ public class MailBoxingExcitationTests : GameTest
         Reply("coolPetBet", Json("{'result':'OK','char':{'cha_coupon':'80'},'coolpetmoney':'520','coolpetbet':{'bet1':'1','bet_num':'5','all_num':'2'}}"));
         Player.Click(ann.betButton.gameObject);
         Assert.Equal("是否花费20钻石进行下注！", Tip());
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
+        Confirm();
         RunUntil(() => view.allCouponLabel.text == "520");
         Assert.Equal("11", Sent("coolPetBet")["char_bet"]);
         Assert.Equal(80, MainPlayer.mainPlayer.charCouponCount);

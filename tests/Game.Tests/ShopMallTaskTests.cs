@@ -109,7 +109,7 @@ public class ShopMallTaskTests : GameTest
         Reply("updateShopTime", ShopReply(2, "999999"));
         Click(shop.refreshButton);
         Assert.Equal("是否花费20钻石进行刷新操作！", Tip());
-        main.SendMessage("TipsOKButtonClick", main.gameObject);
+        Confirm();
         RunUntil(() => MainPlayer.mainPlayer.charCouponCount == 80);
         Assert.Equal("1002", Sent("updateShopTime")["mark"]);
         Assert.Equal("[ffffff]80[-]", main.couponCountLabel.text);

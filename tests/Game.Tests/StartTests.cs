@@ -81,6 +81,7 @@ public class StartTests : GameTest
     {
         Assert.True(LoginView.initSDKOK);
         Reply("login", Char);
+        ServePlayersData();
         PressLogin();
         RunUntil(() => Globe.MainPanel != null);
         Globe.gameCore.SendMessage("UserExternalCall", "code=4&msg=");
@@ -88,12 +89,27 @@ public class StartTests : GameTest
         Assert.Equal(HttpConnectType.quitApp, MainPlayer.mainPlayer.httpConnectType);
         Assert.False(Host.quitRequested);
 
+        // Logout: the start scene is loaded again, the main screen goes and the login runs anew up to the server list.
+        GameObject main = Globe.MainPanel;
         Globe.gameCore.SendMessage("UserExternalCall", "code=2&msg=");
         Assert.Equal(0, MainPlayer.mainPlayer.charID);
-        Assert.Contains(Host.log, line => line.EndsWith("LoadLevel 0"));
+        RunUntil(() => Globe.LoginPanel != null && Login.serverListPanel.activeSelf);
+        Assert.True(main == null);
+        Assert.Equal("S1 正常", Login.serverListPanel.GetComponent<ServerListView>().oneServerLabelList[0].text);
 
         Globe.gameCore.SendMessage("UserExternalCall", "code=3&msg=");
         Assert.True(Host.quitRequested);
+    }
+
+    // The game core's minute tick: once the day's reset time has passed, the day's counters are refreshed.
+    [Fact]
+    public void TheGameCoresMinuteTickRefreshesTheCountersOnANewDay()
+    {
+        MainPlayer.mainPlayer.charID = 7;
+        Host.Frame();
+        MainPlayer.mainPlayer.functionLastRefreshTime = System.DateTime.Now.AddDays(-2);
+        Host.RunFrames(1201);
+        Assert.Equal("7", Sent("refreshFunction")["char_id"]);
     }
 
     [Fact]

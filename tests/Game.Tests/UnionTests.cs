@@ -66,6 +66,9 @@ public class UnionTests : GameTest
         Assert.False(view.activityItem.gameObject.activeSelf);
         Assert.Equal("Hero", Item<InitMyUnionItemView>(view.memberGrid, "42").name.text);
         Assert.Equal("职位 : 成员\n贡献 : 3", Item<InitMyUnionItemView>(view.memberGrid, "8").unionJob.text);
+
+        Player.Click(view.transform.Find("closeButton").gameObject);
+        Assert.False(Globe.MyUnionPanel.activeSelf);
     }
 
     [Fact]
@@ -144,7 +147,8 @@ public class UnionTests : GameTest
 
         Click(view.dissolveButton);
         Assert.Equal("是否确定解散公会！", Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text);
-        main.SendMessage("TipsOKButtonClick", (object)null);
+        Confirm();
+        Assert.False(Globe.tipsPanel.activeSelf);
         RunUntil(() => !Globe.MyUnionPanel.activeSelf);
         Assert.Equal("3", Sent("dissolveUnion")["union_id"]);
         Assert.Equal(0, MainPlayer.mainPlayer.unionId);
