@@ -51,6 +51,8 @@ public class MyUnionView : MonoBehaviour
     public GameObject changeNoticePanel;
     public UIInput noticeInput;
     public UIButton noticeOkButton;
+    public UIButton changeNameButton;
+    public UIButton changeNoticeButton;
     public UIButton changeIconButton;
     public GameObject unionIconPanel;
     public UIGrid unionIconGrid;
@@ -122,6 +124,8 @@ public class MyUnionView : MonoBehaviour
         }
         UIEventListener.Get ( nameOkButton.gameObject ).onClick += ChangeNameClick;
         UIEventListener.Get ( noticeOkButton.gameObject ).onClick += ChangeNoticeClick;
+        UIEventListener.Get ( changeNameButton.gameObject ).onClick += ChangeNameButtonClick;
+        UIEventListener.Get ( changeNoticeButton.gameObject ).onClick += ChangeNoticeButtonClick;
         UIEventListener.Get ( changeIconButton.gameObject ).onClick += ChangeIconButtonClick;
         UIEventListener.Get ( donateGoldButton.gameObject ).onClick += DonateGoldClick;
         UIEventListener.Get ( donateCouponButton.gameObject ).onClick += DonateCouponClick;
@@ -272,6 +276,14 @@ public class MyUnionView : MonoBehaviour
     }
 
     //改名 公告 图标
+    void ChangeNameButtonClick ( GameObject sender ) {
+        changeNamePanel.SetActive ( true );
+    }
+
+    void ChangeNoticeButtonClick ( GameObject sender ) {
+        changeNoticePanel.SetActive ( true );
+    }
+
     void ChangeNameClick ( GameObject sender ) {
         MainPlayer.mainPlayer.unionNewName = nameInput.value;
         Globe.SetLoadingPanelAtive ();

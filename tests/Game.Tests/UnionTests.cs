@@ -111,16 +111,21 @@ public class UnionTests : GameTest
     }
 
     [Fact]
-    public void NameAndNoticeChange()
+    public void TheChiefRenamesTheUnionAndChangesItsNoticeFromItsButtons()
     {
         Reply("updateUnionNameNoticeIcon", J(OK + "}"));
         MyUnionView view = Open();
 
+        Player.Click(view.managerButtons.transform.Find("changeNameButton").gameObject);
+        Assert.True(view.changeNamePanel.activeSelf);
         view.nameInput.value = "Tigers";
         Click(view.nameOkButton);
         RunUntil(() => view.unionNameLabel.text == "Tigers");
         Assert.Equal("Tigers", Sent("updateUnionNameNoticeIcon")["union_name"]);
+        Assert.False(view.changeNamePanel.activeSelf);
 
+        Player.Click(view.managerButtons.transform.Find("changeNoticeButton").gameObject);
+        Assert.True(view.changeNoticePanel.activeSelf);
         view.noticeInput.value = "Meet at noon";
         Click(view.noticeOkButton);
         RunUntil(() => view.unionNoticeLabel.text == "Meet at noon");
