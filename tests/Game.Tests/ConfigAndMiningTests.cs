@@ -27,7 +27,7 @@ public class ConfigAndMiningTests : GameTest
     [Fact]
     public void ConfigBundleFillsTheTablesAndLoginCompleteFollows()
     {
-        // The Player's config bundle (one record a file), with this test's skill, magic and effect records.
+        // The Player's config bundle (its minimal records), with this test's skill, magic and effect records.
         string name = Globe.StringEncryption("Config") + ".unity3d", bundle = Path.Combine(Host.streamingAssetsPath, name);
         Directory.CreateDirectory(bundle);
         foreach (string file in Directory.GetFiles(Path.Combine(Player.StreamingAssets, name)))
@@ -45,7 +45,7 @@ public class ConfigAndMiningTests : GameTest
         core.SendMessage("LoadConfigAndUI");
         RunUntil(() => login.loginSucceed);
 
-        Assert.Single(BaseData.dict_ItemData);
+        Assert.Equal(new[] { 1, 231002, 231003 }, BaseData.dict_ItemData.Keys);
         Assert.Equal(99, BaseData.dict_charUpLevelExp.Count);
         MwSkillTemplate skill = GameData.DictSkillTemplate[27010101];
         Assert.Equal(new object[] { "T1", eUsageType.SingleBeneficial, typeof(MwEffectTargetCircle) }, new object[] { skill.Icon1, skill.UsageType, skill.TargetParam.GetType() });
