@@ -37,8 +37,8 @@ namespace UnityEngine
                 foreach (var w in words.Skip(1))
                     if (w == "hidden") g._active = false;
                     else if (w.StartsWith("+")) AddToList(g, w.Substring(1), file);
-                    else if (w.StartsWith("-")) Unset(g, w.Substring(1), file);
-                    else if (w.StartsWith("^")) Unset(g, w.Substring(1), file, root);
+                    else if (w.StartsWith("-")) SetField(g, w.Substring(1), file, null);
+                    else if (w.StartsWith("^")) SetField(g, w.Substring(1), file, root);
                     else if (w.StartsWith("=")) g.name = w.Substring(1);
                     else Add(g, w, file);
             }
@@ -99,7 +99,8 @@ namespace UnityEngine
             throw new InvalidDataException(file + ": no list " + field + " above " + g.name);
         }
 
-        static void Unset(GameObject g, string field, string file, GameObject value = null)
+        // Sets a field of the child's own scripts, in place of its blank placeholder: empty for "-field", the root for "^field".
+        static void SetField(GameObject g, string field, string file, GameObject value)
         {
             foreach (var c in g.comps)
             {
