@@ -209,11 +209,8 @@ public class AdventureDesView : MonoBehaviour
         {
             equipItem.gameObject.SetActive(false);
         }
-        if (MainPlayer.mainPlayer.currentBattleType== _BaseData.battleType.Adventure)
-        {
-            canUseCount.gameObject.SetActive(false);
-            canUseCountLabelObj.SetActive(false);
-        }
+        canUseCount.gameObject.SetActive(MainPlayer.mainPlayer.currentBattleType != _BaseData.battleType.Adventure);
+        canUseCountLabelObj.SetActive(MainPlayer.mainPlayer.currentBattleType != _BaseData.battleType.Adventure);
 
         sceneName.text ="[c3f2ff]"+ _BaseData.BaseData.dict_SceneInfo_AdventureConfig[MainPlayer.mainPlayer.currentSelectSceneId].scnen_name+"[-]";
         sceneDes.text = "[67350b]" + _BaseData.BaseData.dict_SceneInfo_AdventureConfig[MainPlayer.mainPlayer.currentSelectSceneId].scene_introduce + "[-]";
