@@ -19,8 +19,8 @@ class AnimateTiledTexture : MonoBehaviour
     void Start()
     {
         tex = gameObject.GetComponent<UITexture>();
+        tex.uvRect = new Rect(1.0f / columns, 1.0f / rows, 1.0f / columns, 1.0f / rows);
         StartCoroutine("updateTiling");
-        tex.uvRect = new Rect(1.0f / columns, 1.0f / rows, 0.25f, 0.25f);
     }
 
     public void StartUpdate()
@@ -44,7 +44,7 @@ class AnimateTiledTexture : MonoBehaviour
             }
             // The x offset is the fractional part of index / columns, and the y offset is the
             // whole row over rows: with 4 columns, index 6 gives 1.5 - 1 = 0.5 and 1 / 4 = 0.25.
-            tex.uvRect = new Rect((float)index / (float)columns - index / columns, (float)(index / columns) / (float)rows, 0.25f, 0.25f);
+            tex.uvRect = new Rect((float)index / (float)columns - index / columns, (float)(index / columns) / (float)rows, 1.0f / columns, 1.0f / rows);
 
             yield return new WaitForSeconds(1.0f / framesPerSecond);
         }
