@@ -86,6 +86,7 @@ public class AudioManager : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
+            Debug.LogError("Load failed: " + url + " " + www.error);
         }
         else
         {
@@ -170,13 +171,20 @@ public class AudioManager : MonoBehaviour
         Globe.BackGroundAudio.volume = 0;
         yield return new WaitForSeconds(6);
         isInBattle = false;
-        StartCoroutine("ChangeAudioOnTime");
+        if (Globe.AllBackGroundAudio.Count != 0)
+        {
+            StartCoroutine("ChangeAudio");
+        }
     }
 
     void AccountCloseChangeAudioToNormal()
     {
         StopCoroutine("ChangeAudioToNormal");
+        CancelInvoke("OnTimeChangeAudio");
         isInBattle = false;
-        StartCoroutine("ChangeAudioOnTime");
+        if (Globe.AllBackGroundAudio.Count != 0)
+        {
+            StartCoroutine("ChangeAudio");
+        }
     }
 }

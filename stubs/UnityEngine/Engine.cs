@@ -34,7 +34,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Host.Write(message + "", message + "", "", LogType.Log); }
         public static void LogWarning(object message) { Host.Write("Warning: " + message, message + "", "", LogType.Warning); }
-        internal static void LogError(object message) { Host.Write("Error: " + message, message + "", "", LogType.Error); }
+        public static void LogError(object message) { Host.Write("Error: " + message, message + "", "", LogType.Error); }
     }
 
     public static class PlayerPrefs
