@@ -438,8 +438,14 @@ public class BagView : UnityEngine.MonoBehaviour {
 	//使用面板，宠物选中事件
 	private void SelectPet(UnityEngine.GameObject go)
 	{
-		//根据物体的name值设置制定id的物体
-		MainPlayer.mainPlayer.itemUsePetId = int.Parse(go.name.Substring(2,go.name.Length-2));
+		//根据选中的物体找到对应id的宠物
+		foreach(System.Collections.Generic.KeyValuePair<System.Int32,InitPetItemView> pair in this.usePanelObjDict)
+		{
+			if(pair.Value.gameObject==go)
+			{
+				MainPlayer.mainPlayer.itemUsePetId = pair.Key;
+			}
+		}
 		_BaseData.PetCard card = MainPlayer.mainPlayer.allPetCard[MainPlayer.mainPlayer.itemUsePetId];
 		
 		//初始化选中的宠物的数据
@@ -951,6 +957,7 @@ public class BagView : UnityEngine.MonoBehaviour {
 	private void SalePanelMaxButtonClick(UnityEngine.GameObject sender)
 	{
 		MainPlayer.mainPlayer.itemSaleCount = MainPlayer.mainPlayer.allEquipID[MainPlayer.mainPlayer.currentSelectItemId];
+		this.countSlider.value = 1;
 		this.salePanelSaleCountLabel.text = MainPlayer.mainPlayer.itemSaleCount.ToString();
 		this.salePanelAllPriceLabel.text = UnityEngine.Mathf.CeilToInt(MainPlayer.mainPlayer.itemSaleCount*this.itemData.itemPrice*0.2f).ToString();
 	}

@@ -107,12 +107,14 @@ public class BagTest : GameTest
     public void ExpPillIsGivenToThePetPicked()
     {
         BaseData.dict_PetConfig[1001] = new PetCard { name = "Wolf", petIcon = "wolf" };
-        Reply("openpetbag", OK + ",\"pet\":[" + Pet(5, 1001, "pet_lv=3") + "," + Pet(6, 1001, "pet_lv=7") + "]}");
+        Reply("openpetbag", OK + ",\"pet\":[" + Pet(5, 1001, "pet_lv=3") + "," + Pet(6, 1001, "pet_lv=95") + "]}");
         Item(310301, 3103);
         BagView bag = OpenBagAt(310301, 310301, 2);
 
         Click(bag.useButton);
         RunUntil(() => bag.usePanel.activeSelf);
+        Click(bag.usePanelAllPet.Find("56"));
+        Assert.Equal(6, MainPlayer.mainPlayer.itemUsePetId);
         Reply("useConsumables", OK + ",\"pet\":[" + Pet(5, 1001, "pet_lv=4", "pet_addexp=50", "is_lv=1") + "],\"bag\":[310301,1]}");
         Click(bag.usePanelAllPet.Find("975"));
         Click(bag.usePaneluseButton);
