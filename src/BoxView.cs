@@ -47,7 +47,7 @@ public class BoxView : MonoBehaviour {
     private void FunctionRefresh() {
             if (MainPlayer.mainPlayer.boxFreeTimeLimit <= 0) {
                 freeCountLabel.text = "免费次数：" + MainPlayer.mainPlayer.boxFreeCount + "/5";
-                oncePrice.text = "免费";
+                oncePrice.text = MainPlayer.mainPlayer.boxFreeCount > 0 ? "免费" : "200";
             }
     }
     private void BoxOpenInit() {
