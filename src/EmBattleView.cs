@@ -227,7 +227,7 @@ public class EmBattleView : MonoBehaviour {
         }
 
         if (MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
-            MainPlayer.mainPlayer.sectiontestPetInEmBattle = petInEmBattleTemp;
+            MainPlayer.mainPlayer.sectiontestPetInEmBattle = new Dictionary<int, int>(petInEmBattleTemp);
             foreach (KeyValuePair<int, int> _one in MainPlayer.mainPlayer.sectiontestPetInEmBattle) {
                 if (MainPlayer.mainPlayer.allPetCard[_one.Key].HP <= 0) {
                     Globe.gameCore.SendMessage("ErrorOpereteController", "死亡的宠物不能出战");
@@ -235,7 +235,7 @@ public class EmBattleView : MonoBehaviour {
                 }
             }
         } else {
-            MainPlayer.mainPlayer.petInEmBattle = petInEmBattleTemp;
+            MainPlayer.mainPlayer.petInEmBattle = new Dictionary<int, int>(petInEmBattleTemp);
         }
 
         //必须有宠物上阵
@@ -381,6 +381,10 @@ public class EmBattleView : MonoBehaviour {
                             petInEmBattleTemp.Add(int.Parse(sender.name), inBattleContent.IndexOf(sender) + 1);
                             MainPlayer.mainPlayer.emBattleNeedSave = true;
                             //更换宠物后解锁星魂
+                            int _indexSoul = inBattleContent.IndexOf(sender);
+                            if (isSoulInBattleIcon[_indexSoul].spriteName != "xinghun_open" && isSoulInBattleIcon[_indexSoul].spriteName != "xinghun_locked") {
+                                haveSoulIconMark[int.Parse(isSoulInBattleIcon[_indexSoul].name.Substring(isSoulInBattleIcon[_indexSoul].name.Length - 1, 1))].SetActive(false);
+                            }
                             isSoulInBattleIcon[inBattleContent.IndexOf(sender)].spriteName = "xinghun_open";
                         } else {
                             Globe.gameCore.SendMessage("ErrorOpereteController", "只能四个宠物上阵");
@@ -471,9 +475,9 @@ public class EmBattleView : MonoBehaviour {
             }
         }
         if (MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
-            petInEmBattleTemp = MainPlayer.mainPlayer.sectiontestPetInEmBattle;
+            petInEmBattleTemp = new Dictionary<int, int>(MainPlayer.mainPlayer.sectiontestPetInEmBattle);
         } else {
-            petInEmBattleTemp = MainPlayer.mainPlayer.petInEmBattle;
+            petInEmBattleTemp = new Dictionary<int, int>(MainPlayer.mainPlayer.petInEmBattle);
         }
 
         //刷新数据到容器

@@ -117,7 +117,7 @@ public class FormationAndPlaybackTests : ScreenTest
         Click(view.haveSoulIcon[0]);
         Click(view.isSoulInBattleIcon[1]);
 
-        Assert.Equal(new Dictionary<int, int> { { 7, 2 }, { 8, 1 } }, MainPlayer.mainPlayer.petInEmBattle);
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 } }, MainPlayer.mainPlayer.petInEmBattle);
         Assert.True(MainPlayer.mainPlayer.emBattleNeedSave);
         Assert.Equal("[ffffff]综合战力：\n150[-]", view.tacticalLabel.text);
         Assert.Equal(new Dictionary<int, int> { { 2, 300101 } }, MainPlayer.mainPlayer.inBattleSoul);
@@ -128,6 +128,7 @@ public class FormationAndPlaybackTests : ScreenTest
         Answer("getVenturnPetAll", "{'result':'ec8956637a99787bd197eacd77acce5e'}");
         BaseData.dict_SceneInfo_AdventureConfig[0] = new SceneInfoConfig();
         Click(view.SaveEmBattle);
+        Assert.Equal(new Dictionary<int, int> { { 7, 2 }, { 8, 1 } }, MainPlayer.mainPlayer.petInEmBattle);
         RunUntil(() => tips.Count == 1);
         Assert.Equal("[{'czpet1':'8'},{'czpet2':'7'},{'czpet3':'0'},{'czpet4':'0'},{'czpet5':'0'},{'czpet6':'0'}]".Replace('\'', '"'), Sent("saveCzPet")["pet"]);
         Assert.StartsWith("[{\"czpet1\":\"0\"},{\"czpet2\":\"300101\"}", Sent("getVenturnPetAll")["czpet"]);
