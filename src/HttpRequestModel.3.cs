@@ -25,8 +25,9 @@ public partial class HttpRequestModel : MonoBehaviour {
                 {
                     PublicStaticFunction.SyncCharCoupon(jsonObj["char"]);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Debug.Log(ex.Message);
                 }
                 MainPlayer.mainPlayer.arenaTaskCount++;                 // 竞技场完成任务统计
                 if (MainPlayer.mainPlayer.isBattleWinOrFail == 1)
@@ -109,8 +110,9 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncCharGold(jsonObj["char"]);	// 同步char表中的金钱
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
 
             if (MainPlayer.mainPlayer.charLevle < int.Parse(jsonObj["char"]["char_lv"].ToString()))
@@ -131,8 +133,9 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncPet(jsonObj["pet"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             if (MainPlayer.mainPlayer.accountInfo.itemAndCount.Count != 0)			// 战斗结算只存一次
             {
@@ -142,15 +145,17 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncState(jsonObj["stats"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncBag(jsonObj["bag"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             if (jsonObj["drop"].ToString() != "false")
             {
@@ -221,36 +226,41 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncCharGold(jsonObj["char"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncPet(jsonObj["pet"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncBag(jsonObj["bag"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncState(jsonObj["stats"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncCharPower(jsonObj["char"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
 
             MainPlayer.mainPlayer.charSparCount = int.Parse(jsonObj["char"]["cha_spar"].ToString());
@@ -322,8 +332,9 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncCharGold(jsonObj["char"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.Log(ex.Message);
             }
             try
             {
