@@ -462,7 +462,7 @@ public partial class HttpRequestModel : MonoBehaviour {
                         unionActivityReport.unionCharList.Add(charBaseData);
                     }
 
-                    BaseData.dict_UnionActivityReport.Add(unionActivityReport.activityId, unionActivityReport);
+                    BaseData.dict_UnionActivityReport[unionActivityReport.activityId] = unionActivityReport;
                 }
             }
 
@@ -491,7 +491,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 
                         unionActivityReport.unionCharList.Add(charBaseData);
                     }
-                    BaseData.dict_UnionActivityReport.Add(unionActivityReport.uid, unionActivityReport);
+                    BaseData.dict_UnionActivityReport[unionActivityReport.uid] = unionActivityReport;
                 }
                 MainPlayer.mainPlayer.joinActivityUnionData.Clear();
                 for (int i = 0; i < jsonRead["pointbattle"]["point_union"].Count; i++)
