@@ -186,7 +186,11 @@ public partial class HttpRequestModel : MonoBehaviour {
 		Connect(serverUrl,form,ChangeUnionIconComplete);
 	}
 	private void ChangeUnionIconComplete(WWW www,object _obj){
-		MainPlayer.mainPlayer.myUnionData.union_Icon=MainPlayer.mainPlayer.unionNewIcon;
+		JsonData jd = JsonMapper.ToObject(www.text);
+		if(jd["result"].ToString()=="f899139df5e1059396431415e770c6dd")
+		{
+			MainPlayer.mainPlayer.myUnionData.union_Icon=MainPlayer.mainPlayer.unionNewIcon;
+		}
 	}
 	//修改公会公告
 	private void ChangeUnionNoticeModel(){
