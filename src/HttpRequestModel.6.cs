@@ -534,17 +534,17 @@ public partial class HttpRequestModel : MonoBehaviour {
             {
                 PublicStaticFunction.SyncCharCoupon(json["char"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Debug.Log(ex.Message);
             }
             try
             {
                 PublicStaticFunction.SyncState(json["stats"]);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Debug.Log(ex.Message);
             }
         }
         gameObject.SendMessage("AddPlunderCountCompleteController", json[0].ToString());
