@@ -143,6 +143,7 @@ public partial class HttpRequestModel : MonoBehaviour
             //不是空说明下载正常
             callBackFun(www, param);
         }
+        www.Dispose();
     }
 
     private void LoadConfigAndUI()

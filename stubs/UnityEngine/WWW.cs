@@ -67,6 +67,8 @@ namespace UnityEngine
         }
         public Texture2D texture { get { return new Texture2D(); } }
         public AssetBundle assetBundle { get { return done && folder != null ? _bundle ?? (_bundle = new AssetBundle(folder)) : null; } }
+        // Frees the download's data; one that has not finished is dropped.
+        public void Dispose() { Host.pending.Remove(this); _bytes = null; }
     }
 
     public sealed class AssetBundle : Object
