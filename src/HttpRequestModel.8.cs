@@ -52,7 +52,7 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
                 consumable.attribute4 = int.Parse(consumableNode.GetAttribute("attribute4"));
                 consumable.attribute5 = int.Parse(consumableNode.GetAttribute("attribute5"));
                 consumable.attribute6 = int.Parse(consumableNode.GetAttribute("attribute6"));
-                consumable.attribute6 = int.Parse(consumableNode.GetAttribute("attribute7"));
+                consumable.attribute7 = int.Parse(consumableNode.GetAttribute("attribute7"));
                 _BaseData.BaseData.dict_ConsumablesConf.Add(consumable.itemId, consumable);
             }
             xmlDoc.LoadXml(www.assetBundle.Load("gxs_pet_conf").ToString());
@@ -82,14 +82,14 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
                 }
                 petCard.property = int.Parse(petNode.GetAttribute("pet_property"));
                 petCard.maxHP = int.Parse(petNode.GetAttribute("pet_hpmax"));
-                petCard.physicalAttack = float.Parse(petNode.GetAttribute("pet_physicalattack"));
-                petCard.physicalDef = float.Parse(petNode.GetAttribute("pet_physicaldef"));
-                petCard.magicAttack = float.Parse(petNode.GetAttribute("pet_magicattack"));
-                petCard.magicDef = float.Parse(petNode.GetAttribute("pet_magicdef"));
-                petCard.hit = float.Parse(petNode.GetAttribute("pet_hit"));
-                petCard.miss = float.Parse(petNode.GetAttribute("pet_dodge"));
-                petCard.crit = float.Parse(petNode.GetAttribute("pet_crit"));
-                petCard.toughness = float.Parse(petNode.GetAttribute("pet_toughness"));
+                petCard.physicalAttack = float.Parse(petNode.GetAttribute("pet_physicalattack"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.physicalDef = float.Parse(petNode.GetAttribute("pet_physicaldef"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.magicAttack = float.Parse(petNode.GetAttribute("pet_magicattack"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.magicDef = float.Parse(petNode.GetAttribute("pet_magicdef"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.hit = float.Parse(petNode.GetAttribute("pet_hit"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.miss = float.Parse(petNode.GetAttribute("pet_dodge"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.crit = float.Parse(petNode.GetAttribute("pet_crit"), System.Globalization.CultureInfo.InvariantCulture);
+                petCard.toughness = float.Parse(petNode.GetAttribute("pet_toughness"), System.Globalization.CultureInfo.InvariantCulture);
                 petCard.attackSpeed = int.Parse(petNode.GetAttribute("pet_attackspeed"));
                 petCard.tactical = int.Parse(petNode.GetAttribute("pet_tactical"));
                 petCard.addAttributeArray.Add(int.Parse(petNode.GetAttribute("add_attribute1")));
@@ -405,17 +405,17 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
                 addAttribute.pet1_type = int.Parse(addAttributeNode.GetAttribute("pet2_type"));
                 addAttribute.pet2_type = int.Parse(addAttributeNode.GetAttribute("pet3_type"));
                 addAttribute.add_type = int.Parse(addAttributeNode.GetAttribute("add_type"));
-                addAttribute.add_maxHp = float.Parse(addAttributeNode.GetAttribute("add_hpmax"));
-                addAttribute.add_physicalAttack = float.Parse(addAttributeNode.GetAttribute("add_physicalattack"));
-                addAttribute.add_magicAttack = float.Parse(addAttributeNode.GetAttribute("add_magicattack"));
-                addAttribute.add_physicalDef = float.Parse(addAttributeNode.GetAttribute("add_phsicaldef"));
-                addAttribute.add_magicDef = float.Parse(addAttributeNode.GetAttribute("add_magicdef"));
-                addAttribute.add_maxMp = float.Parse(addAttributeNode.GetAttribute("add_mpmax"));
-                addAttribute.add_hit = float.Parse(addAttributeNode.GetAttribute("add_hit"));
-                addAttribute.add_dodge = float.Parse(addAttributeNode.GetAttribute("add_dodge"));
-                addAttribute.add_crit = float.Parse(addAttributeNode.GetAttribute("add_crit"));
-                addAttribute.add_toughness = float.Parse(addAttributeNode.GetAttribute("add_toughness"));
-                addAttribute.add_attackSpeed = float.Parse(addAttributeNode.GetAttribute("add_attackspeed"));
+                addAttribute.add_maxHp = float.Parse(addAttributeNode.GetAttribute("add_hpmax"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_physicalAttack = float.Parse(addAttributeNode.GetAttribute("add_physicalattack"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_magicAttack = float.Parse(addAttributeNode.GetAttribute("add_magicattack"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_physicalDef = float.Parse(addAttributeNode.GetAttribute("add_phsicaldef"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_magicDef = float.Parse(addAttributeNode.GetAttribute("add_magicdef"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_maxMp = float.Parse(addAttributeNode.GetAttribute("add_mpmax"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_hit = float.Parse(addAttributeNode.GetAttribute("add_hit"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_dodge = float.Parse(addAttributeNode.GetAttribute("add_dodge"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_crit = float.Parse(addAttributeNode.GetAttribute("add_crit"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_toughness = float.Parse(addAttributeNode.GetAttribute("add_toughness"), System.Globalization.CultureInfo.InvariantCulture);
+                addAttribute.add_attackSpeed = float.Parse(addAttributeNode.GetAttribute("add_attackspeed"), System.Globalization.CultureInfo.InvariantCulture);
                 _BaseData.BaseData.dict_AddPetAttributeConfig.Add(addAttribute.add_id, addAttribute);
             }
             xmlDoc.LoadXml(www.assetBundle.Load("gxs_sectiontest_mapinfo").ToString());
@@ -483,9 +483,9 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
             foreach (System.Xml.XmlElement strongNode in nodeList) {
                 _BaseData.ItemStrongConf strongConf = new _BaseData.ItemStrongConf();
                 strongConf.strong_grade = int.Parse(strongNode.GetAttribute("strong_grade"));
-                strongConf.strong_prob = float.Parse(strongNode.GetAttribute("strong_prob"));
-                strongConf.cost_rate = float.Parse(strongNode.GetAttribute("cost_rate"));
-                strongConf.add_rate = float.Parse(strongNode.GetAttribute("add_rate"));
+                strongConf.strong_prob = float.Parse(strongNode.GetAttribute("strong_prob"), System.Globalization.CultureInfo.InvariantCulture);
+                strongConf.cost_rate = float.Parse(strongNode.GetAttribute("cost_rate"), System.Globalization.CultureInfo.InvariantCulture);
+                strongConf.add_rate = float.Parse(strongNode.GetAttribute("add_rate"), System.Globalization.CultureInfo.InvariantCulture);
                 _BaseData.BaseData.dict_ietmStrongConfig.Add(strongConf.strong_grade, strongConf);
             }
             xmlDoc.LoadXml(www.assetBundle.Load("gxs_vip_conf").ToString());

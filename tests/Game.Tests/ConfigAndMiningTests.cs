@@ -1,4 +1,5 @@
 // The config bundle of a login (JOBS.md A) and start mining (JOBS.md 46).
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using _BaseConfig;
@@ -37,16 +38,23 @@ public class ConfigAndMiningTests : GameTest
         WriteArray(bundle, "ArrayOfMagicData", "<MagicData><MagicID>5</MagicID><DoomAnimator><Effects><MagicEffect xsi:type='MagicEffect_Target'>"
             + "<DelayTime>0.5</DelayTime><FileName>T2</FileName><LifeTime>2</LifeTime></MagicEffect></Effects></DoomAnimator></MagicData>");
         WriteArray(bundle, "ArrayOfMwEffectTemplate", "<MwEffectTemplate><EffectId>3</EffectId><EffectIcon>buff</EffectIcon></MwEffectTemplate>");
+        string pets = Path.Combine(bundle, "gxs_pet_conf.xml");
+        File.WriteAllText(pets, File.ReadAllText(pets).Replace("pet_physicalattack=\"1\"", "pet_physicalattack=\"1.5\""));
         Globe.filePath = "file://" + Host.streamingAssetsPath + "/";
         GameObject core = CreateGameCore();
         LoginPanelProbe login = core.GetComponent<HttpRequrstController>().loginPanel.AddComponent<LoginPanelProbe>();
         Globe.BackGroundAudio = new GameObject("BackGroundAudio").AddComponent<AudioSource>();
 
+        // On a device whose locale writes decimals with a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         core.SendMessage("LoadConfigAndUI");
         RunUntil(() => login.loginSucceed);
+        CultureInfo.CurrentCulture = culture;
 
         Assert.Equal(new[] { 1, 231002, 231003 }, BaseData.dict_ItemData.Keys);
         Assert.Equal(99, BaseData.dict_charUpLevelExp.Count);
+        Assert.Equal(1.5f, BaseData.dict_PetConfig[1].physicalAttack);
         MwSkillTemplate skill = GameData.DictSkillTemplate[27010101];
         Assert.Equal(new object[] { "T1", eUsageType.SingleBeneficial, typeof(MwEffectTargetCircle) }, new object[] { skill.Icon1, skill.UsageType, skill.TargetParam.GetType() });
         MagicEffect effect = GameData.Dict_MagicID[skill.MagicID].DoomAnimator.Effects[0];
