@@ -171,6 +171,10 @@ public partial class HttpRequestModel : MonoBehaviour
 			   {
 			        Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath+Globe.StringEncryption("randomname")+".unity3d",LoadRandomNameComplete);  
 			   }
+			   else
+			   {
+				    gameObject.SendMessage("LoginCompleteController","ec8956637a99787bd197eacd77acce5e");
+			   }
 		}
 		else if(jd["result"].ToString() == "38b3eff8baf56627478ec76a704e9b52"){
 			gameObject.SendMessage("LoginCompleteController",jd["result"].ToString());
@@ -199,6 +203,7 @@ public partial class HttpRequestModel : MonoBehaviour
 		{
 			_BaseData.BaseData.dict_badword.Add(_str);
 		}
+		www.assetBundle.Unload(false);
 		gameObject.SendMessage("LoginCompleteController","ec8956637a99787bd197eacd77acce5e");
 	}
 	
@@ -364,6 +369,7 @@ public partial class HttpRequestModel : MonoBehaviour
 				PublicStaticFunction.SyncBag(jd["bag"]);
 			}catch(Exception e)
 			{
+				Debug.Log (e.Message);
 			}
 		}
 		gameObject.SendMessage("BagOpenCompleteController",JsonMapper.ToObject(www.text)["result"].ToString());
@@ -399,6 +405,7 @@ public partial class HttpRequestModel : MonoBehaviour
 					PublicStaticFunction.SyncCharGold(jd["char"]);
 				}catch(Exception e)
 				{
+					Debug.Log (e.Message);
 				}
 			}
 			else if(MainPlayer.mainPlayer._saleType == _BaseData.SaleType.SparType)
@@ -410,6 +417,7 @@ public partial class HttpRequestModel : MonoBehaviour
 				PublicStaticFunction.SyncBag(jd["bag"]);
 			}catch(Exception e)
 			{
+				Debug.Log (e.Message);
 			}
 		}
 		gameObject.SendMessage("SaleItemCompleteController",jd[0].ToString());

@@ -161,6 +161,16 @@ public class StartTests : GameTest
         Assert.Equal(7, MainPlayer.mainPlayer.charID);
     }
 
+    // A second login of the session has the random names read already and still opens the creation.
+    [Fact]
+    public void LoginWithNoCharacterOpensTheCreationWhenTheNamesAreRead()
+    {
+        BaseData.dict_familyname.Add("Li");
+        BaseData.dict_lastname.Add("Ming");
+        OpenCreatChar();
+        Assert.True(Globe.CreatCharPanel.activeSelf);
+    }
+
     [Fact]
     public void BadOrMalformedNameGetsErrorOpereteAndSendsNothing()
     {
