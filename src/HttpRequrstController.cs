@@ -15,7 +15,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new HttpRequrstController();
+            instance = FindObjectOfType<HttpRequrstController>();
         }
         return instance;
     }
@@ -1354,14 +1354,14 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result == "f899139df5e1059396431415e770c6dd")
         {
-            if (Globe.PetBagPanel.activeSelf && Globe.PetBagPanel != null)
+            if (Globe.PetBagPanel != null && Globe.PetBagPanel.activeSelf)
             {
                 Globe.PetBagPanel.SendMessage("EquipStrongModelCompleteView");
             } 
         }
         else if (result == "ec8956637a99787bd197eacd77acce5e")
         {
-            if (Globe.PetBagPanel.activeSelf && Globe.PetBagPanel != null)
+            if (Globe.PetBagPanel != null && Globe.PetBagPanel.activeSelf)
             {
                 Globe.PetBagPanel.SendMessage("EquipStrongFail");
             }
@@ -2849,7 +2849,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result=="f899139df5e1059396431415e770c6dd")
         {
-            if (Globe.DiggingsPanel.activeSelf && Globe.DiggingsPanel != null)
+            if (Globe.DiggingsPanel != null && Globe.DiggingsPanel.activeSelf)
             {
                 Globe.DiggingsPanel.SendMessage("GetPlunderCharDataSucceed");
             }
@@ -2888,7 +2888,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result == "f899139df5e1059396431415e770c6dd")
         {
-            if (Globe.DiggingsPanel.activeSelf && Globe.DiggingsPanel != null)
+            if (Globe.DiggingsPanel != null && Globe.DiggingsPanel.activeSelf)
             {
                 Globe.DiggingsPanel.SendMessage("GetGoldSucceed");
             }
@@ -2954,7 +2954,7 @@ public class HttpRequrstController : MonoBehaviour
             {
                 Globe.MainPanel.SendMessage("RoleBaseInfoOpenSucceed");
             }
-            if (Globe.RoleBaseInfoPanel.activeSelf && Globe.RoleBaseInfoPanel != null)
+            if (Globe.RoleBaseInfoPanel != null && Globe.RoleBaseInfoPanel.activeSelf)
             {
                 Globe.RoleBaseInfoPanel.SendMessage("RoleBaseInfoOpen");
             }
@@ -2986,7 +2986,7 @@ public class HttpRequrstController : MonoBehaviour
                 list.Add("1");
                 Globe.MainPanel.SendMessage("OpereteTips", list);
             }
-            if (Globe.RoleBaseInfoPanel.activeSelf && Globe.RoleBaseInfoPanel != null)
+            if (Globe.RoleBaseInfoPanel != null && Globe.RoleBaseInfoPanel.activeSelf)
             {
                 Globe.RoleBaseInfoPanel.SendMessage("ExChangeSucceed");
             }
@@ -3022,7 +3022,7 @@ public class HttpRequrstController : MonoBehaviour
             {
                 Globe.MainPanel.SendMessage("SignOpenSucceed");
             }
-            if (Globe.SignPanel.activeSelf && Globe.SignPanel != null)
+            if (Globe.SignPanel != null && Globe.SignPanel.activeSelf)
             {
                 Globe.SignPanel.SendMessage("OpenSignUP");
             }
@@ -3047,7 +3047,7 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (result == "f899139df5e1059396431415e770c6dd")
         {
-            if (Globe.SignPanel.activeSelf && Globe.SignPanel != null)
+            if (Globe.SignPanel != null && Globe.SignPanel.activeSelf)
             {
                 Globe.SignPanel.SendMessage("SignGetItemSucceed");
             }
@@ -3429,6 +3429,10 @@ public class HttpRequrstController : MonoBehaviour
                 list.Add("0");
                 Globe.MainPanel.SendMessage("OpereteTips", list);
             }
+        }
+        else if (result == "5f93f983524def3dca464469d2cf9f3e" || result == "698d51a19d8a121ce581499d7b701668")
+        {
+            LoginOtherLocalOrNoOpereteController(result);
         }
         
         

@@ -20,6 +20,13 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
+        // The first live, active loaded script of the type.
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var b in Host.behaviours) if (b is T t && !b.destroyed && b.gameObject.activeInHierarchy) return t;
+            return null;
+        }
+
         public static Object Instantiate(Object original) { return Clone(original, null, default(Quaternion)); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 
