@@ -183,7 +183,14 @@ public class InitMyUnionItemView : MonoBehaviour {
                 logIcon.spriteName = "161021" ;
                 break;
             case 2000 :
-                logName.text = "[74fd05]" + uac.activityName + " : " + BaseData.dict_UnionBaseWarConfig[MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId].baseWarName + "[-]";
+                if (MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId == 0)
+                {
+                    logName.text = "[74fd05]" + uac.activityName + " : 未设置据点！[-]";
+                }
+                else
+                {
+                    logName.text = "[74fd05]" + uac.activityName + " : " + BaseData.dict_UnionBaseWarConfig[MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId].baseWarName + "[-]";
+                }
                 logIcon.spriteName = "161017";
                 break;
             case 3000 :
