@@ -77,6 +77,9 @@ public class InitTaskItemView : MonoBehaviour {
 		}		
 		// Currency rewards use the sprite and label at i, while items use equipList[i] with the
 		// label at i.
+		foreach(UISprite s in rewardSprite) s.gameObject.SetActive(false);
+		foreach(GameObject e in equipList) e.SetActive(false);
+		foreach(UILabel l in rewardLabel) l.gameObject.SetActive(false);
 		for(int i=0;i<rewardType.Count;i++)
 		{
 			switch(rewardType[i])
@@ -112,6 +115,7 @@ public class InitTaskItemView : MonoBehaviour {
 				case "item":
 				// ShowItemTips later parses the name set on the next line, so that name must stay
 				// the numeric item id.
+				UIEventListener.Get(equipList[i]).onClick -= ShowItemTips;
 				UIEventListener.Get(equipList[i]).onClick += ShowItemTips;
 				equipList[i].name=reward_Count[i].ToString();
 				equipList[i].SetActive(true);
