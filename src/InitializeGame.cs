@@ -161,7 +161,7 @@ public class InitializeGame : MonoBehaviour {
 
         if (Application.internetReachability != NetworkReachability.ReachableViaLocalAreaNetwork)
         {
-            if ((go.name == "OkButton") || (go.name == "CloseButton"))
+            if (go != okButton.gameObject)
             {
                 if (anysdk.AnySDKUser.getInstance().isFunctionSupported("destroy"))
                 {
@@ -206,7 +206,7 @@ public class InitializeGame : MonoBehaviour {
             Application.Quit();
         }
 
-        if ((go.name == "OkButton") || (go.name == "CloseButton"))
+        if (go == cancleButton.gameObject)
         {
             Application.Quit();
         }
@@ -341,6 +341,10 @@ public class InitializeGame : MonoBehaviour {
         if (www.error == null)
         {
             callBackFun.Invoke(www, param);
+        }
+        else
+        {
+            desLabel.text = www.error;
         }
     }
 
