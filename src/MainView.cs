@@ -1408,7 +1408,7 @@ public class MainView : MonoBehaviour {
 
             for (int I = 1; I <= tempCount; I++)
             {
-                needTempCount = needTempCount + _BaseData.BaseData.dict_AddGoldPowerConfig[I].addGoldNeedCoupon;
+                needTempCount = needTempCount + _BaseData.BaseData.dict_AddGoldPowerConfig[I + Math.Max(0, MainPlayer.mainPlayer.addGoldCount - thisConfig.freeGoldCount)].addGoldNeedCoupon;
             }
 
             addIconSprite.spriteName = "GoldCoin";
@@ -1437,7 +1437,7 @@ public class MainView : MonoBehaviour {
 
             for (int I = 1; I <= tempCount; I++)
             {
-                needTempCount = needTempCount + _BaseData.BaseData.dict_AddGoldPowerConfig[I].addPowerNeedCoupon;
+                needTempCount = needTempCount + _BaseData.BaseData.dict_AddGoldPowerConfig[I + Math.Max(0, MainPlayer.mainPlayer.addPowerCount - thisConfig.freePowerCount)].addPowerNeedCoupon;
             }
 
             addIconSprite.spriteName = "tili";

@@ -60,6 +60,17 @@ public class RequestModelTests : GameTest
         Assert.Equal(0, MainPlayer.mainPlayer.getGoldCount);
     }
 
+    // Two paid buys made today: buying the rest prices the tiers from the third on.
+    [Fact]
+    public void BuyingTheRestOfTheDaysGoldPricesTheTiersNotYetPaid()
+    {
+        for (int i = 0; i <= 5; i++) BaseData.dict_AddGoldPowerConfig[i] = new AddGoldPowerConf { getGold = 100, addGoldNeedCoupon = 10 * i };
+        MainPlayer.mainPlayer.addGoldCount = 2;
+        Click(main.addGoldButton);
+        Click(main.addAllButton);
+        Assert.Equal("120", main.addPanelTwoNeedLabel.text);
+    }
+
     // ---- diggings ----
 
     const string NoneFound = "'search_char':{'defend_char1':'0','defend_char2':'0','defend_char3':'0','get_resource':'0','foe':'0','foeunion':'0','spar':'0','union_donate':'0'}";
