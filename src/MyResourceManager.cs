@@ -89,7 +89,7 @@ public class MyResourceManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        foreach (KeyValuePair<string, WWWRequest> pair in m_WWWMap)
+        foreach (KeyValuePair<string, WWWRequest> pair in new List<KeyValuePair<string, WWWRequest>>(m_WWWMap))
         {
             WWWRequest www = pair.Value;
             if (www.wwwObject.url == Globe.filePath + Globe.StringEncryption("UIResource") + ".unity3d")
