@@ -129,7 +129,7 @@ public partial class PetBagView : MonoBehaviour
 				count++;
 			}
 			MainPlayer.mainPlayer.equipMakeRecipe = middleTempId;
-			if(IsEquipCanMake(MainPlayer.mainPlayer.makeEquipId) == true && MainPlayer.mainPlayer.charGoldCoinCount >= totalPrice){
+			if(IsEquipCanMake(MainPlayer.mainPlayer.makeEquipId) == true && MainPlayer.mainPlayer.charGoldCoinCount >= totalPrice && MainPlayer.mainPlayer.allPetCard[MainPlayer.mainPlayer.petBagCurrentSelectPet].levle >= itemDataConfig.itemLv){
 					equipMakeItemButton.isEnabled = true;
 			}else{
 					equipMakeItemButton.isEnabled = false;
@@ -221,7 +221,7 @@ public partial class PetBagView : MonoBehaviour
 		if(MainPlayer.mainPlayer.allEquipID.ContainsKey(int.Parse(sender.name)) == false){
 			needCount = BaseData.dict_EquipItemConfig[MainPlayer.mainPlayer.makeEquipId].equipItemNeed[int.Parse(sender.name)];
 		}else{
-			needCount = BaseData.dict_EquipItemConfig[MainPlayer.mainPlayer.makeEquipId].equipItemNeed[int.Parse(sender.name)] - MainPlayer.mainPlayer.allEquipID[int.Parse(sender.name)];
+			needCount = Math.Max(0, BaseData.dict_EquipItemConfig[MainPlayer.mainPlayer.makeEquipId].equipItemNeed[int.Parse(sender.name)] - MainPlayer.mainPlayer.allEquipID[int.Parse(sender.name)]);
 		}
 		foreach( KeyValuePair<int,int> kvpNeed in BaseData.dict_EquipItemConfig[int.Parse(sender.name)].equipItemNeed ){
 			if(MainPlayer.mainPlayer.allEquipID.ContainsKey(kvpNeed.Key) == true){

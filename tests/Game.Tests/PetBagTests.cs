@@ -182,6 +182,22 @@ public class PetBagTests : GameTest
     }
 
     [Fact]
+    public void APetBelowTheItemsLevelCannotCraftIt()
+    {
+        BaseData.dict_EquipItemConfig[102] = new EquipItemConfig { equipItemId = 102, equipItemNeed = { [201] = 2 }, price = 50 };
+        Item(201, 2001);
+        MainPlayer.mainPlayer.allEquipID[201] = 3;
+        MainPlayer.mainPlayer.charGoldCoinCount = 80;
+        PetBagView bag = Opened(Pet(5, 1001));
+        BaseData.dict_ItemData[102].itemLv = 10;
+
+        Click(bag.leftPanelEquipList[1]);
+        Click(bag.equipMakeItemButton);
+        Assert.Equal("需要宠物等级：10", bag.equipMakeItemLabel.text);
+        Assert.False(bag.equipMakeItemButton.isEnabled);
+    }
+
+    [Fact]
     public void EnhancingOnceRaisesTheSlotAndItsPrice()
     {
         PetBagView bag = Opened(Equipped(3));
