@@ -318,7 +318,7 @@ public partial class PetBagView : MonoBehaviour {
 				level = smritiSecondPetData.levle;
 			}
 			
-			secondPet.InitPetItem(smritiSecondPetData.id, smritiSecondPetData.name, smritiSecondPetData.petIcon, smritiSecondPetData.quality < smritiFirstPetData.quality ? smritiFirstPetData.quality : smritiSecondPetData.quality, grade, false, false, level, 0);
+			secondPet.InitPetItem(smritiSecondPetData.id, smritiSecondPetData.name, smritiSecondPetData.petIcon, (firstPet.gameObject.activeSelf && smritiSecondPetData.quality < smritiFirstPetData.quality) ? smritiFirstPetData.quality : smritiSecondPetData.quality, grade, false, false, level, 0);
 			secondPetName.text = petCard.name;
 			MainPlayer.mainPlayer.smritiBeforeLv = petCard.levle;
 			MainPlayer.mainPlayer.smritiBeforeGrade = petCard.grade;
