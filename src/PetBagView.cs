@@ -425,6 +425,7 @@ public partial class PetBagView : MonoBehaviour
 			{
 				getAdvNameList[i].transform.parent.gameObject.SetActive(false);
 			}
+			getLabel.gameObject.SetActive(false);
 			for(int i = 0;i<itemDataConfig.get_adv.Count;i++)
 			{
 				if(itemDataConfig.get_adv[i] == 2000)
