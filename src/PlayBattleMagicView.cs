@@ -73,6 +73,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 	GameObject magicConjure;
 	GameObject magicDoom;
 	GameObject magicFly;
+	Transform flyTarget;
 	GameObject magicDamage;
 
 	/// <summary>
@@ -1146,7 +1147,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 				//普通攻击2701 01 01
 				battleAudio.clip = Globe.AllBattleAudio["attack_0"];
 			}else{
-				battleAudio.clip = Globe.AllBattleAudio[skillSoundName[UnityEngine.Random.Range(0, skillSoundName.Count - 1)]];
+				battleAudio.clip = Globe.AllBattleAudio[skillSoundName[UnityEngine.Random.Range(0, skillSoundName.Count)]];
 			}
 			
 			battleAudio.Play();
@@ -1330,8 +1331,10 @@ public class PlayBattleMagicView : MonoBehaviour {
 					magicFly.transform.localEulerAngles = new Vector3(0, 0, 0);
 					// A destroyed card compares equal to null in Unity, so the projectile then
 					// keeps its spawn rotation instead of aiming.
+					flyTarget = null;
 					if(allPetCard[allBattleInfo[_attackCount].defender_Pos[0]].petCard != null){
 						magicFly.transform.LookAt(allPetCard[allBattleInfo[_attackCount].defender_Pos[0]].petCard.transform.parent.position);
+						flyTarget = allPetCard[allBattleInfo[_attackCount].defender_Pos[0]].petCard.transform;
 					}
 					
 					isFly = true;
@@ -1363,7 +1366,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 		if(allBattleInfo[_attackCount].isHit[0] == 1 && allBattleInfo[_attackCount].hurt_HP[0] >= 0){
 			damageAudio.clip = Globe.AllBattleAudio["cure"];
 		}else{
-			damageAudio.clip = Globe.AllBattleAudio[damageSoundName[UnityEngine.Random.Range(0, damageSoundName.Count - 1)]];
+			damageAudio.clip = Globe.AllBattleAudio[damageSoundName[UnityEngine.Random.Range(0, damageSoundName.Count)]];
 		}
 		
 		damageAudio.Play();
@@ -1614,14 +1617,14 @@ public class PlayBattleMagicView : MonoBehaviour {
 	#region 飞行技能方向控制
 	/// <summary>
 	/// Flies a linear doom projectile forward along its LookAt direction until it is within 0.2
-	/// units of the first defender of the step at attackCount. Each frame moves it 8 × deltaTime
+	/// units of the first defender of the step that launched it. Each frame moves it 8 × deltaTime
 	/// units, about 0.133 at 60 fps and speed 1. Since deltaTime is scaled, the speed setting
 	/// speeds it up too.
 	/// </summary>
 	void Update () {
 		if(isFly){
-			if(magicFly != null){
-				if(Vector3.Distance(magicFly.transform.position, allPetCard[allBattleInfo[attackCount].defender_Pos[0]].petCard.transform.position) > .2f){
+			if(magicFly != null && flyTarget != null){
+				if(Vector3.Distance(magicFly.transform.position, flyTarget.position) > .2f){
 					magicFly.transform.Translate(Vector3.forward * 8f * Time.deltaTime);
 				}
 			}
