@@ -196,4 +196,9 @@ public class RewardView : MonoBehaviour {
     {
         Globe.MainPanel.SendMessage("RightFunctionOpen", SendMessageOptions.DontRequireReceiver);        
     }
+
+    void OnDestroy()
+    {
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }
