@@ -219,4 +219,9 @@ public class SectionTestView : MonoBehaviour {
     {
         Globe.MainPanel.SendMessage("RightFunctionOpen", SendMessageOptions.DontRequireReceiver);  
     }
+
+    void OnDestroy()
+    {
+        PublicStaticFunction._functionRefresh -= SectionTestOpen;
+    }
 }
