@@ -130,8 +130,12 @@ public class SignPetView : MonoBehaviour {
 				   {
 						Sign_Awak_Dictory.text="升级至VIP"+MainPlayer.mainPlayer.todaySignInfo.is_vip+"可领取双倍奖励，是否充值？";
 						Sign_Add_Ok_Panel.SetActive(true);
+						PlayerPrefs.SetString("isfirst","nofirst");
 				   }
-				   PlayerPrefs.SetString("isfirst","nofirst");
+				   else
+				   {
+						SignItemGetPanel.SetActive(true);
+				   }
 				}
 				else
 				{

@@ -174,7 +174,6 @@ public class RequestModelTests : GameTest
         {
             BaseData.dict_SignConfig[day] = new SignInfo { mon_id = day, item_id = 201001, item_num = 2 };
         }
-        PlayerPrefs.SetString("isfirst", "nofirst");
         Reply("openSign", Json("{'result':'OK','sign_count':'3'}"));
         Reply("getSignItem", Json("{'result':'OK','sign_count':'4','bag':[201001,2]}"));
         Click(main.signTriggerButton);
