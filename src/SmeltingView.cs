@@ -305,6 +305,7 @@ public class SmeltingView : MonoBehaviour
     void MaxButtonClick(GameObject go)
     {
         MainPlayer.mainPlayer.itemSaleCount = MainPlayer.mainPlayer.allEquipID[MainPlayer.mainPlayer.currentSelectItemId];
+        countSlider.value = 1;
         leftPanelSmeltingCountLabel.text = MainPlayer.mainPlayer.itemSaleCount.ToString();
         leftPanelAllPriceLabel.text = (MainPlayer.mainPlayer.itemSaleCount * itemData.is_refining).ToString();
     }
