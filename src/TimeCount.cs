@@ -75,7 +75,10 @@ public class TimeCount : MonoBehaviour {
         else
         {
             timeLable.text = desTxt + "- -";
-            callBackFun.Invoke(null);
+            if (callBackFun != null)
+            {
+                callBackFun.Invoke(null);
+            }
             CancelInvoke("TimeEvent");
             _bool = false;
 
