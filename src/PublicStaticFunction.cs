@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using LitJson;
 using _BaseData;
 
@@ -194,14 +195,14 @@ public class PublicStaticFunction : MonoBehaviour {
                 _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString());
             }
             
-            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString());
-            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString());
-            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString());
-            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString());
-            _pet.hit = float.Parse(json[i]["pet_hit"].ToString());
-            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString());
-            _pet.crit = float.Parse(json[i]["pet_crit"].ToString());
-            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString());
+            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.hit = float.Parse(json[i]["pet_hit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString(), CultureInfo.InvariantCulture);
+            _pet.crit = float.Parse(json[i]["pet_crit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString(), CultureInfo.InvariantCulture);
             _pet.attackSpeed = int.Parse(json[i]["pet_attackspeed"].ToString());
             _pet.tactical = int.Parse(json[i]["pet_tactical"].ToString());
             try
@@ -310,20 +311,20 @@ public class PublicStaticFunction : MonoBehaviour {
             {
                 _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString()); ;
             }
-            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString());
-            _pet.initialPhyAtt = float.Parse(json[i]["pet_physicalattack"].ToString());
-            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString());
-            _pet.initialPhyDef = float.Parse(json[i]["pet_physicaldef"].ToString());
-            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString());
-            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString());
-            _pet.initialMagAtt = float.Parse(json[i]["pet_magicattack"].ToString());
-            _pet.initialMagDef = float.Parse(json[i]["pet_magicdef"].ToString());
-            _pet.hit = float.Parse(json[i]["pet_hit"].ToString());
-            _pet.initialHit = float.Parse(json[i]["pet_hit"].ToString());
-            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString());
-            _pet.crit = float.Parse(json[i]["pet_crit"].ToString());
-            _pet.initialCrit = float.Parse(json[i]["pet_crit"].ToString());
-            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString());
+            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialPhyAtt = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialPhyDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialMagAtt = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialMagDef = float.Parse(json[i]["pet_magicdef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.hit = float.Parse(json[i]["pet_hit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialHit = float.Parse(json[i]["pet_hit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString(), CultureInfo.InvariantCulture);
+            _pet.crit = float.Parse(json[i]["pet_crit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialCrit = float.Parse(json[i]["pet_crit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString(), CultureInfo.InvariantCulture);
             _pet.attackSpeed = int.Parse(json[i]["pet_attackspeed"].ToString());
             _pet.tactical = int.Parse(json[i]["pet_tactical"].ToString());
             if (MainPlayer.mainPlayer.currentBattleType != battleType.Arena && MainPlayer.mainPlayer.currentBattleType != battleType.BlunderAttack)
@@ -409,20 +410,20 @@ public class PublicStaticFunction : MonoBehaviour {
             _pet.maxHP = int.Parse(json[i]["pet_hpmax"].ToString());
             _pet.initialMaxHp = int.Parse(json[i]["pet_hpmax"].ToString());
             _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString()); ;
-            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString());
-            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString());
-            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString());
-            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString());
-            _pet.initialPhyAtt = float.Parse(json[i]["pet_physicalattack"].ToString());
-            _pet.initialPhyDef = float.Parse(json[i]["pet_physicaldef"].ToString());
-            _pet.initialMagAtt = float.Parse(json[i]["pet_magicattack"].ToString());
-            _pet.initialMagDef = float.Parse(json[i]["pet_magicdef"].ToString());
-            _pet.hit = float.Parse(json[i]["pet_hit"].ToString());
-            _pet.initialHit = float.Parse(json[i]["pet_hit"].ToString());
-            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString());
-            _pet.crit = float.Parse(json[i]["pet_crit"].ToString());
-            _pet.initialCrit = float.Parse(json[i]["pet_crit"].ToString());
-            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString());
+            _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.magicDef = float.Parse(json[i]["pet_magicdef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialPhyAtt = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialPhyDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialMagAtt = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialMagDef = float.Parse(json[i]["pet_magicdef"].ToString(), CultureInfo.InvariantCulture);
+            _pet.hit = float.Parse(json[i]["pet_hit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialHit = float.Parse(json[i]["pet_hit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.miss = float.Parse(json[i]["pet_dodge"].ToString(), CultureInfo.InvariantCulture);
+            _pet.crit = float.Parse(json[i]["pet_crit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.initialCrit = float.Parse(json[i]["pet_crit"].ToString(), CultureInfo.InvariantCulture);
+            _pet.toughness = float.Parse(json[i]["pet_toughness"].ToString(), CultureInfo.InvariantCulture);
             _pet.attackSpeed = int.Parse(json[i]["pet_attackspeed"].ToString());
             _pet.tactical = int.Parse(json[i]["pet_tactical"].ToString());
             _pet.starSoulId = 0;
