@@ -31,7 +31,7 @@ public partial class HttpRequestModel : MonoBehaviour
 	{
 		if(instance == null)
 		{
-			instance = new HttpRequestModel();
+			instance = FindObjectOfType<HttpRequestModel>();
 		}
 		
 		return instance;
