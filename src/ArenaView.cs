@@ -249,4 +249,8 @@ public class ArenaView : MonoBehaviour {
     void OnDisable() { 
         Globe.MainPanel.SendMessage("RightFunctionOpen",SendMessageOptions.DontRequireReceiver);
     }
+
+    void OnDestroy() {
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }

@@ -262,4 +262,8 @@ public class BoxView : MonoBehaviour {
     void OnDisable() {
         Globe.MainPanel.SendMessage("RightFunctionOpen", SendMessageOptions.DontRequireReceiver);
     }
+
+    void OnDestroy() {
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }

@@ -152,4 +152,9 @@ public class BoxingMatchView : MonoBehaviour {
     {
 	
 	}
+
+    void OnDestroy()
+    {
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }

@@ -844,4 +844,8 @@ public class DiggingsView : MonoBehaviour {
     void OnDisable() {
         Globe.MainPanel.SendMessage("RightFunctionOpen",SendMessageOptions.DontRequireReceiver);
     }
+
+    void OnDestroy() {
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }

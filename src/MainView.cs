@@ -3198,4 +3198,10 @@ public class MainView : MonoBehaviour {
     }
     #endregion
 
+    private void OnDestroy()
+    {
+        PublicStaticFunction._updateCharGold -= MoneyIsChange;
+        PublicStaticFunction._allTacticalChange -= AllTacticalChange;
+        PublicStaticFunction._functionRefresh -= FunctionRefresh;
+    }
 }

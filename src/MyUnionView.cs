@@ -616,4 +616,9 @@ public class MyUnionView : MonoBehaviour
             Destroy ( child.gameObject );
         }
     }
+
+    void OnDestroy ( ) {
+        PublicStaticFunction._unionActivityStart -= UnionActivityChange;
+        MainView._closeUnionActivity -= UnionActivityChange;
+    }
 }

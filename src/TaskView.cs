@@ -297,4 +297,9 @@ public class TaskView : MonoBehaviour {
     {
         
     }
+
+    void OnDestroy()
+    {
+        PublicStaticFunction._functionRefresh -= TaskViewOpen;
+    }
 }
