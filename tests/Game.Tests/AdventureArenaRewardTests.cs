@@ -1,4 +1,4 @@
-// Adventure, arena and bounty (JOBS.md 33-43; their fights in BattleTests and FormationAndPlaybackTests) from their buttons.
+// Adventure, arena and bounty (their fights in BattleTests and FormationAndPlaybackTests) from their buttons.
 using System.Collections.Generic;
 using System.Linq;
 using _BaseData;

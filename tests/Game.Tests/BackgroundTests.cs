@@ -1,4 +1,4 @@
-// Background and system jobs (JOBS.md 92, 94, 95): heartbeat and coupon sync, guide and level tips, errors and exit.
+// Background and system jobs: heartbeat and coupon sync, guide and level tips, errors and exit.
 using _BaseData;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Bag and smelting (JOBS.md C, 11-16), and the bag's rules: SyncBag and the sale count limits.
+// Bag and smelting, and the bag's rules: SyncBag and the sale count limits.
 using System.Collections.Generic;
 using _BaseData;
 using UnityEngine;

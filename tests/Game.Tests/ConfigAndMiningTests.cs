@@ -1,4 +1,4 @@
-// The config bundle of a login (JOBS.md A) and start mining (JOBS.md 46).
+// The config bundle of a login and start mining.
 using System.Globalization;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Formation, fight and results (JOBS.md 27-32; the stage, arena and bounty fights open it in AdventureArenaRewardTests and BattleTests), with the steps the screen tests share.
+// Formation, fight and results (the stage, arena and bounty fights open it in AdventureArenaRewardTests and BattleTests), with the steps the screen tests share.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Main screen HUD (JOBS.md B, 8-10): mute, the activity notice, the right-hand menu.
+// Main screen HUD: mute, the activity notice, the right-hand menu.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Mail, the boxing match and excitation (JOBS.md 69-70, 88-91) from the main screen, through the panels the game opens.
+// Mail, the boxing match and excitation from the main screen, through the panels the game opens.
 using System.Linq;
 using _BaseData;
 using UnityEngine;

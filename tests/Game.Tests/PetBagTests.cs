@@ -1,4 +1,4 @@
-// Pet bag (JOBS.md D, 17-26), and the rules it rests on: SyncPet, the grade, strengthen and evolve rules.
+// Pet bag, and the rules it rests on: SyncPet, the grade, strengthen and evolve rules.
 using System.Collections.Generic;
 using System.Linq;
 using _BaseConfig;

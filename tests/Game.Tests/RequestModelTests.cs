@@ -1,4 +1,4 @@
-// The game core's request models of HttpRequestModel.PlunderSignFestivalAndPurchases.cs (JOBS.md 7, 47-49, 64-68, 93) from their views' entries.
+// The game core's request models of HttpRequestModel.PlunderSignFestivalAndPurchases.cs from their views' entries.
 using System;
 using System.Collections.Generic;
 using System.Linq;

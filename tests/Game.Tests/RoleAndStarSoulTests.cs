@@ -1,4 +1,4 @@
-// Role info and gift codes, the star soul and its study (JOBS.md 71, 86, 87) from their buttons.
+// Role info and gift codes, the star soul and its study from their buttons.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

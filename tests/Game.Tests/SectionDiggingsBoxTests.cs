@@ -1,4 +1,4 @@
-// Section test, diggings and magic box (JOBS.md 43-45, 50-52) from their buttons, through the panels the game opens.
+// Section test, diggings and magic box from their buttons, through the panels the game opens.
 using System.Linq;
 using _BaseData;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Shops, mall and VIP, tasks (JOBS.md 53-63) from the main screen and their views.
+// Shops, mall and VIP, tasks from the main screen and their views.
 using System;
 using System.Linq;
 using _BaseData;

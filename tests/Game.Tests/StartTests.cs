@@ -1,4 +1,4 @@
-// Start-up and login screen (JOBS.md A): the start scene of stubs/Player against the GameServer stand-in.
+// Start-up and login screen: the start scene of stubs/Player against the GameServer stand-in.
 using System.IO;
 using System.Linq;
 using _BaseData;

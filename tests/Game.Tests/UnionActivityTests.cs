@@ -1,4 +1,4 @@
-// The union screen's activity item, expedition panel, activity result and replay, research and donation (issue 15),
+// The union screen's activity item, expedition panel, activity result and replay, research and donation,
 // from the main screen's union button through the game's prefabs.
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// The union screen (JOBS.md S, jobs 73-85): from MainView's union button through the panels that the game opens from their prefabs.
+// The union screen: from MainView's union button through the panels that the game opens from their prefabs.
 using System.Collections.Generic;
 using _BaseData;
 using UnityEngine;
@@ -205,7 +205,7 @@ public class UnionTests : GameTest
         Assert.Equal(5300, MainPlayer.mainPlayer.charGoldCoinCount);
     }
 
-    // The building whose donation this is never gets set by the donate button (issue 15): type_id is not checked here.
+    // The building whose donation this is never gets set by the donate button: type_id is not checked here.
     [Fact]
     public void DonationRaisesTheUnionAndARefusedEncouragementIsReported()
     {
@@ -231,7 +231,7 @@ public class UnionTests : GameTest
         Assert.Equal("不是会长，更改失败", tips[0][0]);
     }
 
-    // The training button opens the star soul study panel (job 87): soul 1 open, the others locked.
+    // The training button opens the star soul study panel: soul 1 open, the others locked.
     [Fact]
     public void TrainingButtonOpensTheStarSoulStudy()
     {
@@ -533,7 +533,7 @@ public class UnionTests : GameTest
         Assert.Equal("3", Sent("cancelAddUnionExpeditionPoint")["union_id"]);
     }
 
-    // Activity 20, the base war on Fort, runs: its item opens BaseWarBattlePanel. (The expedition's panel: issue 15.)
+    // Activity 20, the base war on Fort, runs: its item opens BaseWarBattlePanel.
     [Fact]
     public void BaseWarOpensItsPanel()
     {
