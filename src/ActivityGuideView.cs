@@ -19,7 +19,6 @@ public class ActivityGuideView : MonoBehaviour
     public GameObject instanceObj;
     public Transform contentPanel;
     public UIGrid grid;
-    static Dictionary<string, int> dt;
     void Awake()
     {
         // Parents the panel to the UI camera and resets its local transform, so it sits at the

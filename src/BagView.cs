@@ -163,10 +163,10 @@ public class BagView : UnityEngine.MonoBehaviour {
 
 	// Use this for initialization
 	private void Awake () {
-		base.gameObject.transform.parent = Globe.UICamera.transform;
-		base.gameObject.transform.localPosition = UnityEngine.Vector3.zero;
-		base.gameObject.transform.localScale = new UnityEngine.Vector3(1,1,1);
-		base.gameObject.transform.localEulerAngles = new UnityEngine.Vector3(0,0,0);
+		gameObject.transform.parent = Globe.UICamera.transform;
+		gameObject.transform.localPosition = UnityEngine.Vector3.zero;
+		gameObject.transform.localScale = new UnityEngine.Vector3(1,1,1);
+		gameObject.transform.localEulerAngles = new UnityEngine.Vector3(0,0,0);
 	}
 	
 	private void Start () {

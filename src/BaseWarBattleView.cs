@@ -268,7 +268,7 @@ public class BaseWarBattleView : MonoBehaviour {
 					charItemDict.Remove(bossAttackIndex);
 					int i = 0;
 					foreach(KeyValuePair<int, GameObject> kvp in charItemDict){
-						kvp.Value.transform.localPosition = ReturnPosition(i + 1, 0f, 59.3f, 262f, 59.3f);;
+						kvp.Value.transform.localPosition = ReturnPosition(i + 1, 0f, 59.3f, 262f, 59.3f);
 						i++;
 					}
 					bossAttackIndex ++;
@@ -705,7 +705,7 @@ public class BaseWarBattleView : MonoBehaviour {
 	}
 	
 	IEnumerator PlayFlyOutOfBattle(GameObject _obj){
-		float direction = UnityEngine.Random.Range(1.5707963705062866f, 4.71238899230957f);
+		float direction = UnityEngine.Random.Range(1.5707964f, 4.712389f);
 		float positionX = _obj.transform.localPosition.x + Mathf.Cos(direction) * 1000;
 		float positionY = _obj.transform.localPosition.y + Mathf.Sin(direction) * 1000;
 		iTween.MoveTo(_obj, iTween.Hash("position", new Vector3(positionX, positionY, 0f), "time", 0.5f,

@@ -133,8 +133,7 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
             skillStream.Seek(0L, System.IO.SeekOrigin.Begin);
             System.Xml.XmlReader skillReader = System.Xml.XmlReader.Create(skillStream, readerSettings);
             System.Xml.Serialization.XmlSerializer skillSerializer = new System.Xml.Serialization.XmlSerializer(typeof(_BaseConfig.ArrayOfMwSkillTemplate));
-            _BaseConfig.ArrayOfMwSkillTemplate skillTemplates = null;
-            skillTemplates = skillSerializer.Deserialize(skillReader) as _BaseConfig.ArrayOfMwSkillTemplate;
+            _BaseConfig.ArrayOfMwSkillTemplate skillTemplates = skillSerializer.Deserialize(skillReader) as _BaseConfig.ArrayOfMwSkillTemplate;
             for (int skillIndex = 0; skillIndex < skillTemplates.MwSkillTemplateArray.Count; skillIndex++) {
                 if (!_BaseConfig.GameData.DictSkillTemplate.ContainsKey(skillTemplates.MwSkillTemplateArray[skillIndex].SkillId)) {
                     _BaseConfig.GameData.DictSkillTemplate.Add(skillTemplates.MwSkillTemplateArray[skillIndex].SkillId, skillTemplates.MwSkillTemplateArray[skillIndex]);
@@ -145,8 +144,7 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
             magicStream.Seek(0L, System.IO.SeekOrigin.Begin);
             System.Xml.XmlReader magicReader = System.Xml.XmlReader.Create(magicStream, readerSettings);
             System.Xml.Serialization.XmlSerializer magicSerializer = new System.Xml.Serialization.XmlSerializer(typeof(_BaseConfig.ArrayOfMagicData));
-            _BaseConfig.ArrayOfMagicData magicDatas = null;
-            magicDatas = magicSerializer.Deserialize(magicReader) as _BaseConfig.ArrayOfMagicData;
+            _BaseConfig.ArrayOfMagicData magicDatas = magicSerializer.Deserialize(magicReader) as _BaseConfig.ArrayOfMagicData;
             for (int magicIndex = 0; magicIndex < magicDatas.MagicDataArray.Count; magicIndex++) {
                 if (!_BaseConfig.GameData.Dict_MagicID.ContainsKey(magicDatas.MagicDataArray[magicIndex].MagicID)) {
                     _BaseConfig.GameData.Dict_MagicID.Add(magicDatas.MagicDataArray[magicIndex].MagicID, magicDatas.MagicDataArray[magicIndex]);
@@ -157,8 +155,7 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
             effectStream.Seek(0L, System.IO.SeekOrigin.Begin);
             System.Xml.XmlReader effectReader = System.Xml.XmlReader.Create(effectStream, readerSettings);
             System.Xml.Serialization.XmlSerializer effectSerializer = new System.Xml.Serialization.XmlSerializer(typeof(_BaseConfig.ArrayOfMwEffectTemplate));
-            _BaseConfig.ArrayOfMwEffectTemplate effectTemplates = null;
-            effectTemplates = effectSerializer.Deserialize(effectReader) as _BaseConfig.ArrayOfMwEffectTemplate;
+            _BaseConfig.ArrayOfMwEffectTemplate effectTemplates = effectSerializer.Deserialize(effectReader) as _BaseConfig.ArrayOfMwEffectTemplate;
             for (int effectIndex = 0; effectIndex < effectTemplates.MwEffectTemplateArray.Count; effectIndex++) {
                 if (!_BaseConfig.GameData.DictEffectTemplate.ContainsKey(effectTemplates.MwEffectTemplateArray[effectIndex].EffectId)) {
                     _BaseConfig.GameData.DictEffectTemplate.Add(effectTemplates.MwEffectTemplateArray[effectIndex].EffectId, effectTemplates.MwEffectTemplateArray[effectIndex]);
@@ -889,6 +886,6 @@ public partial class HttpRequestModel : UnityEngine.MonoBehaviour {
             }
             www.assetBundle.Unload(false);
         }
-        base.gameObject.SendMessage("LoginCompleteController", "f899139df5e1059396431415e770c6dd");
+        gameObject.SendMessage("LoginCompleteController", "f899139df5e1059396431415e770c6dd");
     }
 }

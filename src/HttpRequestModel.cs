@@ -18,10 +18,6 @@ public partial class HttpRequestModel : MonoBehaviour
 	XmlNodeList nodeList;
 	System.DateTime dataTime;
 
-	static Dictionary<string, int> dl;
-	static Dictionary<string, int> dm;
-	static Dictionary<string, int> dn;
-	static Dictionary<string, int> dp;
 	
 	/// <summary>
 	/// 获取该脚本唯一实例

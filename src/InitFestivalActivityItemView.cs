@@ -52,7 +52,7 @@ public class InitFestivalActivityItemView : MonoBehaviour {
                 case 1000:
                     conditionLabel.text = "进度 : "+(MainPlayer.mainPlayer.charLevle < BaseData.dict_FestivalActivityConfig[_itemId].condition_count ? 
                         MainPlayer.mainPlayer.charLevle.ToString() : BaseData.dict_FestivalActivityConfig[_itemId].condition_count.ToString()) + "/" + 
-                        BaseData.dict_FestivalActivityConfig[_itemId].condition_count; ;
+                        BaseData.dict_FestivalActivityConfig[_itemId].condition_count;
                     break;
                 case 1001 :
                     conditionLabel.gameObject.SetActive(false);

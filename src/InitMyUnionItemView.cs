@@ -245,7 +245,7 @@ public class InitMyUnionItemView : MonoBehaviour {
         }
         else
         {
-            logDescribe.text = logDescribe.text = "[cb0202]" + _defendData.attack_union_name + "[-][fbe7c2]成员袭击我们的矿山，损失惨重，快去报仇！[-]";
+            logDescribe.text = "[cb0202]" + _defendData.attack_union_name + "[-][fbe7c2]成员袭击我们的矿山，损失惨重，快去报仇！[-]";
         }
         logButton.name = _defendData.attack_char.ToString();
         logButton.transform.Find("Label").GetComponent<UILabel>().text = "复 仇";

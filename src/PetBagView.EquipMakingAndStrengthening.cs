@@ -212,7 +212,7 @@ public partial class PetBagView : MonoBehaviour {
 			default:
 				break;
 			}
-			equipMakeItemDescribe.text = temp.itemDes;;
+			equipMakeItemDescribe.text = temp.itemDes;
 			equipMakeItemButton.isEnabled = true;
 			makePanelCloseButton.SetActive(true);
 

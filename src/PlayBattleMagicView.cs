@@ -1487,31 +1487,31 @@ public class PlayBattleMagicView : MonoBehaviour {
 				GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220050"], item.petCard.transform.position, item.petCard.transform.rotation); 
 				obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 				obj.transform.parent = item.petCard.transform;
-				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 				obj.transform.localScale = new Vector3(390, 360, 360);
 			}else if(item.id == 3010102){
 				GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220051"], item.petCard.transform.position, item.petCard.transform.rotation); 
 				obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 				obj.transform.parent = item.petCard.transform;
-				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 				obj.transform.localScale = new Vector3(390, 360, 360);
 			}else if(item.id == 3010103){
 				GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220052"], item.petCard.transform.position, item.petCard.transform.rotation); 
 				obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 				obj.transform.parent = item.petCard.transform;
-				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 				obj.transform.localScale = new Vector3(390, 360, 360);
 			}else if(item.id == 3010104){
 				GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220053"], item.petCard.transform.position, item.petCard.transform.rotation); 
 				obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 				obj.transform.parent = item.petCard.transform;
-				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 				obj.transform.localScale = new Vector3(390, 360, 360);
 			}else{
 				GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220054"], item.petCard.transform.position, item.petCard.transform.rotation); 
 				obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 				obj.transform.parent = item.petCard.transform;
-				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+				obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 				obj.transform.localScale = new Vector3(390, 360, 360);
 			}
 		}else if(MainPlayer.mainPlayer.currentBattleType != _BaseData.battleType.Reward &&
@@ -1521,7 +1521,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 			GameObject obj = (GameObject)Instantiate(Globe.allMagicObject["T220054"], item.petCard.transform.position, item.petCard.transform.rotation); 
 			obj.transform.localEulerAngles = new Vector3(0, 0, 0);
 			obj.transform.parent = item.petCard.transform;
-			obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);;
+			obj.transform.localPosition = new Vector3 (-1.92f, 0.24f, 0f);
 			obj.transform.localScale = new Vector3(390, 360, 360);
 		}
 	}

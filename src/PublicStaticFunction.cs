@@ -309,7 +309,7 @@ public class PublicStaticFunction : MonoBehaviour {
             }
             else
             {
-                _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString()); ;
+                _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString());
             }
             _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
             _pet.initialPhyAtt = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
@@ -409,7 +409,7 @@ public class PublicStaticFunction : MonoBehaviour {
             _pet.levle = int.Parse(json[i]["pet_lv"].ToString());
             _pet.maxHP = int.Parse(json[i]["pet_hpmax"].ToString());
             _pet.initialMaxHp = int.Parse(json[i]["pet_hpmax"].ToString());
-            _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString()); ;
+            _pet.HP = int.Parse(json[i]["pet_hpmax"].ToString());
             _pet.physicalAttack = float.Parse(json[i]["pet_physicalattack"].ToString(), CultureInfo.InvariantCulture);
             _pet.physicalDef = float.Parse(json[i]["pet_physicaldef"].ToString(), CultureInfo.InvariantCulture);
             _pet.magicAttack = float.Parse(json[i]["pet_magicattack"].ToString(), CultureInfo.InvariantCulture);

@@ -55,7 +55,7 @@ public class TaskView : MonoBehaviour {
                 if (BaseData.dict_TaskConfig[MainPlayer.mainPlayer.allTaskNode[i]].taskType != 3000 && MainPlayer.mainPlayer.charLevle >= BaseData.dict_TaskConfig[MainPlayer.mainPlayer.allTaskNode[i]].taskNeedLv)
                 {
                     GameObject item = (GameObject)Instantiate(instanceObj);
-                    item.transform.parent = grid.transform; ;
+                    item.transform.parent = grid.transform;
                     item.transform.localScale = new Vector3(1, 1, 1);
                     item.transform.localPosition = new Vector3(0, 0, 0);
                     item.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -103,7 +103,7 @@ public class TaskView : MonoBehaviour {
                 if (MainPlayer.mainPlayer.taskOrAcitve == TaskOrAcitve.acitve && BaseData.dict_TaskConfig[MainPlayer.mainPlayer.allTaskNode[i]].taskType == 3000 && MainPlayer.mainPlayer.charLevle >= BaseData.dict_TaskConfig[MainPlayer.mainPlayer.allTaskNode[i]].taskNeedLv)
                 {
                     GameObject item = (GameObject)Instantiate(instanceObj);
-                    item.transform.parent = grid.transform; ;
+                    item.transform.parent = grid.transform;
                     item.transform.localPosition = new Vector3(0, 0, 0);
                     item.transform.localScale = new Vector3(1, 1, 1);
                     item.transform.localEulerAngles = new Vector3(0, 0, 0);
