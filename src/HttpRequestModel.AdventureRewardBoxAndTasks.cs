@@ -62,7 +62,7 @@ public partial class HttpRequestModel : MonoBehaviour {
                 MainPlayer.mainPlayer.charSparCount = int.Parse(jsonObj["char"]["cha_spar"].ToString());
                 if (MainPlayer.mainPlayer.isBattleWinOrFail == 1)
                 {
-                    MainPlayer.mainPlayer.accountInfo.goldAdd = (int)(Mathf.CeilToInt(BaseData.dict_SceneInfo_RewardConfig[MainPlayer.mainPlayer.rewardBattleHeId].golden * (2 + MainPlayer.mainPlayer.charLevle / 5.0f)));
+                    MainPlayer.mainPlayer.accountInfo.goldAdd = Mathf.CeilToInt(BaseData.dict_SceneInfo_RewardConfig[MainPlayer.mainPlayer.rewardBattleHeId].golden * (2 + MainPlayer.mainPlayer.charLevle / 5.0f));
                 }
                 else
                 {

@@ -49,16 +49,16 @@ public class HttpRequrstController : MonoBehaviour
     {
         if (loginPanel != null)
         {
-            if (result.ToString() == "f899139df5e1059396431415e770c6dd")
+            if (result == "f899139df5e1059396431415e770c6dd")
             {
                 loginPanel.SendMessage("LoginSucceed");
                 Globe.BackGroundAudio.gameObject.SendMessage("StartLoadAudio");
             }
-            else if (result.ToString() == "ec8956637a99787bd197eacd77acce5e")
+            else if (result == "ec8956637a99787bd197eacd77acce5e")
             {
                 loginPanel.SendMessage("CharIsNull");
             }
-            else if (result.ToString() == "38b3eff8baf56627478ec76a704e9b52")
+            else if (result == "38b3eff8baf56627478ec76a704e9b52")
             {
                 loginPanel.SendMessage("UserNameOrPasswordError");
             }
@@ -125,7 +125,7 @@ public class HttpRequrstController : MonoBehaviour
                 Globe.BagPanel.SendMessage("BagItemChange");
             }
         }
-        else if (result.ToString() == "38b3eff8baf56627478ec76a704e9b52")
+        else if (result == "38b3eff8baf56627478ec76a704e9b52")
         {
             List<string> list = new List<string>();
             list.Add("背包打开失败");
@@ -154,7 +154,7 @@ public class HttpRequrstController : MonoBehaviour
                 Globe.SmeltingPanel.SendMessage("SaleItemSucceed");
             }
         }
-        else if (result.ToString() == "38b3eff8baf56627478ec76a704e9b52")
+        else if (result == "38b3eff8baf56627478ec76a704e9b52")
         {
             if (MainPlayer.mainPlayer._saleType == SaleType.GoldType)
             {
@@ -242,7 +242,7 @@ public class HttpRequrstController : MonoBehaviour
                 Globe.BagPanel.SendMessage("BagItemUseSucceed");
             }
         }
-        else if (result.ToString() == "38b3eff8baf56627478ec76a704e9b52")
+        else if (result == "38b3eff8baf56627478ec76a704e9b52")
         {
 
         }
@@ -257,7 +257,7 @@ public class HttpRequrstController : MonoBehaviour
     }
     void BagItemUseCompleteController(string result)
     {
-        if (result.ToString() == "f899139df5e1059396431415e770c6dd")
+        if (result == "f899139df5e1059396431415e770c6dd")
         {
             ItemDataConfig _item = BaseData.dict_ItemData[MainPlayer.mainPlayer.currentSelectItemId];
             if (_item.itemType==3103)

@@ -46,8 +46,7 @@ public class InitFestivalActivityItemView : MonoBehaviour {
         else
         {
             getButton.transform.Find("Label").GetComponent<UILabel>().text = "领取";
-            int type = BaseData.dict_FestivalActivityConfig[_itemId].condition_type;
-            switch (type)
+            switch (fac.condition_type)
             {
                 case 1000:
                     conditionLabel.text = "进度 : "+(MainPlayer.mainPlayer.charLevle < BaseData.dict_FestivalActivityConfig[_itemId].condition_count ? 

@@ -231,9 +231,7 @@ public class InitPetCardView : MonoBehaviour
 
     public void HpChange(int hp, int maxHp)
     {
-        float t = hp;
-        float m = maxHp;
-        hpSlider.value = t / m;
+        hpSlider.value = (float)hp / maxHp;
     }
 
     public void ChangeBuffIcon(List<string> _buffIconList)

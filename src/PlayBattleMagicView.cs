@@ -1053,10 +1053,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().height = 90;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "ChestsShut";
 				
-				Vector3 tempVec1 = dropObj.transform.localPosition;
-				float tempFloat1 = tempVec1.x/2;
-				Vector3 tempVec2 = dropObj.transform.localPosition;
-				Vector3 dropObjFinalVec1 = new Vector3(tempFloat1, tempVec2.y + 240, 0f);
+				Vector3 dropObjFinalVec1 = new Vector3(dropObj.transform.localPosition.x/2, dropObj.transform.localPosition.y + 240, 0f);
 				Vector3 dropObjFinalVec2 = new Vector3(UnityEngine.Random.value  * 80f, UnityEngine.Random.value * 80f, 0f);
 				
 				iTween.MoveTo(dropObj, iTween.Hash("position", dropObjFinalVec1, "time", .2f, "easeType", iTween.EaseType.easeOutQuad, "delay", .3f, "islocal", true));
@@ -1078,10 +1075,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().height = 68;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "GoldCoin";
 
-				Vector3 tempVec1 = dropObj.transform.localPosition;
-				float tempFloat1 = tempVec1.x/2;
-				Vector3 tempVec2 = dropObj.transform.localPosition;
-				Vector3 dropObjFinalVec1 = new Vector3(tempFloat1, tempVec2.y + 240, 0f);
+				Vector3 dropObjFinalVec1 = new Vector3(dropObj.transform.localPosition.x/2, dropObj.transform.localPosition.y + 240, 0f);
 				Vector3 dropObjFinalVec2 = new Vector3(UnityEngine.Random.value  * 80f, UnityEngine.Random.value * 80f, 0f);
 								
 				
@@ -1325,7 +1319,6 @@ public class PlayBattleMagicView : MonoBehaviour {
 					magicDoom.GetComponent<setTime>().life = magic_data.DoomAnimator.Effects[i].LifeTime;
 					magicDoom.transform.parent = Globe.FightPanel.transform;
 				}else if(magic_data.DoomAnimator.Effects[i] is _BaseConfig.MagicEffect_Linearity){
-					_BaseConfig.MagicEffect_Linearity magic_linearity = magic_data.DoomAnimator.Effects[i] as _BaseConfig.MagicEffect_Linearity;
 					yield return new WaitForSeconds(magic_data.DoomAnimator.Effects[i].DelayTime);
 					magicFly = (GameObject)Instantiate(Globe.allMagicObject[magic_data.DoomAnimator.Effects[i].FileName], allPetCard[allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.position, allPetCard[allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.rotation); 
 					magicFly.transform.localEulerAngles = new Vector3(0, 0, 0);

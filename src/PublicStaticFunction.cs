@@ -718,7 +718,7 @@ public class PublicStaticFunction : MonoBehaviour {
     {
         Dictionary<string, string> _dict = new Dictionary<string, string>();
         _dict["Level_Id"] = _levelId.ToString();
-        _dict["Fail_Reason"] = Convert.ToString("打不过");
+        _dict["Fail_Reason"] = "打不过";
         anysdk.AnySDKParam _param = new anysdk.AnySDKParam(_dict);
         anysdk.AnySDKAnalytics.getInstance().callFuncWithParam("failLevel", _param);
     }
