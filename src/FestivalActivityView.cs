@@ -131,7 +131,7 @@ public class FestivalActivityView : MonoBehaviour {
 		allButton.Clear();
 		if (allButton.Count == 0) {
 			foreach (KeyValuePair<int, List<int>> activity in MainPlayer.mainPlayer.festivalActivitys) {
-				if (MainPlayer.mainPlayer._festivalActivityType == 0) {
+				if (MainPlayer.mainPlayer._festivalActivityType == _BaseData.FestivalActivityType.FestivalActivity) {
 					titelLabel.text = "活 动";
 					if (_BaseData.BaseData.dict_FestivalActivityConfig[activity.Value[0]].type == 1000) {
 						GameObject buttonObj = Instantiate(instanceButton) as GameObject;

@@ -3176,7 +3176,7 @@ public class HttpRequrstController : MonoBehaviour
                 Globe.MainPanel.SendMessage("MoneyIsChange", moneyType.Coupon);
                 Globe.MainPanel.SendMessage("MoneyIsChange", moneyType.Power);
                 Globe.MainPanel.SendMessage("AddGoldPowerSucceed");
-                if (MainPlayer.mainPlayer.addType == 0)
+                if (MainPlayer.mainPlayer.addType == AddGoldOrPowerType.gold)
                 {
                     List<string> list = new List<string>();
                     list.Add("获得金币 x " + MainPlayer.mainPlayer.getGoldCount);
