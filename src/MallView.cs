@@ -226,11 +226,11 @@ public class MallView : MonoBehaviour {
     /// <param name="sender"></param>
     void BuyMallGoods(GameObject sender)
     {
-        buyMallItem = BaseData.dict_MallConfig[int.Parse(sender.name.Substring(1, sender.name.Length - 1))];   //用于AnaDK统计
+        buyMallItem = BaseData.dict_MallConfig[int.Parse(sender.name.Substring(1, sender.name.Length - 1))];   //用于AnySDK统计
 
         payForProduct(int.Parse(sender.name.Substring(1, sender.name.Length - 1)));
 
-        //AnaDK统计请求
+        //AnySDK统计请求
         order_id = System.Guid.NewGuid().ToString().Replace("-", string.Empty).ToUpper();
         OnChargeRequest();
     }
