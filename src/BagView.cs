@@ -341,17 +341,17 @@ public class BagView : UnityEngine.MonoBehaviour {
 					}
 					else
 					{
-						UnityEngine.GameObject oo= (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.petCardObj);
-						oo.transform.parent = this.usePanelAllPet;
-						oo.transform.localPosition = new UnityEngine.Vector3(0,0,0);
-						oo.transform.localScale = new UnityEngine.Vector3(1,1,1);
-						oo.transform.localEulerAngles = new UnityEngine.Vector3(0,0,0);
-						oo.name = (100-info.Value.levle).ToString()+info.Key.ToString();
+						UnityEngine.GameObject petItemObj= (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.petCardObj);
+						petItemObj.transform.parent = this.usePanelAllPet;
+						petItemObj.transform.localPosition = new UnityEngine.Vector3(0,0,0);
+						petItemObj.transform.localScale = new UnityEngine.Vector3(1,1,1);
+						petItemObj.transform.localEulerAngles = new UnityEngine.Vector3(0,0,0);
+						petItemObj.name = (100-info.Value.levle).ToString()+info.Key.ToString();
 						
 						//初始化卡的数据
-						oo.GetComponent<InitPetItemView>().InitPetItem(info.Key,info.Value.name,info.Value.petIcon,info.Value.quality,info.Value.grade,true,false,info.Value.levle,info.Value.exp);
-						this.usePanelObjDict.Add(info.Key,oo.GetComponent<InitPetItemView>());
-						UIEventListener.Get(oo).onClick+=this.SelectPet;
+						petItemObj.GetComponent<InitPetItemView>().InitPetItem(info.Key,info.Value.name,info.Value.petIcon,info.Value.quality,info.Value.grade,true,false,info.Value.levle,info.Value.exp);
+						this.usePanelObjDict.Add(info.Key,petItemObj.GetComponent<InitPetItemView>());
+						UIEventListener.Get(petItemObj).onClick+=this.SelectPet;
 						this.usePanelAllPet.GetComponent<UIGrid>().repositionNow = true;                              
 					}
 				}

@@ -268,11 +268,11 @@ public partial class HttpRequestModel : MonoBehaviour {
 		JsonData jd = JsonMapper.ToObject(www.text);
 		if(jd["result"].ToString()=="f899139df5e1059396431415e770c6dd")
 		{
-			string itemIds= jd["char"].ToString()+";";
+			string charIdsText= jd["char"].ToString()+";";
 			MainPlayer.mainPlayer.joinActivityUnionCharId.Clear();
-			if(itemIds!="0;")
+			if(charIdsText!="0;")
 			{
-				List<string> charIDs=Globe.GetXmlList(itemIds);
+				List<string> charIDs=Globe.GetXmlList(charIdsText);
 				for(int i=0;i<charIDs.Count;i++)
 				{
 					MainPlayer.mainPlayer.joinActivityUnionCharId.Add(int.Parse(charIDs[i]));
@@ -331,11 +331,11 @@ public partial class HttpRequestModel : MonoBehaviour {
 		JsonData jd = JsonMapper.ToObject(www.text);
 		if(jd["result"].ToString()=="f899139df5e1059396431415e770c6dd")
 		{
-			string itemIds= jd["char"].ToString()+";";
+			string charIdsText= jd["char"].ToString()+";";
 			MainPlayer.mainPlayer.joinActivityUnionCharId.Clear();
-			if(itemIds!="0;")
+			if(charIdsText!="0;")
 			{
-				List<string> charIDs=Globe.GetXmlList(itemIds);
+				List<string> charIDs=Globe.GetXmlList(charIdsText);
 				for(int i=0;i<charIDs.Count;i++)
 				{
 					MainPlayer.mainPlayer.joinActivityUnionCharId.Add(int.Parse(charIDs[i]));
@@ -366,11 +366,11 @@ public partial class HttpRequestModel : MonoBehaviour {
 		JsonData jd = JsonMapper.ToObject(www.text);
 		if(jd["result"].ToString()=="f899139df5e1059396431415e770c6dd")
 		{
-			string itemIds= jd["char"].ToString()+";";
+			string charIdsText= jd["char"].ToString()+";";
 			MainPlayer.mainPlayer.joinActivityUnionCharId.Clear();
-			if(itemIds!="0;")
+			if(charIdsText!="0;")
 			{
-				List<string> charIDs=Globe.GetXmlList(itemIds);
+				List<string> charIDs=Globe.GetXmlList(charIdsText);
 				for(int i=0;i<charIDs.Count;i++)
 				{
 					MainPlayer.mainPlayer.joinActivityUnionCharId.Add(int.Parse(charIDs[i]));

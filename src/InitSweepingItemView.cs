@@ -19,12 +19,12 @@ public class InitSweepingItemView : MonoBehaviour
             itemListObj[i].SetActive(false);
         }
 
-        int i2 = 0;
+        int slot = 0;
         foreach (var value in _item)
         {
-            itemListObj[i2].SetActive(true);
-            itemListObj[i2].GetComponent<InitEquipItemView>().InitItem(value.Key,value.Value);
-            i2++;
+            itemListObj[slot].SetActive(true);
+            itemListObj[slot].GetComponent<InitEquipItemView>().InitItem(value.Key,value.Value);
+            slot++;
         }
     }
 }

@@ -10,12 +10,12 @@ public class InitUnionSkillPetView : MonoBehaviour {
     public UILabel needExp;
     public UIButton levelUpButton;
 
-    public UIButton InitSkillPet ( UnionBuildingLvConf skillLvInfo , UnionBuildingConf skillInfo , int mark ) {
+    public UIButton InitSkillPet ( UnionBuildingLvConf skillLvInfo , UnionBuildingConf skillInfo , int skillLevel ) {
 
         name.text = skillInfo.buildName;
         icon.spriteName = skillInfo.buildIcon;
         lv.text = "Lv." + skillLvInfo.buildLv.ToString ();
-        if ( mark == 10 ) {
+        if ( skillLevel == 10 ) {
             lv.text += "    [ff3514](已满级)[-]";
         }
         lv.transform.localPosition = new Vector3 ( name.transform.localPosition.x + name.width + 15 , lv.transform.localPosition.y , 0 );

@@ -460,14 +460,14 @@ public class InitializeGame : MonoBehaviour {
         }
     }
     #endregion
-    private float timeCost;
+    private float lastGcTime;
 
     void Update()
     {
-        if (Time.realtimeSinceStartup - timeCost >= 30)
+        if (Time.realtimeSinceStartup - lastGcTime >= 30)
         {
             System.GC.Collect();
-            timeCost = Time.realtimeSinceStartup;
+            lastGcTime = Time.realtimeSinceStartup;
         }
     }
 }

@@ -399,67 +399,67 @@ public partial class PetBagView : MonoBehaviour {
 		equipStrongLv.text = "[fbff96]强化： [-][ff4200] " + MainPlayer.mainPlayer.allPetCard[MainPlayer.mainPlayer.petBagCurrentSelectPet].equipStongArray[int.Parse(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].itemType.ToString().Substring(3,1)) - 1] + "/" + MaxStrongLv;
 
 		//如果是强化成功
-		int Des = 0;
+		int statLineCount = 0;
 		equipStrongDes.text = string.Empty;
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hpmax != 0)
 		{
 			equipStrongDes.text += "生命上限 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hpmax + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hpmax * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalAttack != 0)
 		{
 			equipStrongDes.text += "物理攻击 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalAttack + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalAttack * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicAttack != 0)
 		{
 			equipStrongDes.text += "法术攻击 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicAttack + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicAttack * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalDef != 0)
 		{
 			equipStrongDes.text += "物理防御 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalDef + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_physicalDef * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]"+ "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicDef != 0)
 		{
 			equipStrongDes.text += "法术防御 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicDef + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_magicDef * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hit != 0)
 		{
 			equipStrongDes.text += "命中 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hit + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_hit * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_dodge != 0)
 		{
 			equipStrongDes.text += "闪避 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_dodge + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_dodge * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_crit != 0)
 		{
 			equipStrongDes.text += "暴击 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_crit + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_crit * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_toughness != 0)
 		{
 			equipStrongDes.text += "韧性 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_toughness + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_toughness * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
 		if(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_attackspeed != 0)
 		{
 			equipStrongDes.text += "攻速 :" + BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_attackspeed + "[0cff00]+" + Mathf.CeilToInt(BaseData.dict_ItemData[MainPlayer.mainPlayer.makeEquipId].add_attackspeed * (BaseData.dict_ietmStrongConfig[Curstrong].add_rate - 1))+ "[-]" + "\n";
-			Des++;
+			statLineCount++;
 		}
-		if(Des == 3)
+		if(statLineCount == 3)
 		{
 			equipStrongDes.text += "\n";
 		}
-		else if(Des == 2)
+		else if(statLineCount == 2)
 		{
 			equipStrongDes.text += "\n\n";
 		}
-		else if(Des == 1)
+		else if(statLineCount == 1)
 		{
 			equipStrongDes.text += "\n\n\n";
 		}

@@ -463,7 +463,7 @@ public partial class PetBagView : MonoBehaviour
 
     private bool IsEquipCanMake(int _equipId)
     {
-        equipTempId.Clear();
+        missingMaterials.Clear();
         if (!_BaseData.BaseData.dict_EquipItemConfig.ContainsKey(_equipId))
         {
             if (MainPlayer.mainPlayer.allEquipID.ContainsKey(_equipId))
@@ -484,16 +484,16 @@ public partial class PetBagView : MonoBehaviour
                 {
                     if (MainPlayer.mainPlayer.allEquipID[need.Key] < need.Value)
                     {
-                        equipTempId.Add(need.Key, need.Value - MainPlayer.mainPlayer.allEquipID[need.Key]);
+                        missingMaterials.Add(need.Key, need.Value - MainPlayer.mainPlayer.allEquipID[need.Key]);
                     }
                 }
                 else
                 {
-                    equipTempId.Add(need.Key, need.Value);
+                    missingMaterials.Add(need.Key, need.Value);
                 }
             }
         }
-        foreach (KeyValuePair<int, int> missing in equipTempId)
+        foreach (KeyValuePair<int, int> missing in missingMaterials)
         {
             if (!_BaseData.BaseData.dict_EquipItemConfig.ContainsKey(missing.Key))
             {

@@ -100,7 +100,7 @@ public partial class PetBagView : MonoBehaviour
 	public UIButton underPanelCloseButton;
 	
 	GameObject leftPanelEquipTemp;
-	Dictionary<int, int> equipTempId = new Dictionary<int, int>();
+	Dictionary<int, int> missingMaterials = new Dictionary<int, int>();
 	Dictionary<int, int> middleTempId = new Dictionary<int, int>();
 	/// <summary>
 	/// 获得panel

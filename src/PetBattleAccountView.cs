@@ -34,19 +34,19 @@ public class PetBattleAccountView : MonoBehaviour {
 	void PetBattleAccountOpen(){
 		Time.timeScale = 1;
 		Globe.FightPanel.SetActive(false);
-		int i,j;
+		int firstCharId,secondCharId;
 		if(MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].rank1 > MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].rank2){
-			i = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char2;
-			j = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char1;
+			firstCharId = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char2;
+			secondCharId = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char1;
 		}else{
-			i = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char1;
-			j = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char2;
+			firstCharId = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char1;
+			secondCharId = MainPlayer.mainPlayer.petBatteData[MainPlayer.mainPlayer.petBattleShowId].char2;
 		}
-		_BaseData.ExcitationConf ec1 = MainPlayer.mainPlayer.excitationData[i];
+		_BaseData.ExcitationConf ec1 = MainPlayer.mainPlayer.excitationData[firstCharId];
 		
 		headImage1.InitHeadImage(ec1.char_job,ec1.char_sex,ec1.char_level,ec1.char_name,ec1.char_vip);
 		
-		_BaseData.ExcitationConf ec2 = MainPlayer.mainPlayer.excitationData[j];
+		_BaseData.ExcitationConf ec2 = MainPlayer.mainPlayer.excitationData[secondCharId];
 		headImage2.InitHeadImage(ec2.char_job,ec2.char_sex,ec2.char_level,ec2.char_name,ec2.char_vip);
 	}
 }

@@ -187,28 +187,28 @@ public class SectionTestView : MonoBehaviour {
             boxItemQuality[i].gameObject.SetActive(false);
             boxItemType[i].gameObject.SetActive(false);
         }
-        int i1=0;
+        int slot=0;
         foreach (KeyValuePair<int, int> kvp in MainPlayer.mainPlayer.sectionTestBoxResult)
         {
-            boxItemQuality[i1].gameObject.SetActive(true);
-            boxItemQuality[i1].spriteName = _BaseData.BaseData.dict_ItemData[kvp.Key].itemQuality.ToString();
-            boxItemIcon[i1].spriteName = _BaseData.BaseData.dict_ItemData[kvp.Key].itemIcon;
+            boxItemQuality[slot].gameObject.SetActive(true);
+            boxItemQuality[slot].spriteName = _BaseData.BaseData.dict_ItemData[kvp.Key].itemQuality.ToString();
+            boxItemIcon[slot].spriteName = _BaseData.BaseData.dict_ItemData[kvp.Key].itemIcon;
             if (kvp.Value==1)
             {
-                boxItemCount[i1].text = string.Empty;
+                boxItemCount[slot].text = string.Empty;
             }else
             {
-                boxItemCount[i1].text = kvp.Value.ToString();
+                boxItemCount[slot].text = kvp.Value.ToString();
             }
             if (_BaseData.BaseData.dict_ItemData[kvp.Key].itemType.ToString().Substring(0, 1) == "2")
             {
-                boxItemType[i1].SetActive(true);
+                boxItemType[slot].SetActive(true);
             }
             else
             {
-                boxItemType[i1].SetActive(false);
+                boxItemType[slot].SetActive(false);
             }
-            i1++;
+            slot++;
        }
         sectionTestBoxClose[MainPlayer.mainPlayer.sectionTestBoxPos].gameObject.SetActive(false);
         sectionTestBoxOpen[MainPlayer.mainPlayer.sectionTestBoxPos].gameObject.SetActive(true);

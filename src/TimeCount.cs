@@ -1,7 +1,7 @@
 /*
  * Counts allTime seconds down on a UILabel as the text plus minutes:seconds, ticking once a second
  * through InvokeRepeating, and calls the finish callback at the end. Calling start again while it
- * runs only resets the time, text and callback, because _bool stops a second repeating invoke from
+ * runs only resets the time, text and callback, because isCounting stops a second repeating invoke from
  * being scheduled.
  */
 using UnityEngine;
@@ -18,7 +18,7 @@ public class TimeCount : MonoBehaviour {
 
     private TimeCountFinishDelegate callBackFun;
 
-    private bool _bool = false;
+    private bool isCounting = false;
     private int _timeCount=0;
 
     public void TimeCountStart(int timeCount, string txt, TimeCountFinishDelegate cbFun)
@@ -36,10 +36,10 @@ public class TimeCount : MonoBehaviour {
         desTxt = txt;
         allTime = timeCount;
         callBackFun = cbFun;
-        if (_bool == false)
+        if (isCounting == false)
         {
             InvokeRepeating("TimeEvent", 0, 1f);
-            _bool = true;
+            isCounting = true;
         }
     }
 
@@ -80,7 +80,7 @@ public class TimeCount : MonoBehaviour {
                 callBackFun.Invoke(null);
             }
             CancelInvoke("TimeEvent");
-            _bool = false;
+            isCounting = false;
 
             Debug.Log("计时结束");
 

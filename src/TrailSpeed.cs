@@ -6,30 +6,30 @@ public class TrailSpeed : MonoBehaviour
     
     public static Transform changeTrailSpeed(Transform obj, float speedRatio)
     {
-        foreach (Transform type in obj.transform)
+        foreach (Transform child in obj.transform)
         {
-            if (type.GetComponent<NcCurveAnimation>())
+            if (child.GetComponent<NcCurveAnimation>())
             {
-                NcCurveAnimation comp = type.GetComponent<NcCurveAnimation>();
+                NcCurveAnimation comp = child.GetComponent<NcCurveAnimation>();
                 comp.m_fDelayTime /= speedRatio;
                 comp.m_fDurationTime /= speedRatio;
             }
-            if (type.GetComponent<NcRotation>())
+            if (child.GetComponent<NcRotation>())
             {
-                type.GetComponent<NcRotation>().SetTimeRatio(speedRatio);
+                child.GetComponent<NcRotation>().SetTimeRatio(speedRatio);
             }
-            if (type.GetComponent<NcParticleSystem>())
+            if (child.GetComponent<NcParticleSystem>())
             {
-                type.GetComponent<NcParticleSystem>().m_fStartDelayTime /= speedRatio;
-                type.GetComponent<NcParticleSystem>().m_fEmitTime /= speedRatio;
+                child.GetComponent<NcParticleSystem>().m_fStartDelayTime /= speedRatio;
+                child.GetComponent<NcParticleSystem>().m_fEmitTime /= speedRatio;
             }
-            if (type.GetComponent<NcUvAnimation>())
+            if (child.GetComponent<NcUvAnimation>())
             {
-                type.GetComponent<NcUvAnimation>().m_fScrollSpeedX *= speedRatio;
+                child.GetComponent<NcUvAnimation>().m_fScrollSpeedX *= speedRatio;
             }
-            if (type.childCount > 0)
+            if (child.childCount > 0)
             {
-                changeTrailSpeed(type, speedRatio);
+                changeTrailSpeed(child, speedRatio);
             }
         }
         return null;
