@@ -65,20 +65,20 @@ public class ExpeditionSelectBossView : MonoBehaviour {
 		
 		// No cards yet means this is the first open; afterwards the same card objects are reused.
 		if(petCardItem.Count == 0){
-			// _temp carries the previous card's x position so each card is placed relative to it;
+			// previousCardX carries the previous card's x position so each card is placed relative to it;
 			// a value of 0 means no card has been placed yet.
-			float _temp = 0;
-			foreach(KeyValuePair<int, _BaseData.UnionActivityMonsterConf> _temp1 in _BaseData.BaseData.dict_UnionExpeditionMonsterConfig){
+			float previousCardX = 0;
+			foreach(KeyValuePair<int, _BaseData.UnionActivityMonsterConf> monsterEntry in _BaseData.BaseData.dict_UnionExpeditionMonsterConfig){
 				GameObject _item = (GameObject)Instantiate(Resources.Load("Prefab/PetCard"));
 				// A card whose required guild level exceeds the guild's level gets its noUseSprite
 				// shown; otherwise it keeps the prefab's default.
-				if(MainPlayer.mainPlayer.myUnionData.union_Lv < _temp1.Value.needUnionLv){
+				if(MainPlayer.mainPlayer.myUnionData.union_Lv < monsterEntry.Value.needUnionLv){
 					_item.transform.Find("noUseSprite").gameObject.SetActive(true);
 				}
 
 				_item.transform.parent = petCardItemPanel;
 				_item.transform.localEulerAngles = new Vector3(0,0,0);
-				_item.name = _temp1.Key.ToString();
+				_item.name = monsterEntry.Key.ToString();
 				
 				// The effect is added only when Globe.allMagicObject holds that key. It is
 				// parented to the card and given a fixed offset and a large scale in the card's
@@ -91,97 +91,97 @@ public class ExpeditionSelectBossView : MonoBehaviour {
 					_traceObj.transform.localScale = new Vector3(390,360,360);
 				}
 				
-				petCardItem.Add(_temp1.Key,_item);
+				petCardItem.Add(monsterEntry.Key,_item);
 				
 				// This layout repeats SortPetCardItem: cards go left to right in dictionary order,
 				// with the current id at scale 1.5 and its neighbours at 1.3. Each card sits a
 				// fixed gap after the previous card's x; SortPetCardItem has a traced example.
-				if(_temp1.Key == MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId - 1){
-					if(_temp == 0){
+				if(monsterEntry.Key == MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId - 1){
+					if(previousCardX == 0){
 						_item.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-						_item.transform.localPosition = new Vector3(_temp + 130f + 10f, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 130f + 10f, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}else{
 						_item.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-						_item.transform.localPosition = new Vector3(_temp + 130f + 110f, 0f, 0f);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 130f + 110f, 0f, 0f);
+						previousCardX = _item.transform.localPosition.x;
 					}
-				}else if(_temp1.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId)){
-					if(_temp == 0){
+				}else if(monsterEntry.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId)){
+					if(previousCardX == 0){
 						_item.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-						_item.transform.localPosition = new Vector3(_temp + 150f + 10f, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 150f + 10f, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}else{
 						_item.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-						_item.transform.localPosition = new Vector3(_temp + 150f + 140f, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 150f + 140f, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}
-				}else if(_temp1.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId + 1)){
-					if(_temp == 0){
+				}else if(monsterEntry.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId + 1)){
+					if(previousCardX == 0){
 						_item.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
-						_item.transform.localPosition = new Vector3(_temp + 130f + 10, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 130f + 10, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}else{
 						_item.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
-						_item.transform.localPosition = new Vector3(_temp + 130f + 160, 0, 0);
-						_temp = _item.transform.localPosition.x;	
+						_item.transform.localPosition = new Vector3(previousCardX + 130f + 160, 0, 0);
+						previousCardX = _item.transform.localPosition.x;	
 					}
-				}else if(_temp1.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId + 2)){
+				}else if(monsterEntry.Key == (MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId + 2)){
 					_item.transform.localScale = new Vector3(1f, 1f, 1f);			
-					_item.transform.localPosition = new Vector3(_temp + 240f, 0, 0);
-					_temp = _item.transform.localPosition.x;
+					_item.transform.localPosition = new Vector3(previousCardX + 240f, 0, 0);
+					previousCardX = _item.transform.localPosition.x;
 				}else{
-					if(_temp == 0){
+					if(previousCardX == 0){
 						_item.transform.localScale = new Vector3(1,1,1);	
-						_item.transform.localPosition = new Vector3(_temp + 110, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 110, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}else{
 						_item.transform.localScale = new Vector3(1,1,1);	
-						_item.transform.localPosition = new Vector3(_temp + 110 +110, 0, 0);
-						_temp = _item.transform.localPosition.x;
+						_item.transform.localPosition = new Vector3(previousCardX + 110 +110, 0, 0);
+						previousCardX = _item.transform.localPosition.x;
 					}
 				}
 				
 				// Card text comes from dict_MonsterInfoConfig under the same key, so every
 				// campaign monster id must also exist in that table.
-				_BaseData.PetCard _record = _BaseData.BaseData.dict_MonsterInfoConfig[_temp1.Key];
-				_item.GetComponent<InitPetCardView>().InitPetCard(_record.name,_record.quality,_record.property,_record.petModel,_record.grade,_record.levle);
+				_BaseData.PetCard card = _BaseData.BaseData.dict_MonsterInfoConfig[monsterEntry.Key];
+				_item.GetComponent<InitPetCardView>().InitPetCard(card.name,card.quality,card.property,card.petModel,card.grade,card.levle);
 				UIEventListener.Get(_item).onClick += SelectMonster;
 			}
 			// The slider value is (current id − 2010101) divided by the number of campaign
 			// monsters; for example, an id of 2010106 with 10 entries gives 0.5.
 			slider.value = (float)(MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId - 2010101) / (float)_BaseData.BaseData.dict_UnionExpeditionMonsterConfig.Count;
 			
-			_BaseData.PetCard _record2 = _BaseData.BaseData.dict_MonsterInfoConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
-			_BaseData.UnionActivityMonsterConf _record4 = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
-			monsterNameLabel.text = _record2.name;
-			activityDescribeLabel.text = _record2.describe;
+			_BaseData.PetCard monsterCard = _BaseData.BaseData.dict_MonsterInfoConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
+			_BaseData.UnionActivityMonsterConf expeditionMonster = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
+			monsterNameLabel.text = monsterCard.name;
+			activityDescribeLabel.text = monsterCard.describe;
 			// The gold and coupon preview come from the union drop entry named by the monster's
 			// win_drop.
-			getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].gold.ToString();
-			getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].donate.ToString();
+			getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].gold.ToString();
+			getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].donate.ToString();
 				
 				
 			for(int i = 0; i < getItemList.Count; i ++)
 			{ getItemList[i].gameObject.SetActive(false); }
-			int _temp2 = 0;
+			int slot = 0;
 			// Only the first drop list of that entry supplies the previewed items, which fill the
 			// slots in dictionary order.
-			foreach(KeyValuePair<int,int> _temp3 in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].dropList[0]].drop_item)
+			foreach(KeyValuePair<int,int> dropEntry in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].dropList[0]].drop_item)
 			{
-				getItemList[_temp2].gameObject.SetActive(true);
-				getItemList[_temp2].InitItem(_temp3.Key,_temp3.Value);
-				_temp2 ++;
+				getItemList[slot].gameObject.SetActive(true);
+				getItemList[slot].InitItem(dropEntry.Key,dropEntry.Value);
+				slot ++;
 			}
 				
 		}else{
 			// The refresh sets the lock mark both ways, because the guild level may have changed
 			// since the cards were built.
-			foreach(KeyValuePair<int,_BaseData.UnionActivityMonsterConf> _temp1 in _BaseData.BaseData.dict_UnionExpeditionMonsterConfig){
-				if(MainPlayer.mainPlayer.myUnionData.union_Lv < _temp1.Value.needUnionLv){
-					petCardItem[_temp1.Key].transform.Find("noUseSprite").gameObject.SetActive(true);
+			foreach(KeyValuePair<int,_BaseData.UnionActivityMonsterConf> monsterEntry in _BaseData.BaseData.dict_UnionExpeditionMonsterConfig){
+				if(MainPlayer.mainPlayer.myUnionData.union_Lv < monsterEntry.Value.needUnionLv){
+					petCardItem[monsterEntry.Key].transform.Find("noUseSprite").gameObject.SetActive(true);
 				}else{
-					petCardItem[_temp1.Key].transform.Find("noUseSprite").gameObject.SetActive(false);
+					petCardItem[monsterEntry.Key].transform.Find("noUseSprite").gameObject.SetActive(false);
 				}
 			}
 			
@@ -191,24 +191,24 @@ public class ExpeditionSelectBossView : MonoBehaviour {
 			// Uses the same slider formula as the first-open branch.
 			slider.value = (float)(MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId - 2010101) / (float)_BaseData.BaseData.dict_UnionExpeditionMonsterConfig.Count;
 			
-			_BaseData.PetCard _record2 = _BaseData.BaseData.dict_MonsterInfoConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
-			_BaseData.UnionActivityMonsterConf _record4 = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
-			monsterNameLabel.text = _record2.name;
-			activityDescribeLabel.text = _record2.describe;
-			getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].gold.ToString();
-			getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].donate.ToString();
+			_BaseData.PetCard monsterCard = _BaseData.BaseData.dict_MonsterInfoConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
+			_BaseData.UnionActivityMonsterConf expeditionMonster = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[MainPlayer.mainPlayer.myUnionData.unionExpeditionMonsterId];
+			monsterNameLabel.text = monsterCard.name;
+			activityDescribeLabel.text = monsterCard.describe;
+			getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].gold.ToString();
+			getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].donate.ToString();
 				
 				
 			for(int i = 0; i < getItemList.Count; i ++)
 			{ getItemList[i].gameObject.SetActive(false); }
 				
 			
-			int _temp = 0;
-			foreach(KeyValuePair<int,int> _temp1 in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].dropList[0]].drop_item)
+			int slot = 0;
+			foreach(KeyValuePair<int,int> dropEntry in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].dropList[0]].drop_item)
 			{
-				getItemList[_temp].gameObject.SetActive(true);
-				getItemList[_temp].InitItem(_temp1.Key,_temp1.Value);
-				_temp ++;
+				getItemList[slot].gameObject.SetActive(true);
+				getItemList[slot].InitItem(dropEntry.Key,dropEntry.Value);
+				slot ++;
 			}
 		}
 	}
@@ -220,76 +220,76 @@ public class ExpeditionSelectBossView : MonoBehaviour {
 		MainPlayer.mainPlayer.expeditionNeedSaveMonsterId = int.Parse(sender.name);
 		SortPetCardItem(int.Parse(sender.name));
 		
-		_BaseData.PetCard _record2 = _BaseData.BaseData.dict_MonsterInfoConfig[int.Parse(sender.name)];
-		_BaseData.UnionActivityMonsterConf _record4 = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[int.Parse(sender.name)];
-		monsterNameLabel.text = _record2.name;
-		activityDescribeLabel.text = _record2.describe;
-		getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].gold.ToString();
-		getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].donate.ToString();
+		_BaseData.PetCard monsterCard = _BaseData.BaseData.dict_MonsterInfoConfig[int.Parse(sender.name)];
+		_BaseData.UnionActivityMonsterConf expeditionMonster = _BaseData.BaseData.dict_UnionExpeditionMonsterConfig[int.Parse(sender.name)];
+		monsterNameLabel.text = monsterCard.name;
+		activityDescribeLabel.text = monsterCard.describe;
+		getGoldLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].gold.ToString();
+		getCouponLabel.text = _BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].donate.ToString();
 			
 			
 		for(int i = 0; i < getItemList.Count; i ++)
 		{ getItemList[i].gameObject.SetActive(false); }
-		int _temp2 = 0;
-		foreach(KeyValuePair<int,int> _temp3 in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[_record4.win_drop].dropList[0]].drop_item)
+		int slot = 0;
+		foreach(KeyValuePair<int,int> dropEntry in _BaseData.BaseData.dict_DropConfig[_BaseData.BaseData.dict_UnionDropConfig[expeditionMonster.win_drop].dropList[0]].drop_item)
 		{
-			getItemList[_temp2].gameObject.SetActive(true);
-			getItemList[_temp2].InitItem(_temp3.Key,_temp3.Value);
-			_temp2 ++;
+			getItemList[slot].gameObject.SetActive(true);
+			getItemList[slot].InitItem(dropEntry.Key,dropEntry.Value);
+			slot ++;
 		}
 	}
 	
 	//==========================================================================================================
 	void SortPetCardItem(int _monsterId){
 		//排序
-		float _temp = 0;
-		foreach(KeyValuePair<int, GameObject> _temp1 in petCardItem){
-			if(_temp1.Key == _monsterId - 1){
-				if(_temp == 0){
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 130f + 10f, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+		float previousCardX = 0;
+		foreach(KeyValuePair<int, GameObject> cardEntry in petCardItem){
+			if(cardEntry.Key == _monsterId - 1){
+				if(previousCardX == 0){
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 130f + 10f, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}else{
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 130f + 110f, 0f, 0f);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 130f + 110f, 0f, 0f);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}
-			}else if(_temp1.Key == _monsterId){
+			}else if(cardEntry.Key == _monsterId){
 				// When the selected card is placed first it gets the smaller offset and sits at
 				// 160. A monsterId+2 card has no first-card case, so if it comes first it sits at
 				// 240.
-				if(_temp == 0){
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 150f + 10f, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+				if(previousCardX == 0){
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 150f + 10f, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}else{
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 150f + 140f, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 150f + 140f, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}
-			}else if(_temp1.Key == _monsterId + 1){
-				if(_temp == 0){
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 130f + 10, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+			}else if(cardEntry.Key == _monsterId + 1){
+				if(previousCardX == 0){
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 130f + 10, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}else{
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 130f + 160, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;	
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);			
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 130f + 160, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;	
 				}
-			}else if(_temp1.Key == (_monsterId + 2)){
-				_temp1.Value.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);			
-				_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 240f, 0, 0);
-				_temp = _temp1.Value.gameObject.transform.localPosition.x;
+			}else if(cardEntry.Key == (_monsterId + 2)){
+				cardEntry.Value.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);			
+				cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 240f, 0, 0);
+				previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 			}else{
-				if(_temp == 0){
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1,1,1);	
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 110, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+				if(previousCardX == 0){
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1,1,1);	
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 110, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}else{
-					_temp1.Value.gameObject.transform.localScale = new Vector3(1,1,1);	
-					_temp1.Value.gameObject.transform.localPosition = new Vector3(_temp + 110 +110, 0, 0);
-					_temp = _temp1.Value.gameObject.transform.localPosition.x;
+					cardEntry.Value.gameObject.transform.localScale = new Vector3(1,1,1);	
+					cardEntry.Value.gameObject.transform.localPosition = new Vector3(previousCardX + 110 +110, 0, 0);
+					previousCardX = cardEntry.Value.gameObject.transform.localPosition.x;
 				}
 			}
 		}
