@@ -91,18 +91,18 @@ public class MyResourceManager : MonoBehaviour
     {
         foreach (KeyValuePair<string, WWWRequest> pair in new List<KeyValuePair<string, WWWRequest>>(m_WWWMap))
         {
-            WWWRequest www = pair.Value;
-            if (www.wwwObject.url == Globe.filePath + Globe.StringEncryption("UIResource") + ".unity3d")
+            WWWRequest request = pair.Value;
+            if (request.wwwObject.url == Globe.filePath + Globe.StringEncryption("UIResource") + ".unity3d")
             {
-                loadUiPercent = www.wwwObject.progress;
+                loadUiPercent = request.wwwObject.progress;
             }
-            if (!www.bHasDeal && www.wwwObject.isDone)
+            if (!request.bHasDeal && request.wwwObject.isDone)
             {
-                for (int i = 0; i < www.callbackFun.GetInvocationList().GetLength(0); i++)
+                for (int i = 0; i < request.callbackFun.GetInvocationList().GetLength(0); i++)
                 {
-                    ((DownFinishDelegate)(www.callbackFun.GetInvocationList()[i]))(www.wwwObject, www.customParams[i]);
+                    ((DownFinishDelegate)(request.callbackFun.GetInvocationList()[i]))(request.wwwObject, request.customParams[i]);
                 }
-                www.bHasDeal = true;
+                request.bHasDeal = true;
 
             }
 

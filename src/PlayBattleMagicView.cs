@@ -252,9 +252,9 @@ public class PlayBattleMagicView : MonoBehaviour {
 				allPetCard[i + 9] = petCardRight[1, i];
 			}
 			
-			_BaseData.PetCard[,] tempLeftArray = MainPlayer.mainPlayer.heBattlePetCard_Group2;
-			int row = tempLeftArray.GetLength(0);	//获取数组的行数
-			int column = tempLeftArray.GetLength(1);    //获取数组的列数
+			_BaseData.PetCard[,] enemyGroup = MainPlayer.mainPlayer.heBattlePetCard_Group2;
+			int row = enemyGroup.GetLength(0);	//获取数组的行数
+			int column = enemyGroup.GetLength(1);    //获取数组的列数
 			
 			// Each new enemy gets a 0.3 s flash at anchor dummy(standPos + 1) plus PlayBornMagic,
 			// whose 0.3 s wait makes the card appear as the flash ends. For example, standPos 6
@@ -262,7 +262,7 @@ public class PlayBattleMagicView : MonoBehaviour {
 			// 0.6 s.
 			for(int i = 0; i < row; i++){
 				for(int j = 0; j < column; j++){
-					_BaseData.PetCard petCard = tempLeftArray[i,j];
+					_BaseData.PetCard petCard = enemyGroup[i,j];
 					if(petCard != null){
 						GameObject magicObj = (GameObject)Instantiate(Globe.allMagicObject["T210002"], dummys["dummy" + (petCard.standPos + 1).ToString()].position, dummys["dummy" + (petCard.standPos + 1).ToString()].rotation); 
 						magicObj.transform.parent = gameObject.transform;
@@ -298,13 +298,13 @@ public class PlayBattleMagicView : MonoBehaviour {
 				allPetCard[i + 9] = petCardRight[1, i];
 			}
 			
-			_BaseData.PetCard[,] tempLeftArray = MainPlayer.mainPlayer.heBattlePetCard_Group3;
-			int row = tempLeftArray.GetLength(0);	//获取数组的行数
-			int column = tempLeftArray.GetLength(1);    //获取数组的列数
+			_BaseData.PetCard[,] enemyGroup = MainPlayer.mainPlayer.heBattlePetCard_Group3;
+			int row = enemyGroup.GetLength(0);	//获取数组的行数
+			int column = enemyGroup.GetLength(1);    //获取数组的列数
 			
 			for(int i = 0; i < row; i++){
 				for(int j = 0; j < column; j++){
-					_BaseData.PetCard petCard = tempLeftArray[i,j];
+					_BaseData.PetCard petCard = enemyGroup[i,j];
 					if(petCard != null){
 						GameObject magicObj = (GameObject)Instantiate(Globe.allMagicObject["T210002"], dummys["dummy" + (petCard.standPos + 1).ToString()].position, dummys["dummy" + (petCard.standPos + 1).ToString()].rotation); 
 						magicObj.transform.parent = gameObject.transform;

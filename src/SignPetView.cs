@@ -82,10 +82,10 @@ public class SignPetView : MonoBehaviour {
 			}
 			Item_Game.Clear();
 		}
-		int _num=DateTime.DaysInMonth(DateTime.Now.Year,DateTime.Now.Month);		
+		int daysInMonth=DateTime.DaysInMonth(DateTime.Now.Year,DateTime.Now.Month);		
 		foreach(KeyValuePair<int,_BaseData.SignInfo>  item  in  _BaseData.BaseData.dict_SignConfig)
 		{
-			if(item.Key<=_num)
+			if(item.Key<=daysInMonth)
 			{
 				GameObject _item_obj=(GameObject)Instantiate(instanceObj);
 				_item_obj.name=item.Key.ToString();

@@ -292,7 +292,7 @@ public class UnionBuildView :MonoBehaviour {
         // Example: id 341004 with level 3 gives "3410043", so the key is 3410043; level 10 gives
         // 34100410. A missing key throws KeyNotFoundException before the panel is shown.
         _BaseData.UnionBuildingLvConf config = _BaseData.BaseData.dict_UnionBuildLvConfig[int.Parse((MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id.ToString() + MainPlayer.mainPlayer.myUnionData.union_Lv.ToString()))];
-        _BaseData.UnionBuildingConf config_old = _BaseData.BaseData.dict_UnionBuildConfig[MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id];
+        _BaseData.UnionBuildingConf buildingConfig = _BaseData.BaseData.dict_UnionBuildConfig[MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id];
         // Ids 341001 to 341003 have no enter action, so the enter button is hidden and the defend
         // button is centred at x 0. The other types show the enter button and move defend to x 89
         // to sit beside it.
@@ -346,9 +346,9 @@ public class UnionBuildView :MonoBehaviour {
             default:
                 break;
         }
-        buildNameLabel.text = config_old.buildName;
-        buildIcon.spriteName = config_old.buildIcon;
-        buildDescribe.text = config_old.buildDescribe;
+        buildNameLabel.text = buildingConfig.buildName;
+        buildIcon.spriteName = buildingConfig.buildIcon;
+        buildDescribe.text = buildingConfig.buildDescribe;
         // Shows the building's base defence value from the level config, then the defender value
         // in parentheses. Example: tactical 500 and defender value 120 give the suffix
         // "+500(+120)".
