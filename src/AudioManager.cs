@@ -40,6 +40,11 @@ public class AudioManager : MonoBehaviour
 
     IEnumerator ChangeAudio()
     {
+        if (Globe.AllBackGroundAudio.Count == 0)
+        {
+            yield break;
+        }
+        CancelInvoke("OnTimeChangeAudio");
         iTween.AudioTo(gameObject, 0, 1, 2);
         yield return new WaitForSeconds(2);
         Globe.BackGroundAudio.clip = Globe.AllBackGroundAudio[Random.Range(0, Globe.AllBackGroundAudio.Count - 1)];
@@ -171,20 +176,13 @@ public class AudioManager : MonoBehaviour
         Globe.BackGroundAudio.volume = 0;
         yield return new WaitForSeconds(6);
         isInBattle = false;
-        if (Globe.AllBackGroundAudio.Count != 0)
-        {
-            StartCoroutine("ChangeAudio");
-        }
+        StartCoroutine("ChangeAudio");
     }
 
     void AccountCloseChangeAudioToNormal()
     {
         StopCoroutine("ChangeAudioToNormal");
-        CancelInvoke("OnTimeChangeAudio");
         isInBattle = false;
-        if (Globe.AllBackGroundAudio.Count != 0)
-        {
-            StartCoroutine("ChangeAudio");
-        }
+        StartCoroutine("ChangeAudio");
     }
 }
