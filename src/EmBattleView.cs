@@ -385,7 +385,7 @@ public class EmBattleView : MonoBehaviour {
                             if (isSoulInBattleIcon[_indexSoul].spriteName != "xinghun_open" && isSoulInBattleIcon[_indexSoul].spriteName != "xinghun_locked") {
                                 haveSoulIconMark[int.Parse(isSoulInBattleIcon[_indexSoul].name.Substring(isSoulInBattleIcon[_indexSoul].name.Length - 1, 1))].SetActive(false);
                             }
-                            isSoulInBattleIcon[inBattleContent.IndexOf(sender)].spriteName = "xinghun_open";
+                            isSoulInBattleIcon[_indexSoul].spriteName = "xinghun_open";
                         } else {
                             Globe.gameCore.SendMessage("ErrorOpereteController", "只能四个宠物上阵");
                         }
