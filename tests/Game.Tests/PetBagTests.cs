@@ -157,14 +157,20 @@ public class PetBagTests : GameTest
         Assert.Equal("150", bag.leftPanelTacticalLabel.text);
     }
 
-    [Fact]
-    public void AnItemIsCraftedFromTheRecipeAndPutOn()
+    // Item 102 made of two of item 201, of which the player holds three, with 80 gold: the pet bag opened on pet 5.
+    PetBagView OpenedWithTheRecipe()
     {
         BaseData.dict_EquipItemConfig[102] = new EquipItemConfig { equipItemId = 102, equipItemNeed = { [201] = 2 }, price = 50 };
         Item(201, 2001);
         MainPlayer.mainPlayer.allEquipID[201] = 3;
         MainPlayer.mainPlayer.charGoldCoinCount = 80;
-        PetBagView bag = Opened(Pet(5, 1001));
+        return Opened(Pet(5, 1001));
+    }
+
+    [Fact]
+    public void AnItemIsCraftedFromTheRecipeAndPutOn()
+    {
+        PetBagView bag = OpenedWithTheRecipe();
         Reply("additem", OK + ",\"bag\":[201,1],\"pet\":[" + Pet(5, 1001, "item_id2=102") + "]}");
 
         Click(bag.leftPanelEquipList[1]);
@@ -184,11 +190,7 @@ public class PetBagTests : GameTest
     [Fact]
     public void APetBelowTheItemsLevelCannotCraftIt()
     {
-        BaseData.dict_EquipItemConfig[102] = new EquipItemConfig { equipItemId = 102, equipItemNeed = { [201] = 2 }, price = 50 };
-        Item(201, 2001);
-        MainPlayer.mainPlayer.allEquipID[201] = 3;
-        MainPlayer.mainPlayer.charGoldCoinCount = 80;
-        PetBagView bag = Opened(Pet(5, 1001));
+        PetBagView bag = OpenedWithTheRecipe();
         BaseData.dict_ItemData[102].itemLv = 10;
 
         Click(bag.leftPanelEquipList[1]);
