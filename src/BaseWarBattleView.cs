@@ -350,8 +350,9 @@ public class BaseWarBattleView : MonoBehaviour {
 					unionItemDict.Remove(BaseData.dict_UnionActivityReport[reportKeysBuffer[currentReportIndex - 1]].union_Id);
 				}
 				
-				for(int i = 0; i <  MainPlayer.mainPlayer.joinActivityUnionCharId.Count; i++){
-					unionItemDict[i].transform.localPosition = ReturnUnionPosition(i + 1, 0f, 190f, 160f, 190f);
+				List<GameObject> unionItems = new List<GameObject>(unionItemDict.Values);
+				for(int i = 0; i < unionItems.Count; i++){
+					unionItems[i].transform.localPosition = ReturnUnionPosition(i + 1, 0f, 190f, 160f, 190f);
 				}
 				unionCountLabel.text = "[fbff96]剩余公会总数 :[-] " + MainPlayer.mainPlayer.joinActivityUnionData.Count + "/50";
 			}
@@ -497,20 +498,20 @@ public class BaseWarBattleView : MonoBehaviour {
 		}
 		int index = 0;
 		if(BaseData.dict_UnionActivityReport[reportKeysBuffer[0]].isWin == 0){
-			getGoldLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].gold.ToString();
-			getCouponLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].donate.ToString();
+			getGoldLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].gold.ToString();
+			getCouponLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].donate.ToString();
 
-			foreach(KeyValuePair<int, int> item in BaseData.dict_DropConfig[BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].dropList[0]].drop_item){
+			foreach(KeyValuePair<int, int> item in BaseData.dict_DropConfig[BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].dropList[0]].drop_item){
 				getItemList[index].gameObject.SetActive(true);
 				getItemList[index].InitItem(item.Key, item.Value);
 				index ++;
 			}
 			haveDie.SetActive(false);
 		}else{
-			getGoldLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].gold.ToString();
-			getCouponLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].donate.ToString();
+			getGoldLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].gold.ToString();
+			getCouponLabel.text = BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].donate.ToString();
 			
-			foreach(KeyValuePair<int, int> item in BaseData.dict_DropConfig[BaseData.dict_UnionDropConfig[unionActivityMonsterData.defeat_drop].dropList[0]].drop_item){
+			foreach(KeyValuePair<int, int> item in BaseData.dict_DropConfig[BaseData.dict_UnionDropConfig[unionActivityMonsterData.win_drop].dropList[0]].drop_item){
 				getItemList[index].gameObject.SetActive(true);
 				getItemList[index].InitItem(item.Key, item.Value);
 				index ++;
