@@ -228,8 +228,8 @@ public class InitializeGame : MonoBehaviour {
     {
         StringReader sr = new StringReader(www.text);
         persistentVersion = sr.ReadLine();
-        persistentVersion.Remove(0, 8);
-        streamingVersion.Remove(0, 8);
+        persistentVersion = persistentVersion.Remove(0, 8);
+        streamingVersion = streamingVersion.Remove(0, 8);
         if (Globe.GetVersionList(persistentVersion)[0] != Globe.GetVersionList(streamingVersion)[0])
         {
             desLabel.text = "第一次运行初始化中，请耐心等待...";
