@@ -4,10 +4,6 @@ public class DragItemMove : UIDragDropItem
 {
     protected override void OnDragDropRelease(GameObject surface)
     {
-        if (gameObject.collider.enabled==false)
-        {
-            gameObject.collider.enabled=true;
-        }
         gameObject.GetComponent<UISprite>().depth = 50;
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit raycastHit;
@@ -24,5 +20,9 @@ public class DragItemMove : UIDragDropItem
 				
 			}
 		}
+        if (gameObject.collider.enabled==false)
+        {
+            gameObject.collider.enabled=true;
+        }
     }
 }
