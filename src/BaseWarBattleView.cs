@@ -350,9 +350,10 @@ public class BaseWarBattleView : MonoBehaviour {
 					unionItemDict.Remove(BaseData.dict_UnionActivityReport[reportKeysBuffer[currentReportIndex - 1]].union_Id);
 				}
 				
-				List<GameObject> unionItems = new List<GameObject>(unionItemDict.Values);
-				for(int i = 0; i < unionItems.Count; i++){
-					unionItems[i].transform.localPosition = ReturnUnionPosition(i + 1, 0f, 190f, 160f, 190f);
+				int i = 0;
+				foreach(KeyValuePair<int, GameObject> kvp in unionItemDict){
+					kvp.Value.transform.localPosition = ReturnUnionPosition(i + 1, 0f, 190f, 160f, 190f);
+					i++;
 				}
 				unionCountLabel.text = "[fbff96]剩余公会总数 :[-] " + MainPlayer.mainPlayer.joinActivityUnionData.Count + "/50";
 			}
