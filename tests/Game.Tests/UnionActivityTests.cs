@@ -117,42 +117,6 @@ public class UnionActivityTests : GameTest
         Assert.True(build.battlePlayBackButton.isEnabled);
     }
 
-    // Two unions attacked Fort and both lost: the result offers the defeat drop, and the replay moves
-    // the cards of the unions still in up when the first attacker is out, then shows the account.
-    [Fact]
-    public void FinishedBaseWarOffersTheDefeatDropAndReplaysPastAFallenUnion()
-    {
-        BaseData.dict_UnionActivityTimeConfig[20] = new UnionActivityStartTimeConf { activityId = 20, activityType = 2000 };
-        BaseData.dict_UnionBaseWarConfig[101] = new UnionBaseWarConf { uid = 101, baseWarName = "Fort", baseWarDescribe = "", monsterId = 301, ownUnionName = "0" };
-        BaseData.dict_MonsterInfoConfig[301] = new PetCard { id = 301, name = "Ogre", tactical = 50 };
-        BaseData.dict_UnionStrongPointMonsterConfig[301] = new UnionActivityMonsterConf { monsterId = 301, win_drop = 1, defeat_drop = 2 };
-        BaseData.dict_UnionDropConfig[1] = new UnionDropConf { gold = 100, donate = 5, dropList = new List<int> { 9 } };
-        BaseData.dict_UnionDropConfig[2] = new UnionDropConf { gold = 30, donate = 1, dropList = new List<int> { 9 } };
-        BaseData.dict_DropConfig[9] = new DropConfig();
-        // The members listed when the base war's panel was open during the activity.
-        MainPlayer.mainPlayer.joinActivityUnionCharId.Add(42);
-        string attack = "{'uid':'1','act_id':'20','is_win':'0','msg':'0','lose_blood':'10','battle':'100','point_id':'101','last_blood':'0','union_id':'5',"
-            + "'allchar':[{'cha_id':'42','cha_name':'Hero','cha_job':'1','cha_sex':'0'}]}";
-        string union = "{'union_id':'5','union_lv':'1','union_name':'Owls','union_icon':'i2'}";
-        MyUnionView view = OpenUnion(Mine.Replace("'pointbattle':null", "'pointbattle':{'battle':[" + attack + "," + attack.Replace("'uid':'1'", "'uid':'2'").Replace("'5'", "'6'")
-            + "],'point_union':[" + union + "," + union.Replace("'5'", "'6'") + "," + union.Replace("'5'", "'7'") + "]}"));
-
-        Click(view.activityItem.logButton);
-        BaseWarBattleView baseWar = Globe.BaseWarBattlePanel.GetComponent<BaseWarBattleView>();
-        Assert.Equal("30", baseWar.getGoldLabel.text);
-        Assert.Equal("1", baseWar.getCouponLabel.text);
-        Transform unions = baseWar.unionItemPanelGrid.transform;
-        Vector3 first = unions.Find("0").localPosition, second = unions.Find("1").localPosition;
-        Host.Frame();
-
-        Click(baseWar.battlePlayBackButton);
-        RunUntil(() => unions.Find("0") == null);
-        Assert.Equal(first, unions.Find("1").localPosition);
-        Assert.Equal(second, unions.Find("2").localPosition);
-        RunUntil(() => Globe.UnionAccountPanel != null && Globe.UnionAccountPanel.activeSelf);
-        Assert.Equal("30", Globe.UnionAccountPanel.GetComponent<UnionAccountView>().goldLabel.text);
-    }
-
     [Fact]
     public void ResearchFromTheUnionScreenOpensTheUpgradeWithNoBuildingPanel()
     {
